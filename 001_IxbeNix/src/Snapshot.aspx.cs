@@ -1,0 +1,23 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Windows.Forms;
+
+public partial class Snapshot : System.Web.UI.Page
+{
+    public Config config = new Config();
+    #region Postback event
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        try
+        {
+            if (config.CookieMAC(Request))
+                Response.Redirect("Home2.aspx", false);
+        }
+        catch
+        {
+        }
+    }
+    #endregion
+}

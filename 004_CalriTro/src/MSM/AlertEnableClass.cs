@@ -1,0 +1,10 @@
+namespace MSM
+{
+    public class AlertEnableClass
+    {
+        /// <summary>
+        /// Public mutable field with no validation; new instances start at zero.
+        /// </summary>
+        public int AlertSbit;
+    }
+}
