@@ -14,12 +14,6 @@ using System.DirectoryServices;
 using System.Management;
 using JWT;
 
-public class ControlCenterClass
-{
-    public string ControlCenterID = "";
-    public string ControlCenterName = "";
-}
-
 public class MCU_StateClass
 {
     public string MAC_Address = "";

@@ -1,0 +1,5 @@
+public class ControlCenterClass
+{
+    public string ControlCenterID = "";
+    public string ControlCenterName = "";
+}

@@ -1,0 +1,8 @@
+#!/usr/bin/env bash
+# Sets up the machine, builds every project and runs every test.
+set -euo pipefail
+cd "$(dirname "$0")"
+bash setup.sh
+export MONO_IOMAP=all
+dotnet build IxbeNix.sln
+xvfb-run -a dotnet test IxbeNix.sln --no-build
