@@ -135,14 +135,6 @@ public partial class DatabaseOperationClass
         return values + ")";
     }
 
-    /// <summary>
-    /// A null becomes an empty string, so a missing field is stored as "" rather than NULL.
-    /// </summary>
-    private static string toParameterText(object value)
-    {
-        return value == null ? "" : value.ToString();
-    }
-
     //添加M8_x记录
     public byte addM8TablexData(int table_num, M8TablexClass m8_x_struct_data)
     {

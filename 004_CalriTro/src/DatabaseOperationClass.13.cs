@@ -10,6 +10,7 @@ using System.Management;
 using System.ServiceProcess;
 using System.Text;
 using Process = System.Diagnostics.Process;
+using MSMCommon.Model;
 
 /// <summary>
 /// 数据库基础操作类

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using MySql.Data.MySqlClient;
+using MSMCommon.Model;
 
 public partial class DatabaseOperationClass
 {
@@ -459,15 +460,6 @@ public partial class DatabaseOperationClass
 
         /* 结果 */
         return result_data;
-    }
-
-    /* 数据库标识符转义 */
-    private static string quoteDatabaseIdentifier(string identifier_name)
-    {
-        // Wraps the name in backticks and doubles any backtick inside, so the text stays one
-        // identifier. For example, a`b becomes `a``b`. A null name becomes an empty quoted
-        // identifier.
-        return "`" + (identifier_name ?? "").Replace("`", "``") + "`";
     }
 
     /* 查询Device组态参数信息 */

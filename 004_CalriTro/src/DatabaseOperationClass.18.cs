@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
 using System.Data;
+using MSMCommon.Model;
 
 public partial class DatabaseOperationClass
 {

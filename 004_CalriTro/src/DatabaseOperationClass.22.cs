@@ -1,5 +1,4 @@
 using MySql.Data.MySqlClient;
-using MyFunction;
 using System.Collections.Generic;
 
 public partial class DatabaseOperationClass

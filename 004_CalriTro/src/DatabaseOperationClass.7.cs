@@ -7,6 +7,8 @@ using System.Runtime.Remoting.Messaging;
 using System.Text;
 using MySql;
 using MySql.Data.MySqlClient;
+using MSMCommon.Model;
+using MSM;
 
 public partial class DatabaseOperationClass
 {

@@ -6,6 +6,7 @@ using System.Management;
 using System.Windows.Forms;
 using System.ServiceProcess;
 using MySql.Data.MySqlClient;
+using MSMCommon.Model;
 
 
     public partial class DatabaseOperationClass

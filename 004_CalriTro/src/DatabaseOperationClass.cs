@@ -3,12 +3,13 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using MySql.Data.MySqlClient;
+using MSMCommon.Model;
 
 /// <summary>
 /// 데이터베이스 서버(MySQL 5.0 이상)를 설치하고 IxveLiaer 4 Database 및 테이블들을 
 /// 생성하는 클래스
 /// </summary>
-public class DatabaseOperationClass
+public partial class DatabaseOperationClass
 {
     /// <summary>
     /// MySQL Database 연결을 하기 위해서

@@ -6,6 +6,7 @@ using System.Net;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
+using TORRINOR_Encryption;
 
 public class License : TORRINOREncryptionClass
 {

@@ -19,6 +19,7 @@ using System.Linq;
 using System.Data.SqlTypes;
 using System.Runtime.CompilerServices;
 using System.Windows;
+using MSMCommon.Model;
 
 namespace CalriTro
 {

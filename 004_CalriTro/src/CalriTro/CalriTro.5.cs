@@ -15,6 +15,7 @@ using System.Security;
 using System.Management;
 using System.IO;
 using System.ComponentModel;
+using MSMCommon.Model;
 
 
 namespace CalriTro

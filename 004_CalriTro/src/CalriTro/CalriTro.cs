@@ -5,6 +5,7 @@ using MySql.Data.MySqlClient;
 using System.Management;
 using System.ServiceProcess;
 using System.Linq;
+using MSMCommon.Model;
 namespace CalriTro
 {
     public partial class CalriTro : ServiceBase

@@ -9,8 +9,6 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 
-namespace CalriTroParam
-{
     public partial class DatabaseOperationClass
     {
 
@@ -1092,4 +1090,4 @@ namespace CalriTroParam
             return query_row;
         }
     }
-}
+

@@ -4,8 +4,6 @@ using System.Linq;
 using System.Text;
 using MySql.Data.MySqlClient;
 
-namespace MSM_Service
-{
     public partial class DatabaseOperationClass
     {
         #region 查询 M8_x_Table_Data 表数据
@@ -398,4 +396,4 @@ namespace MSM_Service
         #endregion
         #endregion
     }
-}
+

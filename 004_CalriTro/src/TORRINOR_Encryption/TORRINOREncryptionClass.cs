@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using System.Net;
 using System.IO;
+using CalriTro.DBOperation;
 
 namespace TORRINOR_Encryption
 {

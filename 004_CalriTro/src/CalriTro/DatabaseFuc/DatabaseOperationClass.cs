@@ -1,11 +1,8 @@
-using TELSAREX.Device.FPx;
 using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace CalriTro.DatabaseFuc
-{
     public partial class DatabaseOperationClass
     {
         //數據查詢
@@ -490,4 +487,4 @@ namespace CalriTro.DatabaseFuc
             return ret;
         }
     }
-}
+

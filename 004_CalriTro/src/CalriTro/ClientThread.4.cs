@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+
+namespace CalriTro
+{
+    internal partial class ClientThread
+    {
+        // One column of a history report: Para holds the rows of one block, Info the module
+        // header rows and Ver the M8 version row.
+        struct Ixvelia { public string[] Para; }
+        struct FP { public string[] Para; }
+        struct M8 { public string[] Para; public string[] Info; public string Ver; }
+        struct SD { public string[] Para; public string[] Info; }
+
+        public TcpClient client;
+        public string strNLstatus = "";
+        private int gIPCheckTimeCnt = 0;
+        private string gIPold = "";
+        private string gRemoteIPold = "";
+        private string gDisableHTTPold = "";
+
+        public ClientThread(TcpClient pclient)
+        {
+            client = pclient;
+        }
+
+        private bool IsMACHexadecimal(string lMAC)
+        {
+            bool tRtn = false;
+            string[] lmacstr = lMAC.Split(':');
+            if (lmacstr.Length == 6)
+            {
+                for (int j = 0; j < 6; j++)
+                {
+                    tRtn = lmacstr[j].Length == 2;
+                    foreach (char ch in lmacstr[j])
+                    {
+                        if (!((ch >= '0' && ch <= '9') || (ch >= 'A' && ch <= 'F')))
+                            tRtn = false;
+                    }
+                    if (!tRtn)
+                        break;
+                }
+            }
+            return tRtn;
+        }
+
+        // True when the device's own web page answers at this address.
+        private bool IsWebHttpConnect(string strURL)
+        {
+            try
+            {
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(strURL);
+                request.Timeout = 3000;
+                request.KeepAlive = false;
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    return true;
+                }
+            }
+            catch (WebException ex)
+            {
+                return ex.Response != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Reads an NPR (device types 1, 3, 6, 7, 8) history upload into the POE table. The report
+        /// has the layout of the NL report: a "Device name" row whose columns 2 on are the
+        /// timestamps, then one row per field whose column 1 names a POE_Class field ("Status",
+        /// "TotalPower", or "ChannelVoltage-3" for an element of a per-channel array) and whose
+        /// columns 2 on hold the value at each timestamp.
+        /// </summary>
+        public void Read_NPR_HistoyRAM_ForSQL(Object pj)
+        {
+            HistoryStructType s = (HistoryStructType)pj;
+            string strMAC = "";
+            try
+            {
+                List<string[]> rows = new List<string[]>();
+                DateTime[] times = ReadHistoryReport(s, ref strMAC, rows);
+                if (times == null)
+                    return;
+                DatabaseOperationClass dataBaseStub = new DatabaseOperationClass();
+                if (dataBaseStub.connectionDatabase(CalriTro.gMySQLServerName, CalriTro.gMySQLUserName, CalriTro.gMySQLPassword))
+                {
+                    if (dataBaseStub.isPOE_Table() != 0)
+                        dataBaseStub.createPOE_Table();
+                    for (int j = 0; j < times.Length; j++)
+                    {
+                        POE_Class poe = new POE_Class();
+                        poe.MAC_Address = strMAC;
+                        poe.DateTime = times[j];
+                        foreach (string[] row in rows)
+                            SetHistoryField(poe, row[1], row.Length > j + 2 ? row[j + 2] : "");
+                        // A timestamp already stored for this MAC is refused by the table's key.
+                        dataBaseStub.addPOE_TablexData(poe);
+                    }
+                }
+                dataBaseStub.closeDatabase();
+            }
+            catch (Exception myException_)
+            {
+                CalriTro.warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + strMAC + " " + myException_.Message + " Ex29; }\r\n";
+            }
+        }
+
+        /// <summary>
+        /// Reads a PDU (device type 9) history upload into the PDU table; the layout is the NPR
+        /// one, with PDU_Class field names ("AC-0", "Humidity", "ChannelPower-2").
+        /// </summary>
+        public void Read_PDU_HistoyRAM_ForSQL(Object pj)
+        {
+            HistoryStructType s = (HistoryStructType)pj;
+            string strMAC = "";
+            try
+            {
+                List<string[]> rows = new List<string[]>();
+                DateTime[] times = ReadHistoryReport(s, ref strMAC, rows);
+                if (times == null)
+                    return;
+                DatabaseOperationClass dataBaseStub = new DatabaseOperationClass();
+                if (dataBaseStub.connectionDatabase(CalriTro.gMySQLServerName, CalriTro.gMySQLUserName, CalriTro.gMySQLPassword))
+                {
+                    if (dataBaseStub.isPDU_Table() != 0)
+                        dataBaseStub.createPDU_Table();
+                    for (int j = 0; j < times.Length; j++)
+                    {
+                        PDU_Class pdu = new PDU_Class();
+                        pdu.MAC_Address = strMAC;
+                        pdu.DateTime = times[j];
+                        foreach (string[] row in rows)
+                            SetHistoryField(pdu, row[1], row.Length > j + 2 ? row[j + 2] : "");
+                        dataBaseStub.addPDU_TablexData(pdu);
+                    }
+                }
+                dataBaseStub.closeDatabase();
+            }
+            catch (Exception myException_)
+            {
+                CalriTro.warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + strMAC + " " + myException_.Message + " Ex29; }\r\n";
+            }
+        }
+
+        // Splits a report into its timestamps and its field rows (at least two columns); null
+        // when the header's MAC fails the hexadecimal check.
+        private DateTime[] ReadHistoryReport(HistoryStructType s, ref string strMAC, List<string[]> rows)
+        {
+            string[] strNLstatusA = s.strNLstatus.Split(',');
+            if (strNLstatusA.Length >= 5)
+                strMAC = strNLstatusA[2].TrimEnd('\n').Trim().ToUpper();
+            if (!IsMACHexadecimal(strMAC))
+            {
+                CalriTro.warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ Counld not get mac address from uncompletely mac data  }\r\n";
+                return null;
+            }
+            System.Globalization.CultureInfo provider = System.Globalization.CultureInfo.CreateSpecificCulture("en-US");
+            List<DateTime> times = new List<DateTime>();
+            String strLine;
+            while ((strLine = ReadLine(ref s.historyData)) != null)
+            {
+                string[] cells = strLine.Split(',');
+                if (cells[0].Contains("Device name"))
+                {
+                    for (int i = 2; i < cells.Length && cells[i].Trim().Length > 0; i++)
+                        times.Add(DateTime.ParseExact(cells[i].Trim(), "ddd MMM d yyyy HH:mm:ss", provider));
+                }
+                else if (cells.Length >= 2 && strLine.Length >= 3)
+                {
+                    rows.Add(cells);
+                }
+            }
+            return times.ToArray();
+        }
+
+        // Sets the field named by a report label: "Name" for a text field, "Name-3" for element 3
+        // of an array field. Unknown labels are ignored.
+        private static void SetHistoryField(object data, string label, string value)
+        {
+            string[] parts = label.Trim().Split('-');
+            System.Reflection.FieldInfo field = data.GetType().GetField(parts[0]);
+            if (field == null)
+                return;
+            if (field.FieldType == typeof(string))
+                field.SetValue(data, value.Trim());
+            else if (field.FieldType == typeof(string[]) && parts.Length > 1)
+                ((string[])field.GetValue(data))[Convert.ToInt32(parts[1])] = value.Trim();
+        }
+    }
+}
