@@ -3,6 +3,5 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 bash setup.sh
-export MONO_IOMAP=all
 dotnet build IxbeNix.sln
 xvfb-run -a dotnet test IxbeNix.sln --no-build
