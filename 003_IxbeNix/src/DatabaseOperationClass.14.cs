@@ -17,7 +17,6 @@ using System.Data;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using static System.Resources.ResXFileRef;
-using Microsoft.Web.Administration;
 using System.Linq.Expressions;
 using System.Web;
 using System.Collections.Concurrent;

@@ -14,7 +14,6 @@ using System.DirectoryServices;
 using System.Net.Sockets;
 using Microsoft.Win32;
 using System.ServiceProcess;
-using Microsoft.Web.Administration;
 using System.IO.Compression;
 using ICSharpCode.SharpZipLib.GZip;
 using ICSharpCode.SharpZipLib.Tar;

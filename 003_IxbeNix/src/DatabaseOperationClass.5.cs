@@ -1,6 +1,7 @@
 using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
+using MSM;
 
 /// <summary>
 /// 数据库操作类

@@ -6,9 +6,8 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 
-using mySqlLib;
-using myFunction;
 using IxbeNix;
+using TORRINOR_Encryption;
 
 public class License : TORRINOREncryptionClass
 {

@@ -5,8 +5,6 @@ using System.Data.SqlClient;
 using MySql.Data.MySqlClient;
 using System.Data;
 
-namespace IISLauncher
-{
     public partial class DatabaseOperationClass
     {
         /// <summary>
@@ -902,4 +900,3 @@ namespace IISLauncher
             return result;
         }
     }
-}

@@ -1,5 +1,3 @@
-namespace IxbeNix
-{
     using System;
     using System.Data;
     using System.Data.Common;
@@ -700,4 +698,3 @@ namespace IxbeNix
             return out_num;
         }
     }
-}

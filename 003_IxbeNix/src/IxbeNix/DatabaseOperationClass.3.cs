@@ -6,8 +6,6 @@ using System.Linq;
 using System.Management;
 using System.Text;
 using MySql.Data.MySqlClient;
-namespace IxbeNix
-{
 	public partial class DatabaseOperationClass
 	{
 		/// <summary>
@@ -795,4 +793,3 @@ namespace IxbeNix
 			return data_count;
 		}
 	}
-}

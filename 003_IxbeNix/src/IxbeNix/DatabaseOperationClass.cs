@@ -2,8 +2,6 @@ using MySql.Data.MySqlClient;
 using System;
 using System.Collections.Generic;
 
-namespace IxbeNix
-{
     /// <summary>
     /// 資料庫操作類別
     /// </summary>
@@ -942,4 +940,3 @@ namespace IxbeNix
             return result;
         }
     }
-}

@@ -12,7 +12,6 @@ using System.Linq;
 
 using System.Web;
 using System.Web.Hosting;
-using Microsoft.Web.Administration;
 using System.DirectoryServices;
 using ICSharpCode.SharpZipLib.Zip;
 using MySql.Data.MySqlClient;

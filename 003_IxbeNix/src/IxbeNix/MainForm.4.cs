@@ -18,8 +18,9 @@ using System.Security.Principal;
 using System.ServiceProcess;
 using System.DirectoryServices;
 using System.DirectoryServices.ActiveDirectory;
-using Microsoft.Web.Administration;
 using System.Security.Cryptography.X509Certificates;
+using IxbeNix.Main.Forms;
+using IxbeNix.Main.Classes;
 
 namespace IxbeNix
 {

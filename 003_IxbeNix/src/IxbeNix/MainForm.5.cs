@@ -13,10 +13,11 @@ using System.Net.Security;
 using System.Security.Authentication;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Microsoft.Web.Administration;
 using System.ServiceProcess;
 
 using System.Configuration;
+using IxbeNix.Main.Forms;
+using MSM;
 
 
 namespace IxbeNix

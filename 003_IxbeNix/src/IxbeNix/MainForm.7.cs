@@ -20,7 +20,8 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.Linq.Expressions;
 using System.Drawing;
 using System.Security.AccessControl;
-using Microsoft.Web.Administration;
+using IxbeNix.Main.Forms;
+using MSM;
 
 
 namespace IxbeNix

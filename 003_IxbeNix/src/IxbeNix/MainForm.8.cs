@@ -19,6 +19,8 @@ using Novell.Directory.Ldap;
 
 using MySql.Data.MySqlClient;
 using MySql.Data.MySqlClient.Authentication;
+using IxbeNix.Main.Forms;
+using MSM;
 
 namespace IxbeNix
 {

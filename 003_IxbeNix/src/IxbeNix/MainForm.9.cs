@@ -1,4 +1,3 @@
-using IxbeNix.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,7 +12,6 @@ using System.ServiceProcess;
 using System.Threading;
 using System.Windows.Forms;
 using IxbeNix;
-using Microsoft.Web.Administration;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Collections.Concurrent;

@@ -7,9 +7,9 @@ using System.Web;
 using System.ServiceProcess;
 using System.Security.Cryptography;
 using System.Dynamic;
-using Microsoft.Web.Administration;
 using Novell.Directory.Ldap;
 using MySql.Data.MySqlClient;
+using MSM;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
 

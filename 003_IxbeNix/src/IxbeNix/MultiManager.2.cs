@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
+using IxbeNix.Main.Forms;
 
 
 namespace IxbeNix

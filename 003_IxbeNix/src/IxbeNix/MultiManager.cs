@@ -53,10 +53,6 @@ namespace IxbeNix
         /// Last group ID used for display. The value -1 forces the next check to refresh.
         /// </summary>
         private int gDisplayID;
-        /// <summary>
-        /// This field is static, so the selected name is shared by every instance of this form.
-        /// </summary>
-        public static String gMultiUserName;
 
         /// <summary>
         /// Reconfigures the login box for the chosen account source, matched by a digit in the item

@@ -8,12 +8,9 @@ using MySql.Data.MySqlClient;
 
 using System.Web;
 
-using MSM_DLL;
 
 
 
-namespace MSM_TCP
-{
     public partial class DatabaseOperationClass
     {
         /// <summary>
@@ -538,4 +535,3 @@ namespace MSM_TCP
         }
 
     }
-}
