@@ -60,8 +60,6 @@ namespace IxbeNix
                 add(db.isPOE_Table, db.createPOE_Table);
                 add(db.isPDU_Table, db.createPDU_Table);
                 add(db.isGroupManageTable, db.createGroupManageTable);
-                add(db.isMultiUserConfigureTable, db.createMultiUserConfigureTable);
-                add(db.isMultiUserHomeTable, db.createMultiUserHomeTable);
                 add(db.isMultiUserUpgradeTable, db.createMultiUserUpgradeTable);
                 add(db.isAlertEnableTable, db.createAlertEnableTable);
                 add(db.isControlCenterInformationTable, db.createControlCenterInformationTable);
