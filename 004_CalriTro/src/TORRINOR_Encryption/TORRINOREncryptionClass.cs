@@ -443,7 +443,7 @@ namespace TORRINOR_Encryption
                 var data1 = "";
                 var data2 = "";
                 data1 = pdata;
-                var data3 = data1.Remove(0, 7);
+                var data3 = data1.Remove(0, 12);
                 byte[] bytes = new byte[data3.Length / 2];
                 for (int i = 0; i < data3.Length; i += 2)
                 {
@@ -540,7 +540,7 @@ namespace TORRINOR_Encryption
                 var data1 = "";
                 var data2 = "";
                 data1 = pdata;
-                var data3 = data1.Remove(0, 7);
+                var data3 = data1.Remove(0, 12);
                 byte[] bytes = new byte[data3.Length / 2];
                 for (int i = 0; i < data3.Length; i += 2)
                 {

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using IxbeNix;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace IxbeNix.Tests
+{
+    /// <summary>
+    /// Starts the manager once, as Program.Main does (a MainForm shown on one UI thread), in a fresh
+    /// working folder, after removing the rows and table that its first start seeds.
+    /// </summary>
+    public class Manager : IDisposable
+    {
+        public const string ConnectionString = "server=127.0.0.1;user id=root;password=;database=nl4_database";
+        private static readonly BlockingCollection<Action> gQueue = new BlockingCollection<Action>();
+        public MainForm Form;
+        public string Folder;
+        public bool VisibleAfterStart;
+
+        static Manager()
+        {
+            // Mono's WinForms binds each window to the thread that made it: every form call runs here.
+            Thread ui = new Thread(() => { foreach (Action a in gQueue.GetConsumingEnumerable()) a(); });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+        }
+
+        public Manager()
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "IxbeNixTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Environment.CurrentDirectory = Folder;
+            Execute("create database if not exists nl4_database", "server=127.0.0.1;user id=root;password=");
+            Execute("drop table if exists multi_user_home_table");
+            Execute("drop table if exists multi_client_table");
+            Ui(() =>
+            {
+                Form = new MainForm();
+                Form.Show();
+                Application.DoEvents();
+                VisibleAfterStart = Form.Visible;
+            });
+        }
+
+        public static void Ui(Action action)
+        {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                gQueue.Add(() =>
+                {
+                    try { action(); } catch (Exception e) { error = e; }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            if (error != null) throw new Exception(error.Message, error);
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            MethodInfo m = type.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            return m.Invoke(target is Type ? null : target, args);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            Type type = target as Type ?? target.GetType();
+            return (T)type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(target is Type ? null : target);
+        }
+
+        public static int Execute(string sql, string connection = ConnectionString)
+        {
+            using (MySqlConnection c = new MySqlConnection(connection))
+            {
+                c.Open();
+                return new MySqlCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
+        public static object Scalar(string sql)
+        {
+            using (MySqlConnection c = new MySqlConnection(ConnectionString))
+            {
+                c.Open();
+                return new MySqlCommand(sql, c).ExecuteScalar();
+            }
+        }
+
+        public void Dispose()
+        {
+            Ui(() => { Form.Close(); Form.Dispose(); });
+        }
+    }
+
+    [CollectionDefinition("Manager")]
+    public class ManagerCollection : ICollectionFixture<Manager>
+    {
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Windows.Forms;
+using IxbeNix.Main.Forms;
+using Xunit;
+
+namespace IxbeNix.Tests
+{
+    [Collection("Manager")]
+    public class StartTests
+    {
+        private readonly Manager gManager;
+
+        public StartTests(Manager manager)
+        {
+            gManager = manager;
+        }
+
+        [Fact]
+        public void Start_ShowsMainWindowWithDatabaseCreatedAndAdminSeeded()
+        {
+            Assert.True(gManager.VisibleAfterStart);
+            Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from information_schema.schemata where schema_name = 'nl4_database'")));
+            Assert.Equal(9999, Convert.ToInt32(Manager.Scalar("select select_type from multi_client_table where user_name = 'admin'")));
+            Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from multi_user_home_table where user_name = 'admin'")));
+            Assert.True(MainForm.Check_X509Certificate());
+        }
+
+        [Fact]
+        public void CheckSQLTable_AddsAMissingFieldAndThenReportsTheTablesWhole()
+        {
+            Manager.Execute("alter table fp24_table drop column " + "battery_install_time");
+            Assert.False((bool)Manager.Call(gManager.Form, "Check_SQLTable"));
+            Assert.True((bool)Manager.Call(gManager.Form, "Check_SQLTable"));
+            Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from information_schema.columns where table_schema = 'nl4_database' and table_name = 'fp24_table' and column_name = 'battery_install_time'")));
+        }
+
+        [Fact]
+        public void MySQLConfigure_SaveIsReadBackByTheStartCheck()
+        {
+            try
+            {
+                Manager.Ui(() =>
+                {
+                    MySQLConfigure form = new MySQLConfigure();
+                    Manager.Field<TextBox>(form, "textBoxPassword").Text = "wrong";
+                    Manager.Call(form, "buttonSave_Click", null, EventArgs.Empty);
+                    Assert.Equal(DialogResult.OK, form.DialogResult);
+                    MainForm.Save_MySQLConfigure();
+                    MainForm.gMySQLPassword = "";
+                    Assert.False((bool)Manager.Call(gManager.Form, "Check_MySQLPassword"));
+                    Assert.Equal("wrong", MainForm.gMySQLPassword);
+
+                    form = new MySQLConfigure();
+                    Manager.Field<TextBox>(form, "textBoxPassword").Text = "";
+                    Manager.Call(form, "buttonSave_Click", null, EventArgs.Empty);
+                    MainForm.Save_MySQLConfigure();
+                    Assert.True((bool)Manager.Call(gManager.Form, "Check_MySQLPassword"));
+                });
+            }
+            finally
+            {
+                MainForm.gMySQLServerName = "localhost";
+                MainForm.gMySQLPassword = "";
+                MainForm.Save_MySQLConfigure();
+            }
+        }
+    }
+}
