@@ -19,19 +19,19 @@ public class DESEnCret
         try
         {
             int i = 0;
-            byte[] keyPart1 = { 0x00, 0x00, 0x00 };
-            byte[] keyPart2 = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] keyPart3 = { 0x00, 0x00, 0x00 };
-            byte[] keyPart4 = { 0x00, 0x00, 0x00, 0x00, 0x00 };
-            byte[] keyPart5 = { 0x00, 0x00, 0x00, 0x00, 0x00 };
-            byte[] keyPart6 = { 0x00, 0x00, 0x00, 0x00, 0x00 };
-            byte[] keyPart7 = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-            byte[] keyPart8 = { 0x00, 0x00, 0x00, 0x00, 0x00 };
-            byte[] keyPart9 = { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-            byte[] IV0 = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] IV1 = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] IV2 = { 0x00, 0x00, 0x00, 0x00 };
-            byte[] IV3 = { 0x00, 0x00, 0x00, 0x00 };
+            byte[] keyPart1 = { 0x01, 0x02, 0x03 };
+            byte[] keyPart2 = { 0x04, 0x05, 0x06, 0x07 };
+            byte[] keyPart3 = { 0x08, 0x09, 0x0A };
+            byte[] keyPart4 = { 0x0B, 0x0C, 0x0D, 0x0E, 0x0F };
+            byte[] keyPart5 = { 0x10, 0x11, 0x12, 0x13, 0x14 };
+            byte[] keyPart6 = { 0x15, 0x16, 0x17, 0x18, 0x19 };
+            byte[] keyPart7 = { 0x1A, 0x1B, 0x1C, 0x1D, 0x1E, 0x1F };
+            byte[] keyPart8 = { 0x20, 0x21, 0x22, 0x23, 0x24 };
+            byte[] keyPart9 = { 0x25, 0x26, 0x27, 0x28, 0x29, 0x2A };
+            byte[] IV0 = { 0x31, 0x32, 0x33, 0x34 };
+            byte[] IV1 = { 0x35, 0x36, 0x37, 0x38 };
+            byte[] IV2 = { 0x39, 0x3A, 0x3B, 0x3C };
+            byte[] IV3 = { 0x3D, 0x3E, 0x3F, 0x40 };
 
             this.gKey = new byte[24];
             this.gIV = new byte[8];
@@ -150,11 +150,11 @@ public class DESEnCret
         string retStr = "";
         try
         {
-            if (text.Length < 3)
+            if (text.Length < 8)
             {
                 return retStr;
             }
-            string tag = text.Substring(0, 3);
+            string tag = text.Substring(0, 8);
             if (!tag.Equals("Torrinor"))
             {
                 byte[] by = System.Text.Encoding.Default.GetBytes(text);
@@ -163,7 +163,7 @@ public class DESEnCret
             }
             else
             {
-                string _hexStr = text.Remove(0, 3);
+                string _hexStr = text.Remove(0, 8);
                 byte[] by = new byte[_hexStr.Length / 2];
                 for (int i = 0; i < _hexStr.Length; i += 2)
                 {

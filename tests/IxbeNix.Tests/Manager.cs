@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -63,6 +65,34 @@ namespace IxbeNix.Tests
                 done.Wait();
             }
             if (error != null) throw new Exception(error.Message, error);
+        }
+
+        /// <summary>
+        /// Runs a handler on the UI thread and answers every message box it shows with its default
+        /// button; returns the texts of those boxes.
+        /// </summary>
+        public static List<string> Answering(Action handler)
+        {
+            List<string> texts = new List<string>();
+            Ui(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    {
+                        FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        if (text != null)
+                        {
+                            texts.Add((string)text.GetValue(f));
+                            f.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                try { handler(); } finally { timer.Stop(); timer.Dispose(); }
+            });
+            return texts;
         }
 
         public static object Call(object target, string name, params object[] args)

@@ -42,12 +42,15 @@ namespace IxbeNix.Tests
                 Manager.Ui(() =>
                 {
                     MySQLConfigure form = new MySQLConfigure();
+                    Manager.Field<TextBox>(form, "textBoxServerName").Text = "127.0.0.1";
                     Manager.Field<TextBox>(form, "textBoxPassword").Text = "wrong";
                     Manager.Call(form, "buttonSave_Click", null, EventArgs.Empty);
                     Assert.Equal(DialogResult.OK, form.DialogResult);
                     MainForm.Save_MySQLConfigure();
+                    MainForm.gMySQLServerName = "localhost";
                     MainForm.gMySQLPassword = "";
                     Assert.False((bool)Manager.Call(gManager.Form, "Check_MySQLPassword"));
+                    Assert.Equal("127.0.0.1", MainForm.gMySQLServerName);
                     Assert.Equal("wrong", MainForm.gMySQLPassword);
 
                     form = new MySQLConfigure();

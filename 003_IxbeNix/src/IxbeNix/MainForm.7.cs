@@ -829,10 +829,8 @@ namespace IxbeNix
                     // failure branch.
                     SmtpClient smtpServer = new SmtpClient(gEmailSql.SenderSMTP_Server, Convert.ToInt32(gEmailSql.SMTP_Port));
                     mail.IsBodyHtml = false;
-                    // SmtpClient replaces Credentials when UseDefaultCredentials is set to true.
-                    // The explicit sender credential must therefore be assigned after this line,
-                    // or it would be overwritten.
-                    smtpServer.UseDefaultCredentials = true;
+                    // Only the explicit sender credential below is used (Mono's SmtpClient refuses
+                    // UseDefaultCredentials = true).
 
                     string TORRINOR_Key2 = gLicense.Get_SQL_TORRINORKey();
                     if (TORRINOR_Key2.Length <= 0)
