@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using IxbeNix;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace IxbeNix.Tests
+{
+    /// <summary>
+    /// Starts the manager once, as Program.Main does (a MainForm shown on one UI thread), in a fresh
+    /// working folder, after removing the rows and table that its first start seeds.
+    /// </summary>
+    public class Manager : IDisposable
+    {
+        public const string ConnectionString = "server=127.0.0.1;user id=root;password=;database=nl4_database";
+        private static readonly BlockingCollection<Action> gQueue = new BlockingCollection<Action>();
+        public MainForm Form;
+        public string Folder;
+        public bool VisibleAfterStart;
+
+        static Manager()
+        {
+            // Mono's WinForms binds each window to the thread that made it: every form call runs here.
+            Thread ui = new Thread(() => { foreach (Action a in gQueue.GetConsumingEnumerable()) a(); });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+        }
+
+        public Manager()
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "IxbeNixTests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            Environment.CurrentDirectory = Folder;
+            Execute("create database if not exists nl4_database", "server=127.0.0.1;user id=root;password=");
+            Execute("drop table if exists multi_user_home_table");
+            Execute("drop table if exists multi_client_table");
+            Ui(() =>
+            {
+                Form = new MainForm();
+                Form.Show();
+                Application.DoEvents();
+                VisibleAfterStart = Form.Visible;
+            });
+        }
+
+        public static void Ui(Action action)
+        {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                gQueue.Add(() =>
+                {
+                    try { action(); } catch (Exception e) { error = e; }
+                    done.Set();
+                });
+                done.Wait();
+            }
+            if (error != null) throw new Exception(error.Message, error);
+        }
+
+        /// <summary>
+        /// Runs a handler on the UI thread and answers every message box it shows with its default
+        /// button; returns the texts of those boxes.
+        /// </summary>
+        public static List<string> Answering(Action handler)
+        {
+            List<string> texts = new List<string>();
+            Ui(() =>
+            {
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    {
+                        FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        if (text != null)
+                        {
+                            texts.Add((string)text.GetValue(f));
+                            f.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                try { handler(); } finally { timer.Stop(); timer.Dispose(); }
+            });
+            return texts;
+        }
+
+        public static object Call(object target, string name, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            MethodInfo m = type.GetMethod(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            return m.Invoke(target is Type ? null : target, args);
+        }
+
+        public static T Field<T>(object target, string name)
+        {
+            Type type = target as Type ?? target.GetType();
+            return (T)type.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(target is Type ? null : target);
+        }
+
+        public static int Execute(string sql, string connection = ConnectionString)
+        {
+            using (MySqlConnection c = new MySqlConnection(connection))
+            {
+                c.Open();
+                return new MySqlCommand(sql, c).ExecuteNonQuery();
+            }
+        }
+
+        public static object Scalar(string sql)
+        {
+            using (MySqlConnection c = new MySqlConnection(ConnectionString))
+            {
+                c.Open();
+                return new MySqlCommand(sql, c).ExecuteScalar();
+            }
+        }
+
+        public void Dispose()
+        {
+            Ui(() => { Form.Close(); Form.Dispose(); });
+        }
+    }
+
+    [CollectionDefinition("Manager")]
+    public class ManagerCollection : ICollectionFixture<Manager>
+    {
+    }
+}
