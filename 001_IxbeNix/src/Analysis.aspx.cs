@@ -5,18 +5,13 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using WebToken;
 using System.Security.Principal;
 using System.Data.SqlClient;
 using System.IO;
 
-using System.Web.UI.DataVisualization.Charting;
 
 using FarPoint.Web.Spread;
 using FarPoint.Web.Spread.Model;
-using FarPoint.Web.Spread.Charting;
-using FarPoint.Export.Pdf;
-using myFx;
 using System.Web.Profile;
 
 public partial class Analysis : System.Web.UI.Page

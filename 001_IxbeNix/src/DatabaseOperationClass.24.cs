@@ -8,15 +8,6 @@ using System.Windows.Forms;
 //資料庫操作類別
 public partial class DatabaseOperationClass
 {
-    //轉換為SQL參數文字
-    private static string toSqlText(object value)
-    {
-        // A null value becomes an empty string, so inserts built with this helper store '' and
-        // never SQL NULL. That is what lets the PDU readers below call GetString on most columns
-        // without a null check.
-        return (value == null) ? "" : value.ToString();
-    }
-
     //查詢設備事件限制範圍資料
     public int queryDeviceEvent(string mac, ref List<DeviceEventClass> struct_class_list, DateTime start_time, DateTime end_time)
     {

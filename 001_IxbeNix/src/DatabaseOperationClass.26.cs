@@ -875,8 +875,4 @@ public partial class DatabaseOperationClass
         return ret;
     }
 
-    private static string toSqlText(object value)
-    {
-        return value == null ? "" : value.ToString();
-    }
 }

@@ -6,7 +6,6 @@ using MySql.Data.MySqlClient;
 using System.Data;
 using System.Data.OleDb;
 
-using NetworkDropDown;
 
 
 using System.Collections.Generic;

@@ -11,8 +11,6 @@ using System.Collections.Generic;
 using FarPoint.Excel;
 using FarPoint.Web.Chart;
 using FarPoint.Web.Spread;
-using MiscClass;
-using NLxDataStructure;
 
 public partial class DeviceInfo : System.Web.UI.Page
 {

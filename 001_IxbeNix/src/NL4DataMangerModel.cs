@@ -56,7 +56,7 @@ public class DESEnCret
         try
         {
             if(text.Length <3) return str;
-            string st = text.Substring(0, 3);
+            string st = text.Substring(0, 8);
             if (!st.Equals("Torrinor"))
             {
                 byte[] buffer = System.Text.Encoding.Default.GetBytes(text);
@@ -65,7 +65,7 @@ public class DESEnCret
             }
             else
             {
-                string newText = text.Remove(0, 3);
+                string newText = text.Remove(0, 8);
                 byte[] buffer = new byte[newText.Length / 2];
                 for (int i = 0; i < newText.Length; i += 2)
                     buffer[i / 2] = System.Convert.ToByte(newText.Substring(i, 2), 16);

@@ -7,7 +7,6 @@ using MySql.Data.MySqlClient;
 using System.Web.UI.WebControls;
 using System.Web;
 using System.Windows.Forms;
-using FarPoint.Web.Spread.Charting;
 using System.Web.Security;
 using Microsoft.Win32;
 using System.DirectoryServices;

@@ -16,7 +16,6 @@ using FarPoint.Web.Chart;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.pdf.draw;
-using iTextSharp.text.pdf.parser;
 
 using iTextSharp.text.html.simpleparser;
 
@@ -135,12 +134,12 @@ public partial class Report : System.Web.UI.Page
 
                 try
                 {
-                    doc.Add(new Chunk("MSM Chart Reports-", FontFactory.GetFont("Arial", 18, new iTextSharp.text.Color(13, 68, 68))));
-                    doc.Add(new Chunk(DateTime.Now.ToString("MM-dd-yyyy"), FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(15, 83, 83))));
+                    doc.Add(new Chunk("MSM Chart Reports-", FontFactory.GetFont("Arial", 18, new iTextSharp.text.BaseColor(13, 68, 68))));
+                    doc.Add(new Chunk(DateTime.Now.ToString("MM-dd-yyyy"), FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(15, 83, 83))));
                     doc.Add(new iTextSharp.text.Paragraph(10f, " "));
-                    doc.Add(new Chunk("SITE_ID:" + nl4_subData.SiteId, FontFactory.GetFont("Arial",17, new iTextSharp.text.Color(13, 68, 68))));
+                    doc.Add(new Chunk("SITE_ID:" + nl4_subData.SiteId, FontFactory.GetFont("Arial",17, new iTextSharp.text.BaseColor(13, 68, 68))));
                     doc.Add(new iTextSharp.text.Paragraph(5f, " "));
-                    LineSeparator line = new LineSeparator(1f, 100f, new iTextSharp.text.Color(8, 105, 131), Element.ALIGN_LEFT, 1);
+                    LineSeparator line = new LineSeparator(1f, 100f, new iTextSharp.text.BaseColor(8, 105, 131), Element.ALIGN_LEFT, 1);
                     doc.Add(new Chunk(line));
                     doc.Add(new iTextSharp.text.Paragraph(10f, " "));
                 }
@@ -160,8 +159,8 @@ public partial class Report : System.Web.UI.Page
                 {
                     Mcu_List.Clear();   //使用前必先Clear，避免累計!!
                     dboc.queryDeviceParameterDatas("mcu_table", "enclosure_temperature", MAC_address, MCU_SubData[startSelectIndex].DateTime, MCU_SubData[endSelectIndex].DateTime, ref Mcu_List); //Query
-                    doc.Add(new Chunk("Internal temperature" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                    doc.Add(new Chunk("Line chart of Internal Temperature over time", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                    doc.Add(new Chunk("Internal temperature" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                    doc.Add(new Chunk("Line chart of Internal Temperature over time", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                     doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                     Create_Bmp(Mcu_List, Mcu_List.Count, "Series1", mcu_nameData.EnclosureTemperatureName); //Chart檔案產製
                     WriteDocument(ref doc, ref newPageCnt);             //產出"Internal temperature"頁面
@@ -170,8 +169,8 @@ public partial class Report : System.Web.UI.Page
                     {
                         Mcu_List.Clear();   //使用前必先Clear，避免累計!!
                         dboc.queryDeviceParameterDatas("mcu_table", "external_temperature", MAC_address, MCU_SubData[startSelectIndex].DateTime, MCU_SubData[endSelectIndex].DateTime, ref Mcu_List); //Query
-                        doc.Add(new Chunk(mcu_nameData.ExternalTemperatureName + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                        doc.Add(new Chunk("Line chart of External Temperature over time", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                        doc.Add(new Chunk(mcu_nameData.ExternalTemperatureName + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                        doc.Add(new Chunk("Line chart of External Temperature over time", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                         doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                         Create_Bmp(Mcu_List, Mcu_List.Count, "Series1", mcu_nameData.ExternalTemperatureName); //Chart檔案產製
                         WriteDocument(ref doc, ref newPageCnt);             //產出"External temperature"頁面
@@ -181,9 +180,9 @@ public partial class Report : System.Web.UI.Page
                         doc.NewPage();
                     Mcu_List.Clear();   //使用前必先Clear，避免累計!!
                     dboc.queryDeviceParameterDatas("mcu_table", "adc1_reading", MAC_address, MCU_SubData[startSelectIndex].DateTime, MCU_SubData[endSelectIndex].DateTime, ref Mcu_List); //Query                
-                    doc.Add(new Chunk("Voltmeter1 Input" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                    doc.Add(new Chunk("Line chart of Voltmeter Input over time scaled from 0 volts to 110% of highest reading\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
-                    doc.Add(new Chunk("Values can be to one decimal point", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                    doc.Add(new Chunk("Voltmeter1 Input" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                    doc.Add(new Chunk("Line chart of Voltmeter Input over time scaled from 0 volts to 110% of highest reading\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
+                    doc.Add(new Chunk("Values can be to one decimal point", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                     doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                     Create_Bmp(Mcu_List, Mcu_List.Count, "Series1", mcu_nameData.ADC1Name); //Chart檔案產製
                     WriteDocument(ref doc, ref newPageCnt);             //產出"Voltmeter Input Fault"頁面
@@ -195,9 +194,9 @@ public partial class Report : System.Web.UI.Page
                     {
                         Mcu_List.Clear();   //使用前必先Clear，避免累計!!
                         dboc.queryDeviceParameterDatas("mcu_table", "adc2_reading", MAC_address, MCU_SubData[startSelectIndex].DateTime, MCU_SubData[endSelectIndex].DateTime, ref Mcu_List); //Query                
-                        doc.Add(new Chunk("Voltmeter2 Input" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                        doc.Add(new Chunk("Line chart of Voltmeter Input over time scaled from 0 volts to 110% of highest reading\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
-                        doc.Add(new Chunk("Values can be to one decimal point", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                        doc.Add(new Chunk("Voltmeter2 Input" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                        doc.Add(new Chunk("Line chart of Voltmeter Input over time scaled from 0 volts to 110% of highest reading\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
+                        doc.Add(new Chunk("Values can be to one decimal point", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                         doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                         Create_Bmp(Mcu_List, Mcu_List.Count, "Series1", mcu_nameData.ADC2Name); //Chart檔案產製
                         WriteDocument(ref doc, ref newPageCnt);             //產出"Voltmeter Input Fault"頁面                            
@@ -231,9 +230,9 @@ public partial class Report : System.Web.UI.Page
                                 
                             ACFT_List.Clear();
                             dboc.queryDeviceParameterDatas(fileContent, "output_voltage", MAC_address, MCU_SubData[startSelectIndex].DateTime, MCU_SubData[endSelectIndex].DateTime, ref ACFT_List); //Query
-                            doc.Add(new Chunk("FP" + fpCnt + " Output Voltage" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                            doc.Add(new Chunk("Line chart of voltage over time scaled from 0 volts to 110% of highest reading\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
-                            doc.Add(new Chunk("Values can be to one decimal point", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                            doc.Add(new Chunk("FP" + fpCnt + " Output Voltage" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                            doc.Add(new Chunk("Line chart of voltage over time scaled from 0 volts to 110% of highest reading\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
+                            doc.Add(new Chunk("Values can be to one decimal point", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                             doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                             Create_Bmp(ACFT_List, ACFT_List.Count, "Series1", "FP" + fpCnt + " Output Voltage"); //Chart檔案產製!!
                             WriteDocument(ref doc, ref newPageCnt);             //產出"Output Voltage"頁面
@@ -246,17 +245,17 @@ public partial class Report : System.Web.UI.Page
                         
                             if(newPageCnt %2 ==0)
                                 doc.NewPage();
-                            doc.Add(new Chunk("FP" + fpCnt + " Fault Occurrence" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                            doc.Add(new Chunk("Line chart of AC and System Faults over time, fault = value of 1, normal = value of 0", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                            doc.Add(new Chunk("FP" + fpCnt + " Fault Occurrence" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                            doc.Add(new Chunk("Line chart of AC and System Faults over time, fault = value of 1, normal = value of 0", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                             doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                             Create_Bmp(Mcu_List, Fp_List, Mcu_List.Count, "AC Fault Status", "System Fault Status", "FP" + fpCnt + " Fault Occurrence"); //Chart檔案產製
                             WriteDocument(ref doc, ref newPageCnt);             //產出"Fault Occurrenc"頁面
                     
                             if(newPageCnt %2 ==0)
                                 doc.NewPage();
-                            doc.Add(new Chunk("Ratio of FP" + fpCnt + " AC Faults to FP" + fpCnt + " System faults" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                            doc.Add(new Chunk("A Pie chart of AC Faults vs Sys Faults showing comparison ratio visually.\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
-                            doc.Add(new Chunk("Taken from most recent FP" + fpCnt + " AC FLT and FP" + fpCnt + " SYS Fault totals", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                            doc.Add(new Chunk("Ratio of FP" + fpCnt + " AC Faults to FP" + fpCnt + " System faults" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                            doc.Add(new Chunk("A Pie chart of AC Faults vs Sys Faults showing comparison ratio visually.\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
+                            doc.Add(new Chunk("Taken from most recent FP" + fpCnt + " AC FLT and FP" + fpCnt + " SYS Fault totals", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                             doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                             Create_PieBmp(Mcu_List, Fp_List, Mcu_List.Count, "AC Fault Ratio", "System Fault Ratio", "FP" + fpCnt+" AC to System Fault Ratio"); //Chart檔案產製
                             WriteDocument(ref doc, ref newPageCnt);             //產出"Fault Ratio"頁面
@@ -265,9 +264,9 @@ public partial class Report : System.Web.UI.Page
                                 doc.NewPage();
                             SYS_List.Clear();
                             dboc.queryDeviceParameterDatas(fileContent, "battery_electric_quantity_state", MAC_address, MCU_SubData[startSelectIndex].DateTime, MCU_SubData[endSelectIndex].DateTime, ref SYS_List); //Query
-                            doc.Add(new Chunk("FP" + fpCnt + " Battery State of Charge" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                            doc.Add(new Chunk("Line chart of Battery SoC over time\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
-                            doc.Add(new Chunk("Shows number of transitions to battery, how long AC was out, and battery performance during outage", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                            doc.Add(new Chunk("FP" + fpCnt + " Battery State of Charge" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                            doc.Add(new Chunk("Line chart of Battery SoC over time\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
+                            doc.Add(new Chunk("Shows number of transitions to battery, how long AC was out, and battery performance during outage", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                             doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                             Create_Bmp(SYS_List, SYS_List.Count, "Series1", "FP" + fpCnt + " Battery State of Charge"); //Chart檔案產製
                             WriteDocument(ref doc, ref newPageCnt);             //產出"SoC"頁面
@@ -306,17 +305,17 @@ public partial class Report : System.Web.UI.Page
 
                             if(newPageCnt %2 ==0)
                                 doc.NewPage();
-                            doc.Add(new Chunk(fileContent2 + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                            doc.Add(new Chunk("Line chart of Current Sensor values over time scaled to 110% of highest reading", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                            doc.Add(new Chunk(fileContent2 + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                            doc.Add(new Chunk("Line chart of Current Sensor values over time scaled to 110% of highest reading", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                             doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                             Create_Bmp(Mcu_List, Mcu_List.Count, "Series1", fileContent2); //Chart檔案產製
                             WriteDocument(ref doc, ref newPageCnt);             //產出"Battery Current"頁面
 
                             if(newPageCnt %2 ==0)
                                 doc.NewPage();
-                            doc.Add(new Chunk("FP" + fpCnt + " Composite Chart" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.Color(14, 129, 161))));
-                            doc.Add(new Chunk("Line chart of output voltage versus battery state of charge\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
-                            doc.Add(new Chunk("Example of a chart that might want to be saved by user.", FontFactory.GetFont("Arial", 10, iTextSharp.text.Color.BLACK)));
+                            doc.Add(new Chunk("FP" + fpCnt + " Composite Chart" + "\n", FontFactory.GetFont("Arial", 12, new iTextSharp.text.BaseColor(14, 129, 161))));
+                            doc.Add(new Chunk("Line chart of output voltage versus battery state of charge\n", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
+                            doc.Add(new Chunk("Example of a chart that might want to be saved by user.", FontFactory.GetFont("Arial", 10, iTextSharp.text.BaseColor.Black)));
                             doc.Add(new iTextSharp.text.Paragraph(14, " "));//換行
                             Create_Bmp(ACFT_List, SYS_List, SYS_List.Count, "Output Voltage", "Battery SoC", "FP" + fpCnt + " Output Voltage vs FP" + fpCnt + " Battery State of Charge"); //Chart檔案產製
                             WriteDocument(ref doc, ref newPageCnt);             //產出"Composite"頁面

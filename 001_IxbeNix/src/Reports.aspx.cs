@@ -5,8 +5,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using WebToken;
-using HtmlAgilityPack;
 
 using System.Data.SqlClient;
 using System.Net.Http.Headers;
@@ -18,9 +16,6 @@ using iTextSharp.text.html.simpleparser;
 
 using FarPoint.Excel;
 using FarPoint.Web.Spread;
-using FarPoint.Web.Spread.Charting;
-using System.Web.UI.DataVisualization.Charting;
-using myFx;
 using System.Web.Profile;
 
 public partial class Reports : System.Web.UI.Page

@@ -9,6 +9,7 @@ public class VersionStructClass
     public int Version;
     public string NL4Version;
     public string SoftVersion;
+    public int ID;
     public VersionStructClass()
     {
         Version = 0;

@@ -7,12 +7,6 @@ using System.Data;
 using MySql.Data.MySqlClient;
 using System.Security.Cryptography;
 
-// 20190225 使用命名空間
-namespace _miroria
-/// <summary>
-/// 封裝一些對數據庫常用的操作
-/// </summary>
-{ 
     /// <summary>
     /// 封裝一些對數據庫常用的操作
     /// </summary>
@@ -1204,4 +1198,3 @@ namespace _miroria
             return ret;
         }
     }
-}

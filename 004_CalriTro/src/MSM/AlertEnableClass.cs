@@ -6,5 +6,6 @@ namespace MSM
         /// Public mutable field with no validation; new instances start at zero.
         /// </summary>
         public int AlertSbit;
+        public int ID;
     }
 }
