@@ -3,7 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-packages=(mono-complete mariadb-server xvfb)
+packages=(mono-complete mariadb-server xvfb nginx-light mono-fastcgi-server4 curl openssl)
 missing=()
 for p in "${packages[@]}"; do
     dpkg -s "$p" >/dev/null 2>&1 || missing+=("$p")
@@ -13,8 +13,21 @@ if [ ${#missing[@]} -gt 0 ]; then
     DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
 fi
 
+# MariaDB with TLS: the web site (001) connects with SslMode=Required.
+ssl_conf=/etc/mysql/mariadb.conf.d/90-ixbenix-ssl.cnf
+if [ ! -f "$ssl_conf" ]; then
+    mkdir -p /etc/mysql/ssl
+    openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=localhost" \
+        -keyout /etc/mysql/ssl/server-key.pem -out /etc/mysql/ssl/server-cert.pem 2>/dev/null
+    chown -R mysql:mysql /etc/mysql/ssl
+    printf '[mariadbd]\nssl_cert=/etc/mysql/ssl/server-cert.pem\nssl_key=/etc/mysql/ssl/server-key.pem\n' > "$ssl_conf"
+fi
+
 # MariaDB: the programs log in as root with an empty password over TCP (the manager's defaults).
 if ! mysqladmin --protocol=socket -uroot status >/dev/null 2>&1; then
     service mariadb start
 fi
 mysql --protocol=socket -uroot -e "ALTER USER 'root'@'localhost' IDENTIFIED VIA mysql_native_password USING PASSWORD('') OR unix_socket;"
+if [ "$(mysql --protocol=socket -uroot -N -e 'select @@have_ssl')" != "YES" ]; then
+    service mariadb restart
+fi

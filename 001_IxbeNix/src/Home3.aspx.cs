@@ -2634,7 +2634,7 @@ public partial class Home3 : System.Web.UI.Page
         Response.Cookies[key].Value = val;
         Response.Cookies[key].Expires = DateTime.Now.AddDays(15);
         Response.Cookies[key].HttpOnly = true;
-        Response.Cookies[key].SameSite = System.Web.SameSiteMode.Strict;
+        Response.Cookies[key].Path = "/; SameSite=Strict";
         Response.Cookies[key].Secure = true;
     }
     static DES_Encrypt_Decrypt desEnDec = new DES_Encrypt_Decrypt();

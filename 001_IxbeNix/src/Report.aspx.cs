@@ -849,7 +849,7 @@ public partial class Report : System.Web.UI.Page
         Response.Cookies[key].Value = val;
         Response.Cookies[key].Expires = DateTime.Now.AddDays(7);
         Response.Cookies[key].HttpOnly = true;
-        Response.Cookies[key].SameSite = SameSiteMode.Strict;
+        Response.Cookies[key].Path = "/; SameSite=Strict";
         Response.Cookies[key].Secure = true;
     }
 }

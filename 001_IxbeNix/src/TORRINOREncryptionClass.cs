@@ -457,7 +457,7 @@ public class TORRINOREncryptionClass
 
             pvalue = pdata;
             // 開始轉碼
-            string pvalue2 = pvalue.Remove(0, 7);
+            string pvalue2 = pvalue.Remove(0, 12);
             byte[] pbytes2 = new byte[pvalue2.Length / 2];
             for (int i = 0; i < pvalue2.Length; i += 2)
                 pbytes2[i / 2] = Convert.ToByte(pvalue2.Substring(i, 2), 16);

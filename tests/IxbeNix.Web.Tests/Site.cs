@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using MySql.Data.MySqlClient;
+using Xunit;
+
+/// <summary>
+/// Serves the site on 127.0.0.1 for the tests: a MariaDB account for it, MSM_IIS.ini written as the manager
+/// writes it, the tables the manager and the service create, users as the manager registers them, and the
+/// site started with 001_IxbeNix/site.sh.
+/// </summary>
+public class SiteFixture : IDisposable
+{
+    public const int Port = 8099;
+    public const string DbUser = "msm_web";
+    public const string DbPassword = "Msm-Web-2026";
+    public static readonly string Root = FindRoot();
+    public static string SiteFolder => Path.Combine(Root, "001_IxbeNix");
+    private readonly bool started;
+
+    public SiteFixture()
+    {
+        Environment.CurrentDirectory = Root;
+        using (var root = new MySqlConnection("server=127.0.0.1;user id=root;password=;SslMode=none"))
+        {
+            root.Open();
+            foreach (string host in new[] { "localhost", "127.0.0.1" })
+                Exec(root, "create user if not exists '" + DbUser + "'@'" + host + "' identified by '" + DbPassword + "';" +
+                    "grant all on nl4_database.* to '" + DbUser + "'@'" + host + "';");
+            Exec(root, "create database if not exists nl4_database");
+        }
+        var license = new TORRINOREncryptionClass();
+        string dataKey = license.Get_Data_TORRINORKey();
+        if (dataKey.Length == 0) dataKey = license.Create_Data_TORRINORKey();
+        string ini = Path.Combine(SiteFolder, "MSM_IIS.ini");
+        File.Create(ini).Dispose();
+        license.gIni.Writue("Setting", "MySQLServerName", license.gDes.DO_DES("127.0.0.1"), ini);
+        license.gIni.Writue("Setting", "MySQLUserName", license.gDes.DO_DES(DbUser), ini);
+        license.gIni.Writue("Setting", "MySQLPassWord", license.Get_Data_TORRINOR_AESEncryot(DbPassword, dataKey), ini);
+
+        var db = Database();
+        if (db.isNL4DataTable() != 0) db.createNL4DataTable();
+        if (db.isEquipmentUpgradeTable() != 0) db.createEquipmentUpgradeTable();
+        if (db.isNL4UserRegisterTable() != 0) db.createNL4UserRegisterTable();
+        if (db.isUserLockTable() != 0) db.createUserLockTable();
+        if (db.isMultiClientTable() != 0) db.createMultiClientTable();
+        if (db.isMultiUserHomeTable() != 0) db.createMultiUserHomeTable();
+        if (db.isMultiUserConfigureTable() != 0) db.createMultiUserConfigureTable();
+        if (db.isMultiUserUpgradeTable() != 0) db.createMultiUserUpgradeTable();
+        if (db.isSessionManagermentTable() != 0) db.createSessionManagermentTable();
+        if (db.isGroupManageTable() != 0) db.createGroupManageTable();
+        db.closeDatabase();
+        AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
+
+        var info = new ProcessStartInfo("bash", "001_IxbeNix/site.sh start") { WorkingDirectory = Root, UseShellExecute = false };
+        info.EnvironmentVariables["SITE_PORT"] = Port.ToString();
+        using (var probe = new Browser())
+            started = probe.Status("Default.aspx") != 200;
+        if (started)
+        {
+            var process = Process.Start(info);
+            process.WaitForExit(180000);
+            Assert.Equal(0, process.ExitCode);
+        }
+    }
+
+    public void Dispose()
+    {
+        if (!started) return;
+        var info = new ProcessStartInfo("bash", "001_IxbeNix/site.sh stop") { WorkingDirectory = Root, UseShellExecute = false };
+        info.EnvironmentVariables["SITE_PORT"] = Port.ToString();
+        Process.Start(info).WaitForExit(30000);
+    }
+
+    public static DatabaseOperationClass Database()
+    {
+        var db = new DatabaseOperationClass();
+        Assert.True(db.connectionDatabase("127.0.0.1", DbUser, DbPassword));
+        return db;
+    }
+
+    public static void Sql(string sql)
+    {
+        using (var connection = new MySqlConnection("server=127.0.0.1;user id=" + DbUser + ";password=" + DbPassword + ";database=nl4_database;SslMode=none"))
+        {
+            connection.Open();
+            Exec(connection, sql);
+        }
+    }
+
+    /// <summary>Registers a user as the manager does: the password AES-encoded with the SQL key, one row in each multi-user table.</summary>
+    public static void AddUser(string name, string password, string right, int selectType, string macs)
+    {
+        var license = new TORRINOREncryptionClass();
+        string sqlKey = license.Get_SQL_TORRINORKey();
+        if (sqlKey.Length == 0) sqlKey = license.Create_SQL_TORRINORKey();
+        Sql("delete from nl4_user_register_table where user_name = '" + name + "'; delete from multi_client_table where user_name = '" + name +
+            "'; delete from multi_user_home_table where user_name = '" + name + "'; delete from user_lock_table where user_name = '" + name + "'");
+        var db = Database();
+        var user = new NL4UserRegisterClass { UserName = name, Authorization = right };
+        user.Password = user.VerifyPassword = license.Get_SQL_TORRINOR_AESEncryot(password, sqlKey);
+        db.addNL4UserRegisterData(user);
+        db.addMultiClientData(new MultiClientClass { UserName = name, SelectType = selectType, Mac_Group1 = macs });
+        db.addMultiUserHome(new MultiUserHomeClass { UserName = name, HomeColum = 3, SortStatus = "site_id", SortFlag = "asc" });
+        db.closeDatabase();
+    }
+
+    /// <summary>Stores a device as the service does: its nl4_table row and its equipment_upgrade_table row.</summary>
+    public static void AddDevice(string mac, string siteId, string group, string connect, int status, byte deviceType = 0)
+    {
+        Sql("delete from nl4_table where mac = '" + mac + "'; delete from equipment_upgrade_table where mac = '" + mac + "'");
+        var db = Database();
+        db.addNL4Data(new NL4StructClass
+        {
+            MAC_Address = mac, WAN_Address = "127.0.0." + mac.Substring(15), IPv4 = "127.0.0." + mac.Substring(15), Port = 80, S_Port = 443,
+            SiteId = siteId, GroupName = group, NL4Verision = "4.1.7", NL4ConnectStatus = connect, Status = status, DeviceType = deviceType,
+            HashKey = "hash" + mac.Substring(15), ConnectTime = DateTime.Now.AddHours(-1), OfflineTime = DateTime.Now.AddMinutes(-5),
+        });
+        db.addEquipmentUpgradeRecording(new EquipmentUpgradeClass { MAC = mac, SupportUpgradeSign = 9, DeviceType = deviceType, GroupName = group });
+        db.closeDatabase();
+    }
+
+    private static void Exec(MySqlConnection connection, string sql)
+    {
+        using (var command = new MySqlCommand(sql, connection))
+            command.ExecuteNonQuery();
+    }
+
+    private static string FindRoot()
+    {
+        var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+        while (!File.Exists(Path.Combine(dir.FullName, "IxbeNix.sln"))) dir = dir.Parent;
+        return dir.FullName;
+    }
+}
+
+[CollectionDefinition("site")]
+public class SiteCollection : ICollectionFixture<SiteFixture> { }
+
+/// <summary>A browser for the served site: keeps its cookies (Secure ones too, as on 127.0.0.1) and does not follow redirects.</summary>
+public class Browser : IDisposable
+{
+    public readonly Dictionary<string, string> Cookies = new Dictionary<string, string>();
+    public string Location;
+
+    public string Get(string path) => Send("GET", path, null, null);
+
+    public int Status(string path)
+    {
+        try { Get(path); return LastStatus; }
+        catch (WebException) { return 0; }
+    }
+
+    public int LastStatus;
+    public byte[] LastBytes;
+    public string LastContentType, LastDisposition;
+
+    /// <summary>Posts a form of the page, with its view state, and the given fields (a field named with "@" is a file: name, type, bytes).</summary>
+    public string Post(string path, string page, Dictionary<string, string> fields, Tuple<string, string, string, byte[]> file = null)
+    {
+        var values = new Dictionary<string, string>();
+        foreach (Match hidden in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+            values[hidden.Groups[1].Value] = WebUtility.HtmlDecode(hidden.Groups[2].Value);
+        foreach (var field in fields) values[field.Key] = field.Value;
+        string boundary = "----site" + DateTime.Now.Ticks;
+        var body = new MemoryStream();
+        void Write(string text) { var b = Encoding.UTF8.GetBytes(text); body.Write(b, 0, b.Length); }
+        foreach (var value in values)
+            Write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + value.Key + "\"\r\n\r\n" + value.Value + "\r\n");
+        if (file != null)
+        {
+            Write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + file.Item1 + "\"; filename=\"" + file.Item2 + "\"\r\nContent-Type: " + file.Item3 + "\r\n\r\n");
+            body.Write(file.Item4, 0, file.Item4.Length);
+            Write("\r\n");
+        }
+        Write("--" + boundary + "--\r\n");
+        return Send("POST", path, "multipart/form-data; boundary=" + boundary, body.ToArray());
+    }
+
+    private string Send(string method, string path, string contentType, byte[] body)
+    {
+        var request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + SiteFixture.Port + "/" + path);
+        request.Method = method;
+        request.AllowAutoRedirect = false;
+        request.Timeout = 120000;
+        if (Cookies.Count > 0)
+            request.Headers["Cookie"] = string.Join("; ", Cookies.Keys.Select(k => k + "=" + Cookies[k]));
+        if (body != null)
+        {
+            request.ContentType = contentType;
+            using (var stream = request.GetRequestStream()) stream.Write(body, 0, body.Length);
+        }
+        HttpWebResponse response;
+        try { response = (HttpWebResponse)request.GetResponse(); }
+        catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+        using (response)
+        {
+            LastStatus = (int)response.StatusCode;
+            Location = response.Headers["Location"];
+            LastContentType = response.ContentType;
+            LastDisposition = response.Headers["Content-Disposition"];
+            string[] setCookies = response.Headers.GetValues("Set-Cookie") ?? new string[0];
+            foreach (string header in setCookies)
+                foreach (Match cookie in Regex.Matches(header, @"(?:^|,\s*)([A-Za-z0-9_.]+)=([^;,]*)(;[^,]*?expires=\w{3}, [^;]*)?"))
+                {
+                    bool expired = cookie.Groups[3].Success && Regex.IsMatch(cookie.Groups[3].Value, "expires=[^;]*19[0-9]{2}|expires=[^;]*200[0-9]");
+                    if (expired || cookie.Groups[2].Value.Length == 0) Cookies.Remove(cookie.Groups[1].Value);
+                    else Cookies[cookie.Groups[1].Value] = cookie.Groups[2].Value;
+                }
+            var buffer = new MemoryStream();
+            response.GetResponseStream().CopyTo(buffer);
+            LastBytes = buffer.ToArray();
+            return Encoding.UTF8.GetString(LastBytes);
+        }
+    }
+
+    /// <summary>Logs in through Default.aspx and returns the page the login sends to.</summary>
+    public string Login(string user, string password)
+    {
+        string page = Get("Default.aspx");
+        return Post("Default.aspx", page, new Dictionary<string, string> { ["username"] = user, ["password"] = password, ["login"] = "Log in" });
+    }
+
+    public void Dispose() { }
+}
