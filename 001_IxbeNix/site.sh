@@ -18,7 +18,9 @@ answers() {
 stop() {
     for name in nginx fastcgi; do
         if [ -f "$run/$name.pid" ]; then
-            kill "$(cat "$run/$name.pid")" 2>/dev/null || true
+            pid=$(cat "$run/$name.pid")
+            kill "$pid" 2>/dev/null || true
+            for _ in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
             rm -f "$run/$name.pid"
         fi
     done

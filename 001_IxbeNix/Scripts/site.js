@@ -141,7 +141,10 @@ function initAction() {
         button.onclick = function (e) {
             e.stopPropagation();
             if (button.value == 'Analyze')
-                sendEvent('analyzeEvent=' + encodeURIComponent(deviceMac(button)), function () { location.href = 'Analysis.aspx'; });
+                sendEvent('analyzeEvent=' + encodeURIComponent(deviceMac(button)), function (text) {
+                    if (text.indexOf('analyzeEventFailure') == 0) $.MsgBox.Alert('Tips', 'The device has no data to analyze yet.');
+                    else location.href = 'Analysis.aspx';
+                });
             else
                 sendEvent('acknowledgeEvent=' + encodeURIComponent(deviceMac(button)));
             return false;

@@ -54,6 +54,7 @@ public class SiteFixture : IDisposable
         if (db.isMultiUserUpgradeTable() != 0) db.createMultiUserUpgradeTable();
         if (db.isSessionManagermentTable() != 0) db.createSessionManagermentTable();
         if (db.isGroupManageTable() != 0) db.createGroupManageTable();
+        if (db.isMicroControlUnitDataTable() != 0) db.createMicroControlUnitDataTable();
         db.closeDatabase();
         AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
         AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
@@ -124,6 +125,33 @@ public class SiteFixture : IDisposable
         });
         db.addEquipmentUpgradeRecording(new EquipmentUpgradeClass { MAC = mac, SupportUpgradeSign = 9, DeviceType = deviceType, GroupName = group });
         db.closeDatabase();
+    }
+
+    /// <summary>Stores controller readings as the service does, one a minute up to now.</summary>
+    public static void AddHistory(string mac, int count)
+    {
+        Sql("delete from mcu_table where mac = '" + mac + "'");
+        var db = Database();
+        DateTime start = DateTime.Now.AddMinutes(-count);
+        for (int i = 0; i < count; i++)
+            db.addMicroControlUnitData(new MicroControlUnitClass
+            {
+                MAC_Address = mac, DateTime = start.AddMinutes(i), Status = "1", Version = "4.1.7", SystemVersion = "1.0",
+                EnclosureTemperature = (25 + i % 5).ToString(), ExternalTemperature = (18 + i % 3).ToString(), CurrentSense1 = "1.5",
+                CurrentSense2 = "0.5", CurrentSense3 = "0", CurrentSense4 = "0", ADC1Reading = (12 + i % 2).ToString(), ADC2Reading = "3.3",
+                ExternalEvent = "0", Control1 = "0", Control2 = "1",
+            });
+        db.closeDatabase();
+    }
+
+    public static string Value(string sql)
+    {
+        using (var connection = new MySqlConnection("server=127.0.0.1;user id=" + DbUser + ";password=" + DbPassword + ";database=nl4_database;SslMode=none"))
+        {
+            connection.Open();
+            using (var command = new MySqlCommand(sql, connection))
+                return Convert.ToString(command.ExecuteScalar());
+        }
     }
 
     private static void Exec(MySqlConnection connection, string sql)

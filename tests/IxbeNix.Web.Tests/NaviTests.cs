@@ -1,0 +1,26 @@
+using Xunit;
+
+[Collection("site")]
+public class NaviTests
+{
+    [Fact]
+    public void HeaderShowsTheUserAndHidesAdminItemsFromOthers()
+    {
+        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        SiteFixture.AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
+        using (var admin = new Browser())
+        using (var guest = new Browser())
+        {
+            admin.Login("admin", "Admin-Pass-1");
+            string adminNavi = admin.Get("Navi.aspx");
+            Assert.Contains(">admin</span>", adminNavi);
+            Assert.DoesNotContain("hideConfig()", adminNavi);
+            Assert.Contains("href=\"Home3.aspx\"", adminNavi);
+
+            guest.Login("webguest", "Guest-Pass-1");
+            string guestNavi = guest.Get("Navi.aspx");
+            Assert.Contains(">webguest</span>", guestNavi);
+            Assert.Contains("<script>hideConfig();</script>", guestNavi);
+        }
+    }
+}
