@@ -3,7 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-packages=(mono-complete mariadb-server xvfb python3-aiosmtpd nginx-light mono-fastcgi-server4 curl openssl)
+packages=(mono-complete libmono-system-web-mvc3.0-cil mariadb-server xvfb python3-aiosmtpd nginx-light mono-fastcgi-server4 curl openssl)
 missing=()
 for p in "${packages[@]}"; do
     dpkg -s "$p" >/dev/null 2>&1 || missing+=("$p")

@@ -16,6 +16,22 @@ namespace FarPoint.Web.Spread
         public bool EnableClientScript { get; set; }
         public SheetView ActiveSheetView => Sheets.Count > 0 ? Sheets[0] : null;
 
+        /// <summary>Takes a posted spread: its sheet's rows on lines, the cells of a row separated by tabs.</summary>
+        public void LoadPostData(string postedCells)
+        {
+            string[] lines = postedCells.Replace("\r", "").Split('\n');
+            var sheet = new SheetView { RowCount = lines.Length };
+            for (int row = 0; row < lines.Length; row++)
+            {
+                string[] cells = lines[row].Split('\t');
+                sheet.ColumnCount = System.Math.Max(sheet.ColumnCount, cells.Length);
+                for (int column = 0; column < cells.Length; column++)
+                    sheet.Cells[row, column].Text = cells[column];
+            }
+            Sheets.Clear();
+            Sheets.Add(sheet);
+        }
+
         public void SaveExcel(string fileName, ExcelSaveFlags flags)
         {
             using (var stream = File.Create(fileName))
