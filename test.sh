@@ -4,4 +4,4 @@ set -euo pipefail
 cd "$(dirname "$0")"
 bash setup.sh
 dotnet build IxbeNix.sln
-xvfb-run -a dotnet test IxbeNix.sln --no-build
+xvfb-run -a dotnet test IxbeNix.sln --no-build -m:1
