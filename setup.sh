@@ -3,7 +3,15 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 
-packages=(mono-complete libmono-system-web-mvc3.0-cil mariadb-server xvfb python3-aiosmtpd nginx-light mono-fastcgi-server4 curl openssl)
+packages=(mono-complete libmono-system-web-mvc3.0-cil mariadb-server xvfb python3-aiosmtpd nginx-light mono-fastcgi-server4 curl openssl slapd ldap-utils)
+# slapd is installed without questions: its base dc=ixbenix,dc=test and admin password "admin".
+debconf-set-selections <<'EOF'
+slapd slapd/no_configuration boolean false
+slapd slapd/domain string ixbenix.test
+slapd shared/organization string IxbeNix
+slapd slapd/password1 password admin
+slapd slapd/password2 password admin
+EOF
 missing=()
 for p in "${packages[@]}"; do
     dpkg -s "$p" >/dev/null 2>&1 || missing+=("$p")
@@ -30,4 +38,26 @@ fi
 mysql --protocol=socket -uroot -e "ALTER USER 'root'@'localhost' IDENTIFIED VIA mysql_native_password USING PASSWORD('') OR unix_socket;"
 if [ "$(mysql --protocol=socket -uroot -N -e 'select @@have_ssl')" != "YES" ]; then
     service mariadb restart
+fi
+
+# slapd: the directory in which the multi-client manager looks up AD users (WebFunc.AD_Connect), with a
+# test OU "Users" holding three users (password "secret").
+if ! ldapsearch -x -H ldap://127.0.0.1 -b "" -s base >/dev/null 2>&1; then
+    service slapd start
+fi
+if ! ldapsearch -x -H ldap://127.0.0.1 -b "ou=Users,dc=ixbenix,dc=test" -s base >/dev/null 2>&1; then
+    ldif="dn: ou=Users,dc=ixbenix,dc=test
+objectClass: organizationalUnit
+ou: Users
+"
+    for u in alice bob carol; do
+        ldif+="
+dn: cn=$u,ou=Users,dc=ixbenix,dc=test
+objectClass: inetOrgPerson
+cn: $u
+sn: $u
+userPassword: secret
+"
+    done
+    printf '%s' "$ldif" | ldapadd -x -H ldap://127.0.0.1 -D "cn=admin,dc=ixbenix,dc=test" -w admin >/dev/null
 fi
