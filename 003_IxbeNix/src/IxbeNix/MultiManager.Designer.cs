@@ -9,7 +9,7 @@ namespace IxbeNix
     public partial class MultiManager : System.Windows.Forms.Form
 	{
 
-        private void Refresh_Group_Combox_FromSql()
+        internal void Refresh_Group_Combox_FromSql()
 		{
 			try
 			{

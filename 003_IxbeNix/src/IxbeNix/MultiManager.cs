@@ -1275,9 +1275,8 @@ namespace IxbeNix
         {
             if (radioButtonDisplayOnGroupID.Checked)
             {
-                // tDisplayID in the check below is always 0. Resetting gDisplayID to -1 makes the
-                // comparison differ, so the list refreshes every time this radio button becomes
-                // checked.
+                // Resetting gDisplayID to -1 makes the comparison below differ, so the list
+                // refreshes every time this radio button becomes checked.
                 gDisplayID = -1;
                 textBoxDisplayNLDeviceByGroupID_CheckText();
             }
@@ -1287,6 +1286,7 @@ namespace IxbeNix
         {
             // Refreshes only when the display ID differs from the last one kept in gDisplayID.
             int tDisplayID = 0;
+            int.TryParse(textBoxDisplayNLDeviceByGroupID.Text, out tDisplayID);
             if (radioButtonDisplayOnGroupID.Checked)
             {
                 if (tDisplayID != gDisplayID)
