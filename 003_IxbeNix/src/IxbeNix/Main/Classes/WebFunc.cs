@@ -216,7 +216,8 @@ namespace IxbeNix.Main.Classes
                     baseDn = "dc=" + baseDn.Replace(".", ",dc=");
                 }
                 string searchBase = ou.Length > 0 ? "ou=" + ou + "," + baseDn : baseDn;
-                string bindDn = userName.Contains("=") ? userName : "cn=" + userName + "," + searchBase;
+                // The window asks for DOMAIN\USER, the logon form of an AD account: USER is its cn.
+                string bindDn = userName.Contains("=") ? userName : "cn=" + userName.Substring(userName.LastIndexOf('\\') + 1) + "," + searchBase;
                 int port = ldap.Port.Length > 0 ? Convert.ToInt32(ldap.Port) : LdapConnection.DEFAULT_PORT;
 
                 LdapConnection conn = new LdapConnection();
