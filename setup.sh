@@ -31,3 +31,6 @@ mysql --protocol=socket -uroot -e "ALTER USER 'root'@'localhost' IDENTIFIED VIA 
 if [ "$(mysql --protocol=socket -uroot -N -e 'select @@have_ssl')" != "YES" ]; then
     service mariadb restart
 fi
+
+# The command-interpreter stand-in (stubs/cmd), under the Windows name that the manager starts.
+install -m 755 stubs/cmd/cmd.sh '/usr/local/bin/C:\Windows\System32\cmd.exe'
