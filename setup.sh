@@ -32,5 +32,8 @@ if [ "$(mysql --protocol=socket -uroot -N -e 'select @@have_ssl')" != "YES" ]; t
     service mariadb restart
 fi
 
-# The command-interpreter stand-in (stubs/cmd), under the Windows name that the manager starts.
-install -m 755 stubs/cmd/cmd.sh '/usr/local/bin/C:\Windows\System32\cmd.exe'
+# The command-interpreter stand-in (stubs/cmd), under the Windows name that the manager starts: Mono finds
+# "C:\Windows\System32\cmd.exe" on the PATH, then runs that path with its backslashes turned into slashes.
+mkdir -p '/usr/local/bin/C:/Windows/System32'
+install -m 755 stubs/cmd/cmd.sh '/usr/local/bin/C:/Windows/System32/cmd.exe'
+ln -sfn 'C:/Windows/System32/cmd.exe' '/usr/local/bin/C:\Windows\System32\cmd.exe'
