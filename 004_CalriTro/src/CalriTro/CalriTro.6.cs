@@ -1,5 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceProcess;
+using System.Threading;
 using MSM;
 
 namespace CalriTro
@@ -42,7 +47,7 @@ namespace CalriTro
         public static string gMSMForMultiClientFlag = "1";
         public static string warning = "";
         public static string gVERSION = "4.89.2";
-        public static string gDirectoryPWD = AppDomain.CurrentDomain.BaseDirectory;
+        public static string gDirectoryPWD = gLicense.gIni.Get_LogPath();
         public static string gLogDate = "";
         public static string gMachineInfo = "";
 
@@ -94,9 +99,146 @@ namespace CalriTro
             return texts;
         }
 
+        // Period of one pass of the service's periodic work, in milliseconds.
+        public static int gWorkPeriod = 1000;
+        public static int gListenPort = 9888;
+        internal static List<ClientThread> gClientList = new List<ClientThread>();
+        private TcpListener gListener = null;
+        private Thread gListenThread = null;
+        private Thread gWorkThread = null;
+        private Thread[] gHistoryThread = new Thread[5];
+        private volatile bool gStopFlag = false;
+
         public CalriTro()
         {
             ServiceName = "CalriTro";
+        }
+
+        protected override void OnStart(string[] args)
+        {
+            bool ipv6 = false;
+            Read_StartSetting(ref ipv6);
+            Read_NLStatusFromSQL();
+            CheckNLStatusFromSQL();
+            gStopFlag = false;
+            gListener = new TcpListener(ipv6 ? IPAddress.IPv6Any : IPAddress.Any, gListenPort);
+            gListener.Start();
+            warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ Listening on port " + gListenPort.ToString() + ", device limit " + gLimitDeviceSum.ToString() + "; }\r\n";
+            for (int i = 0; i < gHistoryThread.Length; i++)
+            {
+                gHistoryThread[i] = new Thread(HistoryWriteThreadX);
+                gHistoryThread[i].IsBackground = true;
+                gHistoryThread[i].Start(i);
+            }
+            gListenThread = new Thread(ListenThread);
+            gListenThread.IsBackground = true;
+            gListenThread.Start();
+            gWorkThread = new Thread(WorkThread);
+            gWorkThread.IsBackground = true;
+            gWorkThread.Start();
+        }
+
+        protected override void OnStop()
+        {
+            gStopFlag = true;
+            gListener.Stop();
+            lock (gClientList)
+            {
+                foreach (ClientThread ct in gClientList)
+                    ct.client.Close();
+            }
+            foreach (Thread t in gHistoryThread)
+                t.Abort();
+            gListenThread.Join(5000);
+            gWorkThread.Join(5000);
+            warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ Service stopped; }\r\n";
+            Write_Log();
+        }
+
+        // The database login the manager stores in MSMConfig.ini (read and decoded as the
+        // manager's Check_MySQLPassword does), the licence's device limit and the listening port
+        // and IP type that the manager's Start button writes with Write_MACPORT.
+        private void Read_StartSetting(ref bool ipv6)
+        {
+            try
+            {
+                string str2 = gLicense.gIni.ReadValue("Setting", "MySQLServerName");
+                string str3 = gLicense.gIni.ReadValue("Setting", "MySQLUserName");
+                string pvPassword = gLicense.gIni.ReadValue("Setting", "SQLPassWord");
+                string skey = gLicense.Get_Data_TORRINORKey();
+                if (skey.Length <= 0)
+                {
+                    skey = gLicense.Create_Data_TORRINORKey();
+                }
+                string str5 = gLicense.Get_Data_TORRINOR_AESDecryot(pvPassword, skey);
+                string tmpUserName = gLicense.gDes.GET_DES(str3);
+                string tmpServerName = gLicense.gDes.GET_DES(str2);
+                if (str5.Length > 0)
+                    gMySQLPassword = str5;
+                if (tmpUserName.Length > 0)
+                    gMySQLUserName = tmpUserName;
+                if (tmpServerName.Length > 0)
+                    gMySQLServerName = tmpServerName;
+            }
+            catch (Exception ex)
+            {
+                warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex.Message + " Read MSMConfig.ini; }\r\n";
+            }
+            gLimitDeviceSum = gLicense.Check_LocalLicense();
+            string macStr = "", portStr = "", ipStr = "", ipAddress = "";
+            gLicense.Check_MACPORT(ref macStr, ref portStr, ref ipStr, ref ipAddress);
+            if (portStr.Length > 0)
+                gListenPort = Convert.ToInt32(portStr);
+            ipv6 = ipStr == "6";
+            Directory.CreateDirectory(gDirectoryPWD + "Log");
+        }
+
+        private void ListenThread()
+        {
+            try
+            {
+                while (!gStopFlag)
+                {
+                    ClientThread ct = new ClientThread(gListener.AcceptTcpClient());
+                    lock (gClientList)
+                        gClientList.Add(ct);
+                    Thread t = new Thread(ct.ReceiveThread);
+                    t.IsBackground = true;
+                    t.Start();
+                }
+            }
+            catch (Exception ex)
+            {
+                if (!gStopFlag)
+                    warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex.Message + " Listen; }\r\n";
+            }
+        }
+
+        // The service's periodic work, one pass per gWorkPeriod.
+        private void WorkThread()
+        {
+            CheckSQLTableDateTimeLimit();
+            for (int pass = 1; !gStopFlag; pass++)
+            {
+                Thread.Sleep(gWorkPeriod);
+                try
+                {
+                    Check_OfflineDevice();
+                }
+                catch (Exception ex)
+                {
+                    warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex.Message + " Check_OfflineDevice; }\r\n";
+                }
+                if (gReceiveFlag == 1)
+                {
+                    gReceiveFlag = 0;
+                    UpdateNLStatusToMySQL();
+                }
+                if (pass % 600 == 0)
+                    CheckSQLTableDateTimeLimit();
+                if (pass % 10 == 0)
+                    Write_Log();
+            }
         }
 
         static void Main()

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.IO;
+using System.Runtime.InteropServices;
 
 namespace CalriTro
 {
@@ -24,6 +26,138 @@ namespace CalriTro
         public ClientThread(TcpClient pclient)
         {
             client = pclient;
+        }
+
+        /// <summary>
+        /// Serves one device connection. Each message is a FileInfor header: cType0 is 'S' for a
+        /// status line, 'H' for a history upload or 'U' for an upgrade report, cType1 the device
+        /// type, sStatus the device's status line, ulFileLen the length of the payload that
+        /// follows (the history report, or the NLHeaderStatus fields separated by commas). Each
+        /// message is answered with a FileInfor of type 'A': sStatus holds the command for the
+        /// device, sFileName and ulFileLen the firmware file that follows the answer. A message
+        /// whose MAC fails the hexadecimal check ends the connection unanswered.
+        /// </summary>
+        public void ReceiveThread()
+        {
+            string strMAC = "";
+            try
+            {
+                NetworkStream stream = client.GetStream();
+                byte[] head = new byte[Marshal.SizeOf(typeof(FileInfor))];
+                while (ReadFull(stream, head))
+                {
+                    FileInfor info = (FileInfor)FromBytes(head, typeof(FileInfor));
+                    strNLstatus = new string(info.sStatus).Split('\0')[0];
+                    byte[] data = new byte[info.ulFileLen];
+                    if (!ReadFull(stream, data))
+                        break;
+                    string[] strSplit = strNLstatus.Split(',');
+                    strMAC = strSplit.Length > 2 ? strSplit[2].Trim().ToUpper() : "";
+                    string strCommand = "";
+                    string strFilePath = "";
+                    if (!IsMACHexadecimal(strMAC))
+                    {
+                        CalriTro.warning += "[" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss")
+                            + "]::{ refused ip = " + client.Client.RemoteEndPoint.ToString() + " with uncompletely mac , mac addr = " + strMAC + " }\r\n";
+                        break;
+                    }
+                    else if (info.cType0 == 'S')
+                    {
+                        if (CheckIxveliaMac(strMAC, info.cType1))
+                            AddIxvelia();
+                        strCommand = CheckIxveliaCommandMac(strMAC);
+                        strFilePath = CheckUpdateMac(strMAC);
+                    }
+                    else if (info.cType0 == 'H')
+                    {
+                        HistoryStructType history = new HistoryStructType();
+                        history.historyData = data;
+                        history.strNLstatus = strNLstatus;
+                        AddHistoryDataToList(ref history, info.cType1);
+                    }
+                    else if (info.cType0 == 'U')
+                    {
+                        string[] f = System.Text.Encoding.Default.GetString(data).Split(',');
+                        NLHeaderStatus header = new NLHeaderStatus();
+                        header.DeviceType = Convert.ToByte(f[0]);
+                        header.GroupName = f[1];
+                        header.EnableUpdateFlag = f[2].Trim() == "1";
+                        header.CurrentOperationStatus = Convert.ToByte(f[3]);
+                        header.OperationStatusCode = Convert.ToInt32(f[4]);
+                        header.RebootStatus = Convert.ToByte(f[5]);
+                        header.EnableRebootFlag = f[6].Trim() == "1";
+                        SetUpgradeTableHeaderMac(strMAC, header);
+                    }
+                    byte[] file = strFilePath.Length > 0 ? File.ReadAllBytes(strFilePath) : new byte[0];
+                    FileInfor answer = new FileInfor();
+                    answer.cType0 = (byte)'A';
+                    answer.sFileName = ToChars(Path.GetFileName(strFilePath), 128);
+                    answer.ulFileLen = (uint)file.Length;
+                    answer.sStatus = ToChars(strCommand, 2048);
+                    byte[] answerHead = ToBytes(answer);
+                    stream.Write(answerHead, 0, answerHead.Length);
+                    stream.Write(file, 0, file.Length);
+                }
+            }
+            catch (Exception ex)
+            {
+                CalriTro.warning += "[" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + strMAC + " " + ex.Message + " Receive; }\r\n";
+            }
+            client.Close();
+            lock (CalriTro.gClientList)
+                CalriTro.gClientList.Remove(this);
+        }
+
+        private static bool ReadFull(Stream stream, byte[] buffer)
+        {
+            int got = 0;
+            while (got < buffer.Length)
+            {
+                int n = stream.Read(buffer, got, buffer.Length - got);
+                if (n <= 0)
+                    return false;
+                got += n;
+            }
+            return true;
+        }
+
+        private static char[] ToChars(string text, int size)
+        {
+            char[] chars = new char[size];
+            text.CopyTo(0, chars, 0, Math.Min(text.Length, size - 1));
+            return chars;
+        }
+
+        private static object FromBytes(byte[] bytes, Type type)
+        {
+            IntPtr p = Marshal.AllocHGlobal(bytes.Length);
+            try
+            {
+                Marshal.Copy(bytes, 0, p, bytes.Length);
+                return Marshal.PtrToStructure(p, type);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(p);
+            }
+        }
+
+        private static byte[] ToBytes(object value)
+        {
+            byte[] bytes = new byte[Marshal.SizeOf(value)];
+            IntPtr p = Marshal.AllocHGlobal(bytes.Length);
+            try
+            {
+                // The strings end at their first NUL; the rest of each field goes out as zeros.
+                Marshal.Copy(bytes, 0, p, bytes.Length);
+                Marshal.StructureToPtr(value, p, false);
+                Marshal.Copy(p, bytes, 0, bytes.Length);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(p);
+            }
+            return bytes;
         }
 
         private bool IsMACHexadecimal(string lMAC)
