@@ -1158,10 +1158,9 @@ namespace IxbeNix
         {
             try
             {
-                // xmlPath takes no trailing backslash; for example, "C:\site" gives
-                // "C:\site\XMLConfig.xml". Without a Config root element, the null result throws
-                // inside the try and nothing is saved.
-                XDocument doc = XDocument.Load(xmlPath + @"\XMLConfig.xml");
+                // For example, "C:\site" gives "C:\site\XMLConfig.xml". Without a Config root
+                // element, the null result throws inside the try and nothing is saved.
+                XDocument doc = XDocument.Load(Path.Combine(xmlPath, "XMLConfig.xml"));
 
                 var httpsPortElement = doc.Element("Config").Element("HttpsPort");
                 // Adds HttpsPort when it is absent, otherwise overwrites its value.
@@ -1175,7 +1174,7 @@ namespace IxbeNix
                     httpsPortElement.SetValue(httpsports);
                 }
 
-                doc.Save(xmlPath + @"\XMLConfig.xml");
+                doc.Save(Path.Combine(xmlPath, "XMLConfig.xml"));
             }
             catch (System.Exception)
             {

@@ -109,9 +109,9 @@ namespace IxbeNix
                 }
 
                 // The version comes from the ini inside the web root. With an empty root this
-                // becomes "\MSM_IIS.ini", so the version is normally empty and later forces a
-                // redeploy.
-                strpath = gIISRootFolderPath + "\\MSM_IIS.ini";
+                // becomes "MSM_IIS.ini" in the working folder, so the version is normally empty and
+                // later forces a redeploy.
+                strpath = Path.Combine(gIISRootFolderPath, "MSM_IIS.ini");
                 gIISVersion = gLicense.gIni.ReadValue("Setting", "IISVersion", strpath);
       
             }
@@ -149,7 +149,7 @@ namespace IxbeNix
             {
                 string strpath = "";
                 Read_Ini_IISSetting();
-                strpath = gIISRootFolderPath + "\\MSM_IIS.ini";
+                strpath = Path.Combine(gIISRootFolderPath, "MSM_IIS.ini");
                 if (gIISRootSiteName.Length > 0)
                 {
                     warning = warning + "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ Read Setting :SiteName =" + gIISRootSiteName + " }\r\n";

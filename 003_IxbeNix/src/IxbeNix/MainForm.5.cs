@@ -948,7 +948,7 @@ namespace IxbeNix
 
                 if (gIISRootFolderPath.Length > 0)
                 {
-                    string IISSetPath = gIISRootFolderPath + "\\MSM_IIS.ini";
+                    string IISSetPath = Path.Combine(gIISRootFolderPath, "MSM_IIS.ini");
                     gLicense.gIni.Writue("Setting", "MySQLServerName", gLicense.gDes.DO_DES(gMySQLServerName), IISSetPath);
                     gLicense.gIni.Writue("Setting", "MySQLUserName", gLicense.gDes.DO_DES(gMySQLUserName), IISSetPath);
                     gLicense.gIni.Writue("Setting", "MySQLPassWord", gLicense.Get_Data_TORRINOR_AESEncryot(gMySQLPassword, lspkey), IISSetPath);

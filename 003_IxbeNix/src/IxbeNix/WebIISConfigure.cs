@@ -278,7 +278,7 @@ namespace IxbeNix
                             // copied there earlier passes by its name alone.
                             if (!System.IO.File.Exists(inputPFXCertificatePath))
                             {
-                                string pfxDir = System.Environment.CurrentDirectory + "\\Tls\\" + inputPFXCertificatePath;
+                                string pfxDir = "Tls\\" + inputPFXCertificatePath;
                                 if (!System.IO.File.Exists(pfxDir))
                                 {
                                     labelPFXCertificateStatus.Text = "(*)";
@@ -482,13 +482,13 @@ namespace IxbeNix
                     // password from gLicense.Get_DefaultPassword.
                     if (checkBoxPFXCertificate.Checked)
                     {
-                        string[] pfxNameArray = inputPFXCertificatePath.Split(new[] { '\\' });
+                        string[] pfxNameArray = inputPFXCertificatePath.Split(new[] { '\\', '/' });
                         string pfxDir = "";
                         if (!checkBoxUSEDefaultPFX.Checked)
                         {
                             if (pfxNameArray.Length != 0)
                             {
-                                pfxDir = Environment.CurrentDirectory + "\\Tls\\" + pfxNameArray[pfxNameArray.Length - 1];
+                                pfxDir = "Tls\\" + pfxNameArray[pfxNameArray.Length - 1];
                                 strTempCert = pfxNameArray[pfxNameArray.Length - 1];
                             }
                             // A bare name that passed validation only through the Tls folder fails
@@ -623,7 +623,7 @@ namespace IxbeNix
                 buffer1 = fileAndFolderProcess.Get_FolderPath();
                 if (!String.IsNullOrEmpty(buffer1))
                 {
-                    string[] str1 = buffer1.Split(new[] { '\\' });
+                    string[] str1 = buffer1.Split(new[] { Path.DirectorySeparatorChar });
                     // A trailing backslash, as on a drive root like D:\, leaves an empty last
                     // segment, which is dropped here.
                     if (str1.Length != 0 && str1[str1.Length - 1].Length == 0)
@@ -631,19 +631,19 @@ namespace IxbeNix
                         buffer1 = str1[0];
                         for (int index = 1; index < str1.Length - 1; ++index)
                         {
-                            buffer1 = buffer1 + "\\" + str1[index];
+                            buffer1 = buffer1 + Path.DirectorySeparatorChar + str1[index];
                         }
                     }
-                    str1 = buffer1.Split(new[] { '\\' });
+                    str1 = buffer1.Split(new[] { Path.DirectorySeparatorChar });
                     if (str1.Length != 0 && str1[str1.Length - 1].Contains("IIS_TORRINOR"))
                     {
                         buffer1 = str1[0];
                         for (int index = 1; index < str1.Length - 1; ++index)
                         {
-                            buffer1 = buffer1 + "\\" + str1[index];
+                            buffer1 = buffer1 + Path.DirectorySeparatorChar + str1[index];
                         }
                     }
-                    buffer1 = buffer1 + "\\IIS_TORRINOR";
+                    buffer1 = buffer1 + Path.DirectorySeparatorChar + "IIS_TORRINOR";
                     textBoxIISRootPath.Text = buffer1;
                 }
             }
@@ -1404,7 +1404,7 @@ namespace IxbeNix
                 {
                     inputPFXCertificatePath = dialog.FileName;
 
-                    string[] nameArray = inputPFXCertificatePath.Split(new[] { '\\' });
+                    string[] nameArray = inputPFXCertificatePath.Split(new[] { '\\', '/' });
                     if (nameArray.Length != 0)
                     {
                         string certName = nameArray[nameArray.Length - 1];
@@ -1430,7 +1430,7 @@ namespace IxbeNix
                             }
                         }
 
-                        string pfxDir = Environment.CurrentDirectory + "\\Tls\\" + certName;
+                        string pfxDir = "Tls\\" + certName;
                         // An existing file of the same name in the Tls folder is overwritten at
                         // submit only if the user agrees here. Answering No drops the choice.
                         if (File.Exists(pfxDir))

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.DirectoryServices;
 using System.IO;
+using System.Security.Cryptography.X509Certificates;
 using ICSharpCode.SharpZipLib.Zip;
 using Novell.Directory.Ldap;
 
@@ -120,10 +121,31 @@ namespace IxbeNix.Main.Classes
             IISStandIn.Set("site." + id + ".cert", "");
         }
 
+        /// <summary>
+        /// Binds the HTTPS port with the site's certificate: the PFX that WebIISConfigure copied into the
+        /// Tls folder, opened with its password (a wrong one throws) and put into the machine's personal
+        /// store, where IIS takes it from; without such a file (the default server.pfx) the TORRINOR
+        /// certificate that the first start put into that store.
+        /// </summary>
         public void ModifyRootHttpsPortWithCertFile(int id, int port, string siteName, string certName, string certPassword)
         {
+            string file = "Tls\\" + certName;
+            X509Store store = new X509Store(StoreName.My, StoreLocation.LocalMachine);
+            store.Open(OpenFlags.ReadWrite);
+            X509Certificate2 cert;
+            if (File.Exists(file))
+            {
+                cert = new X509Certificate2(file, certPassword, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
+                store.Add(cert);
+            }
+            else
+            {
+                cert = store.Certificates.Find(X509FindType.FindBySubjectName, "TORRINOR", false)[0];
+            }
+            store.Close();
             IISStandIn.Set("site." + id + ".httpsport", port.ToString());
             IISStandIn.Set("site." + id + ".cert", certName);
+            IISStandIn.Set("site." + id + ".certhash", cert.Thumbprint);
         }
 
         /// <summary>Unzips the web site package, found beside the program, into the site's root folder.</summary>
