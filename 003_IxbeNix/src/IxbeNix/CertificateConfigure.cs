@@ -72,7 +72,7 @@ namespace IxbeNix
                 if (openFileDialog.ShowDialog() == DialogResult.OK)
                 {
                     strFilePath = openFileDialog.FileName;
-                    string[] spArray = strFilePath.Split('\\');
+                    string[] spArray = strFilePath.Split('\\', '/');
                     if (spArray.Length > 0)
                     {
                         string strFileNameOld = spArray[spArray.Length - 1];
@@ -138,7 +138,7 @@ namespace IxbeNix
                         // Uploaded files always live under Tls with the msm_ prefix. The text box
                         // keeps only the bare name, and every other handler rebuilds this same
                         // path from it.
-                        string strFileNameNewPath = Environment.CurrentDirectory + "\\Tls\\msm_" + strFileNameOld;
+                        string strFileNameNewPath = "Tls\\msm_" + strFileNameOld;
 
                         if (File.Exists(strFileNameNewPath) == true)
                         {
@@ -397,7 +397,7 @@ namespace IxbeNix
                 }
 
                 string strFilePath = "";
-                strFilePath = Environment.CurrentDirectory + "\\Tls\\msm_" + strFileName;
+                strFilePath = "Tls\\msm_" + strFileName;
 
                 string strcn1 = Get_Cert_CNName(strFilePath, strCertPassword);
                 string strcn2 = Get_Cert_CN_Issuer_Name(strFilePath, strCertPassword);
@@ -578,8 +578,8 @@ namespace IxbeNix
                     MessageBox.Show("Please check file is not empty!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     return;
                 }
-                // This path is relative, so it resolves against the current directory just like
-                // the absolute paths built in the other handlers.
+                // This path is relative, so it resolves against the current directory, as do
+                // the paths built in the other handlers.
                 strFilepath = "Tls\\msm_" + textBoxUpdateFilePath.Text;
                 strPassword = textBoxCertificatePassword.Text;
 
@@ -673,7 +673,7 @@ namespace IxbeNix
                     }
 
                     string strFilePath = "";
-                    strFilePath = Environment.CurrentDirectory + "\\Tls\\msm_" + strFileName;
+                    strFilePath = "Tls\\msm_" + strFileName;
 
                     string strcn1 = Get_Cert_CNName(strFilePath, strCertPassword);
                     string strcn2 = Get_Cert_CN_Issuer_Name(strFilePath, strCertPassword);
