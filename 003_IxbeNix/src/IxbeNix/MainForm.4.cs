@@ -246,7 +246,7 @@ namespace IxbeNix
                 string filepath;
                 FileStream fs = null;
                 string liencestr;
-                filepath = gIISRootFolderPath + "\\MSM_IIS.ini";
+                filepath = Path.Combine(gIISRootFolderPath, "MSM_IIS.ini");
                 fs = File.Create(filepath);
                 fs.Close();
                 liencestr = gLicense.Get_Data_TORRINORKey();
@@ -312,6 +312,12 @@ namespace IxbeNix
                 string xmlfiledir = "";
                 string xmlfilereleaseNotes = "";
                 string xmlfileCRC = "";
+                // The firmware site's address up to its port, when the settings name one.
+                string siteURL = gLicense.gIni.ReadValue("Setting", "FirmwareWebsiteURL");
+                if (siteURL.Length > 0)
+                {
+                    gDefaultFirmwareWebsiteHttpsURL = siteURL;
+                }
                 if (Directory.Exists(tempdir)==false)
                 {
                     Directory.CreateDirectory(tempdir);
