@@ -69,9 +69,9 @@ namespace IxbeNix.Tests
 
         /// <summary>
         /// Runs a handler on the UI thread and answers every message box it shows with its default
-        /// button; returns the texts of those boxes.
+        /// button (or with the given answer); returns the texts of those boxes.
         /// </summary>
-        public static List<string> Answering(Action handler)
+        public static List<string> Answering(Action handler, DialogResult answer = DialogResult.None)
         {
             List<string> texts = new List<string>();
             Ui(() =>
@@ -85,7 +85,7 @@ namespace IxbeNix.Tests
                         if (text != null)
                         {
                             texts.Add((string)text.GetValue(f));
-                            f.Close();
+                            if (answer != DialogResult.None) f.DialogResult = answer; else f.Close();
                         }
                     }
                 };
