@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Xunit;
 using CalriTro;
+using MSMCommon.Model;
 using Service = CalriTro.CalriTro;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,31 +25,63 @@ public class ServiceFixture : IDisposable
 
     public const int Port = 19888;
     public TestService service = new TestService();
+    public string maildir = Path.GetFullPath("calritro-mail");
+    public int smtpPort = 20000 + new Random().Next(20000);
+    Process smtp;
+    HttpListener firmwareSite = new HttpListener();
 
     public ServiceFixture()
     {
+        // The SMTP server of setup.sh's packages, writing each mail into maildir/new.
+        smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:" + smtpPort
+            + " -c aiosmtpd.handlers.Mailbox " + maildir) { UseShellExecute = false });
+        // The firmware site, on this machine as the setting says, offers a product newer than the service.
+        firmwareSite.Prefixes.Add("http://127.0.0.1:453/");
+        firmwareSite.Start();
+        firmwareSite.BeginGetContext(ServeVersionFile, null);
+        Service.gLicense.gIni.Writue("Setting", "FirmwareWebsiteURL", "http://127.0.0.1:");
+        DatabaseOperationClass db = ServiceTests.Db();
+        if (db.isAlertEnableTable() != 0)
+            db.createAlertEnableTable();
+        MSM.AlertEnableClass alert = new MSM.AlertEnableClass();
+        db.queryAlertEnable(ref alert);
+        alert.AlertSbit &= ~0x04;
+        db.addAlertEnable(alert);
+        db.closeDatabase();
+
+        Service.gEmailWaitPasses = 2;
         Service.gLicense.Write_MACPORT("02:00:00:00:00:00", Port.ToString(), false, "");
         service.Start();
-        // The database is shared: slots loaded from other tests' rows are freed so that the test
-        // devices fit in the 4-device trial.
-        for (int i = 0; i < Service.gNLStatus.Length; i++)
-            if (!Service.gNLStatus[i].MAC.StartsWith("02:C7"))
-                Service.gNLStatus[i] = new NLStatusType();
+    }
+
+    void ServeVersionFile(IAsyncResult result)
+    {
+        HttpListenerContext context = firmwareSite.EndGetContext(result);
+        byte[] xml = Encoding.UTF8.GetBytes("<Firmware><MSM-Eterprise><Ver>99.0.0</Ver><Name>IxbeNixSetup.exe</Name><DIR>MSM</DIR></MSM-Eterprise></Firmware>");
+        context.Response.OutputStream.Write(xml, 0, xml.Length);
+        context.Response.Close();
+        firmwareSite.BeginGetContext(ServeVersionFile, null);
     }
 
     public void Dispose()
     {
         service.Stop();
+        firmwareSite.Close();
+        smtp.Kill();
     }
 }
 
 public class ServiceTests : IClassFixture<ServiceFixture>
 {
     readonly ServiceFixture fixture;
+    const string TestUser = "calritro-test";
 
     public ServiceTests(ServiceFixture f)
     {
         fixture = f;
+        // Each test's devices start with free slots (the trial serves 4 devices).
+        for (int i = 0; i < Service.gNLStatus.Length; i++)
+            Service.gNLStatus[i] = new NLStatusType();
     }
 
     public static DatabaseOperationClass Db()
@@ -172,5 +207,135 @@ public class ServiceTests : IClassFixture<ServiceFixture>
         Assert.Throws<IOException>(() => Device(mac, 0, "0", "0", null));
         Thread.Sleep(2000);
         Assert.Null(Row(mac));
+    }
+
+    // E-mail settings as the manager stores them (password through the SQL key), for the global
+    // settings and for "admin", and a multi-client user who watches the test devices.
+    void SetUpMail(int alertBits)
+    {
+        DatabaseOperationClass db = Db();
+        string key = Service.gLicense.Get_SQL_TORRINORKey();
+        if (key.Length <= 0)
+            key = Service.gLicense.Create_SQL_TORRINORKey();
+        string password = Service.gLicense.Get_SQL_TORRINOR_AESEncryot("secret", key);
+        if (db.isEmailSettingTable() != 0)
+            db.createEmailSettingTable();
+        db.deleteEmailSettingData();
+        EmailSettingsClass email = new EmailSettingsClass();
+        email.SenderSMTP_Server = "127.0.0.1"; email.SMTP_Port = fixture.smtpPort.ToString(); email.SenderEmail = "msm@monitor.test";
+        email.SenderEmailPassword = password; email.ReceiveEmailAddress1 = "operator@monitor.test";
+        db.addEmailSettingData(email);
+        if (db.isMultiUserConfigureTable() != 0)
+            db.createMultiUserConfigureTable();
+        MultiUserConfigureClass admin = new MultiUserConfigureClass();
+        db.queryMultiUserConfigure("admin", ref admin);
+        admin.UserName = "admin"; admin.SendSMTP_Server = "127.0.0.1"; admin.SMTP_Port = email.SMTP_Port; admin.SendEmail = email.SenderEmail;
+        admin.SendEmailPassword = password; admin.ReceiveEmailAddress1 = email.ReceiveEmailAddress1; admin.TLS = "";
+        if (db.modifyMultiUserConfigure("admin", admin) <= 0)
+            db.addMultiUserConfigure(admin);
+        if (db.isMultiClientTable() != 0)
+            db.createMultiClientTable();
+        db.deleteMultiClientData(TestUser);
+        MultiClientClass user = new MultiClientClass();
+        user.UserName = TestUser; user.Mac_Group1 = "02:C7:00:00:00:05,02:C7:00:00:00:06";
+        db.addMultiClientData(user);
+        if (db.isMultiUserHomeTable() != 0)
+            db.createMultiUserHomeTable();
+        db.deleteMultiUserHome(TestUser);
+        MultiUserHomeClass home = new MultiUserHomeClass();
+        home.UserName = TestUser; home.Altert = alertBits;
+        db.addMultiUserHome(home);
+        db.closeDatabase();
+    }
+
+    string WaitForMail(string text, int seconds)
+    {
+        string found = null;
+        WaitFor(() =>
+        {
+            if (Directory.Exists(Path.Combine(fixture.maildir, "new")))
+                foreach (string f in Directory.GetFiles(Path.Combine(fixture.maildir, "new")))
+                    if (File.ReadAllText(f).Contains(text))
+                        found = File.ReadAllText(f);
+            return found != null;
+        }, seconds);
+        return found;
+    }
+
+    [Fact]
+    public void DeviceEventIsMailed()
+    {
+        SetUpMail(8);
+        string mac = "02:C7:00:00:00:05";
+        DatabaseOperationClass db = Db();
+        db.deleteMicroControlUnitData(mac);
+        db.closeDatabase();
+        using (TcpClient device = Device(mac, 0, "0", "0", "Device name,NL4,Mon Dec 14 2026 10:00:00\r\nIxvelia,01-Status,00\r\n"))
+        {
+            // The first reading is the baseline; event 1 becomes active in the next one.
+            NLStatusType slot = Array.Find(Service.gNLStatus, x => x.MAC == mac);
+            Assert.True(WaitFor(() => slot.EventState1 == "00", 40));
+            string line = NL4Device.StatusLine("Site-00:05", "10.0.0.9", mac, "0", "0", "2.1.0", "0", "0", "");
+            string fileName;
+            byte[] file;
+            NL4Device.Send(device.GetStream(), 'H', 0, line, Encoding.ASCII.GetBytes("Device name,NL4,Mon Dec 14 2026 10:05:00\r\nIxvelia,01-Status,01\r\n"), out fileName, out file);
+            string mail = WaitForMail("NL4 : Site-00:05", 40);
+            Assert.NotNull(mail);
+            Assert.Contains("TORRINOR New Alarm Event List", mail);
+            Assert.Contains("Event1 Active", mail);
+            Assert.Contains("operator@monitor.test", mail);
+        }
+    }
+
+    [Fact]
+    public void OfflineDeviceIsMailed()
+    {
+        SetUpMail(0);
+        string mac = "02:C7:00:00:00:06";
+        using (Device(mac, 0, "0", "0", null))
+        {
+            Assert.True(WaitFor(() => Row(mac) != null, 10));
+            foreach (NLStatusType slot in Service.gNLStatus)
+                if (slot.MAC == mac)
+                    slot.ReciveTime = Environment.TickCount - 6 * 60 * 1000;
+            string mail = WaitForMail("NL4 SiteID :Site-00:06 Offline at", 20);
+            Assert.NotNull(mail);
+            Assert.Contains("TORRINOR Offline List", mail);
+        }
+    }
+
+    [Fact]
+    public void RebootRowReachesDeviceAndItsReportUpdatesRow()
+    {
+        string mac = "02:C7:00:00:00:07";
+        using (TcpClient device = Device(mac, 0, "0", "0", null))
+        {
+            EquipmentUpgradeClass row = new EquipmentUpgradeClass();
+            Assert.True(WaitFor(() => { DatabaseOperationClass d = Db(); int n = d.queryEquipmentUpgradeData(mac, ref row); d.closeDatabase(); return n > 0; }, 15));
+            // The web site's batch reboot.
+            row.OperationType = 2;
+            DatabaseOperationClass db = Db();
+            db.modifyEquipmentUpgradeData(mac, row);
+            db.closeDatabase();
+            string line = NL4Device.StatusLine("Site-00:07", "10.0.0.9", mac, "0", "0", "2.1.0", "0", "0", "");
+            string command = "", fileName;
+            byte[] file;
+            Assert.True(WaitFor(() => (command = NL4Device.Send(device.GetStream(), 'S', 0, line, new byte[0], out fileName, out file)) == "reboot", 15));
+            NL4Device.Send(device.GetStream(), 'U', 0, line, Encoding.ASCII.GetBytes("0,,1,0,0,1,1"), out fileName, out file);
+            Assert.True(WaitFor(() => { DatabaseOperationClass d = Db(); d.queryEquipmentUpgradeData(mac, ref row); d.closeDatabase(); return row.UpgradeStatus == 4; }, 15));
+            Assert.Equal(0, row.OperationType);
+        }
+    }
+
+    [Fact]
+    public void NewerProductVersionSetsAlertBit()
+    {
+        MSM.AlertEnableClass alert = new MSM.AlertEnableClass();
+        Assert.True(WaitFor(() => { DatabaseOperationClass d = Db(); d.queryAlertEnable(ref alert); d.closeDatabase(); return (alert.AlertSbit & 0x04) == 0x04; }, 30));
+        PromptUpgradeClass prompt = new PromptUpgradeClass();
+        DatabaseOperationClass db = Db();
+        db.queryPromptUpgradeData("MSM", ref prompt);
+        db.closeDatabase();
+        Assert.Equal("99.0.0", prompt.LatestVersion);
     }
 }

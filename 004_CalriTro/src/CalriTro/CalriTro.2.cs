@@ -115,8 +115,6 @@ namespace CalriTro
                         // sent.
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
-                        // This setting is overridden by the explicit Credentials assigned below.
-                        obj_smtpClient.UseDefaultCredentials = true;
                         // The stored sender password is encrypted. When no key exists yet, one is
                         // created so the decrypt call always gets a key.
                         string sKey = gLicense.Get_SQL_TORRINORKey();
@@ -254,7 +252,6 @@ namespace CalriTro
                         obj_mailMessage.Body = sTxtBaby;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
-                        obj_smtpClient.UseDefaultCredentials = true;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();
                         if (sKey.Length <= 0)
                             sKey = CalriTro.gLicense.Create_SQL_TORRINORKey();
@@ -339,7 +336,6 @@ namespace CalriTro
                         obj_mailMessage.Body = sTxtBaby;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
-                        obj_smtpClient.UseDefaultCredentials = true;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();
                         if (sKey.Length <= 0)
                             sKey = CalriTro.gLicense.Create_SQL_TORRINORKey();
@@ -461,7 +457,6 @@ namespace CalriTro
                         obj_mailMessage.Body = sTxtBaby;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
-                        obj_smtpClient.UseDefaultCredentials = true;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();
                         if (sKey.Length <= 0)
                             sKey = CalriTro.gLicense.Create_SQL_TORRINORKey();
@@ -547,7 +542,6 @@ namespace CalriTro
                         obj_mailMessage.Body = sTxtBaby;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
-                        obj_smtpClient.UseDefaultCredentials = true;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();
                         if (sKey.Length <= 0)
                             sKey = CalriTro.gLicense.Create_SQL_TORRINORKey();

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.ServiceProcess;
 using System.Threading;
 using MSM;
+using MSMCommon.Model;
 
 namespace CalriTro
 {
@@ -102,6 +103,10 @@ namespace CalriTro
         // Period of one pass of the service's periodic work, in milliseconds.
         public static int gWorkPeriod = 1000;
         public static int gListenPort = 9888;
+        // Passes that an online or offline mail waits after the last change, so that devices
+        // changing together go in one mail.
+        public static int gEmailWaitPasses = 30;
+        private List<MultiClientClass> gMultiClientList = new List<MultiClientClass>();
         internal static List<ClientThread> gClientList = new List<ClientThread>();
         private TcpListener gListener = null;
         private Thread gListenThread = null;
@@ -190,6 +195,10 @@ namespace CalriTro
             if (portStr.Length > 0)
                 gListenPort = Convert.ToInt32(portStr);
             ipv6 = ipStr == "6";
+            // The firmware site (scheme, host and ':'; the port range follows), when set.
+            string firmwareSite = gLicense.gIni.ReadValue("Setting", "FirmwareWebsiteURL");
+            if (firmwareSite.Length > 0)
+                gDefaultFirmwareWebsiteHttpsURL = firmwareSite;
             Directory.CreateDirectory(gDirectoryPWD + "Log");
         }
 
@@ -218,6 +227,7 @@ namespace CalriTro
         private void WorkThread()
         {
             CheckSQLTableDateTimeLimit();
+            Check_UpgradeVersionStatus();
             for (int pass = 1; !gStopFlag; pass++)
             {
                 Thread.Sleep(gWorkPeriod);
@@ -234,10 +244,69 @@ namespace CalriTro
                     gReceiveFlag = 0;
                     UpdateNLStatusToMySQL();
                 }
+                if (pass % 5 == 0)
+                {
+                    Read_ServiceSetting();
+                    UpdateNLUpdateStatus();
+                    CheckNLUpdate();
+                    CheckNLUpdateFailStatus();
+                    Read_ALLEventStatusFromSQL();
+                    Send_Email(Send_EventEmail, Send_EventEmail_For_UserName);
+                }
+                if (gOnLineEmailWaitToSendFlag && ++gOnLineEmailWaitToSendTimeCnt >= gEmailWaitPasses)
+                {
+                    gOnLineEmailWaitToSendFlag = false;
+                    Send_Email(Send_OnlineEmail, Send_OnlineEmail_For_UserName);
+                }
+                if (gOffLineEmailWaitToSendFlag && ++gOffLineEmailWaitToSendTimeCnt >= gEmailWaitPasses)
+                {
+                    gOffLineEmailWaitToSendFlag = false;
+                    Send_Email(Send_OfflineEmail, Send_OfflineEmail_For_UserName);
+                }
                 if (pass % 600 == 0)
                     CheckSQLTableDateTimeLimit();
+                if (pass % 86400 == 0)
+                    Check_UpgradeVersionStatus();
                 if (pass % 10 == 0)
                     Write_Log();
+            }
+        }
+
+        // The e-mail and alert settings that the manager stores, the control center's ID and the
+        // users of multi-client mode with their devices.
+        private void Read_ServiceSetting()
+        {
+            Read_EmailData_FromSql();
+            Read_AlertEnableData_FromSql();
+            DatabaseOperationClass mysql = new DatabaseOperationClass();
+            if (mysql.connectionDatabase(gMySQLServerName, gMySQLUserName, gMySQLPassword))
+            {
+                List<MultiClientClass> users = new List<MultiClientClass>();
+                if (mysql.isMultiClientTable() == 0)
+                    mysql.queryMultiClientData(ref users);
+                gMultiClientList = users;
+                if (mysql.isControlCenterInformationTable() == 0)
+                    mysql.queryControlCenterInformation(ref gCenterSql);
+            }
+            mysql.closeDatabase();
+        }
+
+        // In multi-client mode each user is mailed about the user's own devices, under the user's
+        // alert bits; otherwise one mail goes out.
+        private void Send_Email(Action send, Action<MultiClientClass> sendForUser)
+        {
+            if (gMSMForMultiClientFlag == "1")
+            {
+                foreach (MultiClientClass user in gMultiClientList)
+                {
+                    Read_AlertEnableData_FromSql_By_UserName(user.UserName);
+                    sendForUser(user);
+                }
+                Read_AlertEnableData_FromSql();
+            }
+            else
+            {
+                send();
             }
         }
 

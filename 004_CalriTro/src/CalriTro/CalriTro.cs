@@ -833,7 +833,6 @@ namespace CalriTro
 							// the outer catch logs it and no mail is sent.
 							System.Net.Mail.SmtpClient SmtpClient = new System.Net.Mail.SmtpClient(this.gEmailSql.SenderSMTP_Server,Convert.ToInt32(this.gEmailSql.SMTP_Port));
 							myMessage.IsBodyHtml = false;
-							SmtpClient.UseDefaultCredentials=true;
 							// The stored password is decrypted with the master key; if none exists
 							// a new one is created.
 							string masterKey = gLicense.Get_SQL_TORRINORKey();
