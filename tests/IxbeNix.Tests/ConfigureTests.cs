@@ -114,6 +114,10 @@ namespace IxbeNix.Tests
             int port = 20000 + new Random().Next(20000);
             System.Diagnostics.Process smtp = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/usr/bin/python3",
                 "-m aiosmtpd -n -l 127.0.0.1:" + port + " -c aiosmtpd.handlers.Mailbox " + maildir) { UseShellExecute = false });
+            for (int i = 0; i < 100; i++)
+            {
+                try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); break; } catch (Exception) { System.Threading.Thread.Sleep(100); }
+            }
             try
             {
                 OpenConfigureTab();
@@ -156,6 +160,58 @@ namespace IxbeNix.Tests
             {
                 smtp.Kill();
             }
+        }
+    
+        private static int AdminHomeAlert()
+        {
+            return Convert.ToInt32(Manager.Scalar("select altert from multi_user_home_table where user_name = 'admin'"));
+        }
+
+        [Fact]
+        public void Settings_ControlCenterGeneralAlertsAndLockOutAreStored()
+        {
+            OpenConfigureTab();
+            SelectAdmin();
+            var texts = Manager.Answering(() =>
+            {
+                Control<TextBox>("textBoxControlCenterID").Text = "CC-06";
+                Control<TextBox>("textBoxControlCenterName").Text = "Plant six";
+                Manager.Call(gManager.Form, "buttonControlCenterSubmit_Click", null, EventArgs.Empty);
+            });
+            Assert.Equal(new[] { "ControlCenter Configure Success!" }, texts);
+            Assert.Equal("Plant six", Manager.Scalar("select control_center_name from control_center_information_table where control_center_id = 'CC-06'"));
+            Assert.Equal("CC-06", Manager.Scalar("select center_id from multi_user_home_table where user_name = 'admin'"));
+
+            foreach (bool detect in new[] { false, true })
+            {
+                texts = Manager.Answering(() =>
+                {
+                    Control<CheckBox>("checkBoxDetectNewVersion").Checked = detect;
+                    Manager.Call(gManager.Form, "buttonSubmitGeneralSettings_Click", null, EventArgs.Empty);
+                });
+                Assert.Equal(new[] { "General Settings Configure Success!" }, texts);
+                Assert.Equal(detect ? 0 : 16, Convert.ToInt32(Manager.Scalar("select alert_sbit from alert_enable_table")) & 16);
+                Assert.Equal(detect ? 0 : 16, AdminHomeAlert() & 16);
+            }
+
+            texts = Manager.Answering(() =>
+            {
+                Control<CheckBox>("checkBoxConfigureDeviceDetect").Checked = true;
+                Control<CheckBox>("checkBoxConfigureSoftwareUpdate").Checked = false;
+                Control<CheckBox>("checkBoxConfigureDeviceEvent").Checked = true;
+                Manager.Call(gManager.Form, "buttonConfigureSubmitAltertEnableOn_Click", null, EventArgs.Empty);
+            });
+            Assert.Single(texts);
+            Assert.Equal(0b1001, Convert.ToInt32(Manager.Scalar("select alert_sbit from alert_enable_table")) & 0b1011);
+            Assert.Equal(0b1001, AdminHomeAlert() & 0b1011);
+
+            texts = Manager.Answering(() =>
+            {
+                Control<ComboBox>("comboBoxPasswordLockDelay").SelectedIndex = 2;
+                Manager.Call(gManager.Form, "buttonPasswordLockOutDelay_Click", null, EventArgs.Empty);
+            });
+            Assert.Equal(new[] { "User Lockout Configure Success!" }, texts);
+            Assert.Equal(2, Convert.ToInt32(Manager.Scalar("select lock_period from user_lock_table where user_name = 'admin'")));
         }
     }
 }

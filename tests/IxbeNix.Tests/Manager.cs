@@ -16,7 +16,7 @@ namespace IxbeNix.Tests
 {
     /// <summary>
     /// Starts the manager once, as Program.Main does (a MainForm shown on one UI thread), in a fresh
-    /// working folder, after removing the rows and table that its first start seeds.
+    /// working folder, after removing the admin row that its start seeds.
     /// </summary>
     public class Manager : IDisposable
     {
@@ -25,6 +25,9 @@ namespace IxbeNix.Tests
         public MainForm Form;
         public string Folder;
         public bool VisibleAfterStart;
+        public long DatabaseCount;
+        public int AdminSelectType;
+        public long AdminHomeRows;
 
         static Manager()
         {
@@ -41,8 +44,7 @@ namespace IxbeNix.Tests
             Directory.CreateDirectory(Folder);
             Environment.CurrentDirectory = Folder;
             Execute("create database if not exists nl4_database", "server=127.0.0.1;user id=root;password=");
-            Execute("drop table if exists multi_user_home_table");
-            Execute("drop table if exists multi_client_table");
+            try { Execute("delete from multi_client_table where user_name = 'admin'"); } catch (MySqlException) { }
             Ui(() =>
             {
                 Form = new MainForm();
@@ -50,6 +52,26 @@ namespace IxbeNix.Tests
                 Application.DoEvents();
                 VisibleAfterStart = Form.Visible;
             });
+            // Read at once: other programs' tests share the database.
+            DatabaseCount = Convert.ToInt64(Scalar("select count(*) from information_schema.schemata where schema_name = 'nl4_database'"));
+            AdminSelectType = Convert.ToInt32(Scalar("select select_type from multi_client_table where user_name = 'admin'"));
+            AdminHomeRows = Convert.ToInt64(Scalar("select count(*) from multi_user_home_table where user_name = 'admin'"));
+            // With no licence the start shows the licence note (LicenseProcess) from its own thread
+            // after three seconds; it is closed here so that no modal window opens mid-test.
+            for (int i = 0; i < 100 && LicenseNote() == null; i++) Thread.Sleep(100);
+            Form note = LicenseNote();
+            LicenseNoteShown = note != null;
+            if (note != null)
+            {
+                note.Invoke((Action)note.Close);
+            }
+        }
+
+        public bool LicenseNoteShown;
+
+        private static Form LicenseNote()
+        {
+            return new List<Form>(Application.OpenForms.Cast<Form>()).FirstOrDefault(f => f is IxbeNix.Main.Forms.LicenseRegisteForm);
         }
 
         public static void Ui(Action action)

@@ -19,19 +19,20 @@ namespace IxbeNix.Tests
         public void Start_ShowsMainWindowWithDatabaseCreatedAndAdminSeeded()
         {
             Assert.True(gManager.VisibleAfterStart);
-            Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from information_schema.schemata where schema_name = 'nl4_database'")));
-            Assert.Equal(9999, Convert.ToInt32(Manager.Scalar("select select_type from multi_client_table where user_name = 'admin'")));
-            Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from multi_user_home_table where user_name = 'admin'")));
+            Assert.Equal(1L, gManager.DatabaseCount);
+            Assert.Equal(9999, gManager.AdminSelectType);
+            Assert.Equal(1L, gManager.AdminHomeRows);
+            Assert.True(gManager.LicenseNoteShown);
             Assert.True(MainForm.Check_X509Certificate());
         }
 
         [Fact]
         public void CheckSQLTable_AddsAMissingFieldAndThenReportsTheTablesWhole()
         {
-            Manager.Execute("alter table fp24_table drop column " + "battery_install_time");
+            Manager.Execute("alter table mcu_name_table drop column " + "current_sensor4_name");
             Assert.False((bool)Manager.Call(gManager.Form, "Check_SQLTable"));
             Assert.True((bool)Manager.Call(gManager.Form, "Check_SQLTable"));
-            Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from information_schema.columns where table_schema = 'nl4_database' and table_name = 'fp24_table' and column_name = 'battery_install_time'")));
+            Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from information_schema.columns where table_schema = 'nl4_database' and table_name = 'mcu_name_table' and column_name = 'current_sensor4_name'")));
         }
 
         [Fact]
