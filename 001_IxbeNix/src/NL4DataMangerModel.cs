@@ -24,8 +24,9 @@ public class EquipmentUpgradeClass
 
 public class DESEnCret
 {
-    byte[] gKey = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08, 0x09, 0x0a, 0x0b, 0x0c, 0x0d, 0x0e, 0x0f, 0x10, 0x11, 0x12, 0x13, 0x14, 0x15, 0x16, 0x17, 0x18 };
-    byte[] gIV = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x08 };
+    // The key and IV of the manager's and the service's DESEnCret, which write MSM_IIS.ini and the licence files that the site reads.
+    byte[] gKey = { 0x01, 0x02, 0x03, 0x04, 0x05, 0x06, 0x07, 0x0B, 0x0C, 0x0D, 0x0E, 0x0F, 0x1A, 0x1B, 0x1C, 0x1D, 0x1E, 0x1F, 0x25, 0x26, 0x27, 0x28, 0x29, 0x2A };
+    byte[] gIV = { 0x35, 0x36, 0x37, 0x38, 0x3D, 0x3E, 0x3F, 0x40 };
 
     public  string DO_DES(string text)
     {
@@ -56,7 +57,7 @@ public class DESEnCret
         try
         {
             if(text.Length <3) return str;
-            string st = text.Substring(0, 3);
+            string st = text.Substring(0, 8);
             if (!st.Equals("Torrinor"))
             {
                 byte[] buffer = System.Text.Encoding.Default.GetBytes(text);
@@ -65,7 +66,7 @@ public class DESEnCret
             }
             else
             {
-                string newText = text.Remove(0, 3);
+                string newText = text.Remove(0, 8);
                 byte[] buffer = new byte[newText.Length / 2];
                 for (int i = 0; i < newText.Length; i += 2)
                     buffer[i / 2] = System.Convert.ToByte(newText.Substring(i, 2), 16);
