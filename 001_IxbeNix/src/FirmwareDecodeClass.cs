@@ -614,7 +614,7 @@ public class FirmwareDecodeClass//使用的类
                     this.FirmwareName[0] = "NUV.bin";
                 }
 
-                string filename1 = (ldest_path + "\\" + this.FirmwareName[0]);
+                string filename1 = Path.Combine(ldest_path, this.FirmwareName[0]);
                 if (File.Exists(filename1))
                     File.Delete(filename1);
                 File.Copy(lsource_path_and_name, filename1, true);
@@ -643,7 +643,7 @@ public class FirmwareDecodeClass//使用的类
                     this.FirmwareLen[i] = System.Text.Encoding.Default.GetString(ltemp0913).Trim('\0').Replace(".", "");
                     this.FirmwareName[i] = this.FirmwareType[i] + ".bin";
 
-                    string filename1 = (ldest_path + "\\" + this.FirmwareName[i]);
+                    string filename1 = Path.Combine(ldest_path, this.FirmwareName[i]);
                     if (File.Exists(filename1))
                         File.Delete(filename1);
                     FileStream fs1q = File.Create(filename1);
@@ -668,7 +668,7 @@ public class FirmwareDecodeClass//使用的类
                             {
                                 if (this.FirmwareLen[j] == "1")
                                 {
-                                    string filename1 = (ldest_path + "\\" + FirmwareName[i]);
+                                    string filename1 = Path.Combine(ldest_path, FirmwareName[i]);
                                     string L1 = "";
                                     L1 = TORRINOR_MD5_Count(filename1);
 
@@ -695,7 +695,7 @@ public class FirmwareDecodeClass//使用的类
                                 if (this.FirmwareLen[j] == "2")
                                 {
 
-                                    string filename1 = (ldest_path + "\\" + FirmwareName[i]);
+                                    string filename1 = Path.Combine(ldest_path, FirmwareName[i]);
                                     string L1 = "";
                                     L1 = TORRINOR_MD5_Count(filename1);
 
@@ -726,7 +726,7 @@ public class FirmwareDecodeClass//使用的类
                 {
                     for (int i = 0; i < lsum; i++)
                     {
-                        string filename1 = (ldest_path + "\\" + FirmwareName[i]);
+                        string filename1 = Path.Combine(ldest_path, FirmwareName[i]);
                         try
                         {
                             if (File.Exists(filename1))

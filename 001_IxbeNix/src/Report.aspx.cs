@@ -333,7 +333,7 @@ public partial class Report : System.Web.UI.Page
                 try {
                     //Response PDF file
                     string FilePath = Server.MapPath("PDFs/" + Pdf_name);
-                    FileStream fs = new FileStream(FilePath, FileMode.Open);
+                    FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                     byte[] bytes = new byte[(int)fs.Length];
                     fs.Read(bytes, 0, bytes.Length);
                     fs.Close();

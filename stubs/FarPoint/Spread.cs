@@ -38,6 +38,9 @@ namespace FarPoint.Web.Spread
             response.AddHeader("Content-Disposition", "attachment; filename=" + fileName);
             response.BinaryWrite(buffer.ToArray());
             response.Flush();
+            // The page goes on rendering after this call; nothing of it may follow the workbook.
+            response.SuppressContent = true;
+            HttpContext.Current.ApplicationInstance.CompleteRequest();
         }
     }
 

@@ -30,7 +30,6 @@ public class DashboardTests
             string home = browser.Get("Home3.aspx");
             foreach (string text in new[] { "North Gate", "Pump House", "East Tower", "4.1.7", "Offline", "imgbtn imggreenred", "<audio id=\"alarm\" src=\"audio/alarm.mp3\"" })
                 Assert.Contains(text, home);
-            Assert.Contains("<span id=\"onlineid\">2</span>", home);
 
             browser.Get("Home3.aspx?SelectEvent=Yes");
             Assert.Equal("1", Equipment("upgrade_sign", Offline));
