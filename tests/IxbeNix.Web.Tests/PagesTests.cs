@@ -21,3 +21,28 @@ public class PagesTests
         }
     }
 }
+
+[Collection("site")]
+public class ReportPagesTests
+{
+    [Fact]
+    public void ReportPagesOpenForTheChosenDevice()
+    {
+        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        using (var browser = new Browser())
+        {
+            browser.Login("admin", "Admin-Pass-1");
+            foreach (string page in new[] { "Analysis.aspx", "CriticalEvents.aspx", "Snapshot.aspx", "Statistics.aspx" })
+            {
+                browser.Get(page);
+                Assert.Equal("/Home2.aspx", browser.Location);
+            }
+            browser.Cookies["curMac"] = "00:1A:2B:00:00:01";
+            foreach (string page in new[] { "Analysis.aspx", "CriticalEvents.aspx", "Reports.aspx", "MSMChart.aspx", "Snapshot.aspx", "Statistics.aspx" })
+            {
+                Assert.Contains("Navi.aspx", browser.Get(page));
+                Assert.Equal(200, browser.LastStatus);
+            }
+        }
+    }
+}

@@ -55,6 +55,9 @@ public class SiteFixture : IDisposable
         if (db.isSessionManagermentTable() != 0) db.createSessionManagermentTable();
         if (db.isGroupManageTable() != 0) db.createGroupManageTable();
         if (db.isMicroControlUnitDataTable() != 0) db.createMicroControlUnitDataTable();
+        if (db.isNL4DeviceQueryTable() != 0) db.createNL4DeviceQueryTable();
+        if (db.isFPxDataTable(1) != 0) db.createFPxDataTable(1);
+        if (db.isM8TablexDataTable(1) != 0) db.createM8TablexDataTable(1);
         db.closeDatabase();
         AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
         AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
@@ -136,11 +139,34 @@ public class SiteFixture : IDisposable
         for (int i = 0; i < count; i++)
             db.addMicroControlUnitData(new MicroControlUnitClass
             {
-                MAC_Address = mac, DateTime = start.AddMinutes(i), Status = "1", Version = "4.1.7", SystemVersion = "1.0",
+                MAC_Address = mac, DateTime = start.AddMinutes(i), Status = new string('0', 58) + (i == 0 ? "01" : "00"), Version = "4.1.7", SystemVersion = "1.0",
                 EnclosureTemperature = (25 + i % 5).ToString(), ExternalTemperature = (18 + i % 3).ToString(), CurrentSense1 = "1.5",
                 CurrentSense2 = "0.5", CurrentSense3 = "0", CurrentSense4 = "0", ADC1Reading = (12 + i % 2).ToString(), ADC2Reading = "3.3",
                 ExternalEvent = "0", Control1 = "0", Control2 = "1",
             });
+        db.closeDatabase();
+    }
+
+    /// <summary>Stores a power supply (FP1) and an output module (M8 1) reading beside each controller reading, as the service does.</summary>
+    public static void AddModules(string mac)
+    {
+        Sql("delete from nl4_device_query_table where mac = '" + mac + "'; delete from fp1_table where mac = '" + mac + "'; delete from m8_1_table where mac = '" + mac + "'");
+        var db = Database();
+        db.addNL4DeviceQueryData(new NL4DeviceQueryClass { MAC_Address = mac, DateTime = DateTime.Now, FP_Status = 1, M8Status = 1 });
+        var times = new List<MicroControlUnitClass>();
+        db.queryMicroControlUnitData(mac, ref times);
+        foreach (var time in times)
+        {
+            db.addFPxData(1, new FPxClass { MAC_Address = mac, DateTime = time.DateTime, ModelNumber = "FP-100", Version = "2.0", OutputVoltage = "27.6", BatteryVoltage = "26.9" });
+            var m8 = new M8TablexClass { MAC_Address = mac, DateTime = time.DateTime, Version = "1.1" };
+            for (int zone = 0; zone < 8; zone++)
+            {
+                m8.ZoneDescription[zone] = "Zone " + (zone + 1);
+                m8.Voltage[zone] = "12.5";
+                m8.Current[zone] = m8.Power[zone] = m8.PowerReady[zone] = m8.ControlInput[zone] = m8.FAI_State[zone] = m8.ZoneStatus[zone] = "1";
+            }
+            db.addM8TablexData(1, m8);
+        }
         db.closeDatabase();
     }
 
