@@ -14,7 +14,6 @@ using System.Security.Principal;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Configuration;
 using System.ServiceProcess;
-using ShellLink;
 using System.Runtime.InteropServices.ComTypes;
 using Novell.Directory.Ldap;
 using Novell.Directory.Ldap.Utilclass;
@@ -25,7 +24,6 @@ using System.Net.NetworkInformation;
 using Microsoft.VisualBasic;
 using System.Web.Configuration;
 using System.Web.Management;
-using Microsoft.Web.Administration;
 using System.Security.Policy;
 using System.Security.Cryptography;
 using System.Net.Security;
@@ -33,40 +31,8 @@ using System.Web.UI;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Permissions;
 using System.Security.AccessControl;
-using MyMediaStruct;
 using MySql.Data.MySqlClient;
-using SealServerNL;
-using SealExchangeNL;
-using ServerConnect;
-using LocalConnect;
-using MyUserLogLib;
-using MyUserGroupConfigLib;
-using CommonGBFunc;
-using AESCrypt;
-using IniService;
-using MSMSystemFunc;
-using MyCloudFolder;
-using MyClassTORRINORKeyFunc;
-using MyClassWebFunc;
-using MyClassLicenseProcessData;
-using MyClassLogin;
-using MyClassNL4Database;
-using MyClassNL4Database_SQL;
-using MyClassNL4Database_Csv;
-using MyClassSRSize;
-using MyClassUserGroup;
-using MyClassMSMFileSocket;
-using MyClassRCClientSocketStream;
-using MyClassRCClientSocket;
-using MyClassRCSocketStream;
-using MyClassRCAService;
-using MyClassRCServerSocketStream;
-using MyClassRCServerSocket;
-using MyClassTLSMSMSocket;
-using MyClassTLSMSMSocketServer;
-using MyClassLogFunc;
-using MyClassLogManage;
-using MyClassMultiClientSql;
+using IxbeNix.Main.Forms;
 
 namespace IxbeNix
 {
@@ -1192,10 +1158,9 @@ namespace IxbeNix
         {
             try
             {
-                // xmlPath takes no trailing backslash; for example, "C:\site" gives
-                // "C:\site\XMLConfig.xml". Without a Config root element, the null result throws
-                // inside the try and nothing is saved.
-                XDocument doc = XDocument.Load(xmlPath + @"\XMLConfig.xml");
+                // For example, "C:\site" gives "C:\site\XMLConfig.xml". Without a Config root
+                // element, the null result throws inside the try and nothing is saved.
+                XDocument doc = XDocument.Load(Path.Combine(xmlPath, "XMLConfig.xml"));
 
                 var httpsPortElement = doc.Element("Config").Element("HttpsPort");
                 // Adds HttpsPort when it is absent, otherwise overwrites its value.
@@ -1209,7 +1174,7 @@ namespace IxbeNix
                     httpsPortElement.SetValue(httpsports);
                 }
 
-                doc.Save(xmlPath + @"\XMLConfig.xml");
+                doc.Save(Path.Combine(xmlPath, "XMLConfig.xml"));
             }
             catch (System.Exception)
             {

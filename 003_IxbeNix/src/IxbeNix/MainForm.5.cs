@@ -13,10 +13,11 @@ using System.Net.Security;
 using System.Security.Authentication;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
-using Microsoft.Web.Administration;
 using System.ServiceProcess;
 
 using System.Configuration;
+using IxbeNix.Main.Forms;
+using MSM;
 
 
 namespace IxbeNix
@@ -947,7 +948,7 @@ namespace IxbeNix
 
                 if (gIISRootFolderPath.Length > 0)
                 {
-                    string IISSetPath = gIISRootFolderPath + "\\MSM_IIS.ini";
+                    string IISSetPath = Path.Combine(gIISRootFolderPath, "MSM_IIS.ini");
                     gLicense.gIni.Writue("Setting", "MySQLServerName", gLicense.gDes.DO_DES(gMySQLServerName), IISSetPath);
                     gLicense.gIni.Writue("Setting", "MySQLUserName", gLicense.gDes.DO_DES(gMySQLUserName), IISSetPath);
                     gLicense.gIni.Writue("Setting", "MySQLPassWord", gLicense.Get_Data_TORRINOR_AESEncryot(gMySQLPassword, lspkey), IISSetPath);
