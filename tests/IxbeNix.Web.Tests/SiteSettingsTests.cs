@@ -3,6 +3,7 @@ using System.IO;
 using System.Web;
 using Xunit;
 
+[Collection("site")]
 public class SiteSettingsTests
 {
     [Fact]
