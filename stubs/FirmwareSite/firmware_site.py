@@ -4,11 +4,11 @@
 Copies the site folder beside this file into OUT_FOLDER, zips each package that firmware-version.xml
 names (DIR/Name ending in .zip) from the folder of the same name, fills each empty *CRC element with
 the CRC-32 (as a decimal number) of the file that the matching *Name element names, and serves
-OUT_FOLDER over HTTP on 127.0.0.1:PORT until it is stopped (SIGTERM).
-Point the programs at it with the setting FirmwareWebsiteURL=http://127.0.0.1: under [Setting];
-they add the port (443 to 453) themselves.
+OUT_FOLDER over HTTP on HOST (default 127.0.0.1, any address of this machine):PORT until it is
+stopped (SIGTERM). Point the programs at it with the setting FirmwareWebsiteURL=http://HOST: under
+[Setting] of their MSMConfig.ini; they add the port (443 to 453) themselves.
 
-Usage: python3 firmware_site.py PORT OUT_FOLDER
+Usage: python3 firmware_site.py PORT OUT_FOLDER [HOST]
 """
 import functools
 import http.server
@@ -45,6 +45,7 @@ def build(out):
 
 if __name__ == "__main__":
     port, out = int(sys.argv[1]), sys.argv[2]
+    host = sys.argv[3] if len(sys.argv) > 3 else "127.0.0.1"
     build(out)
     handler = functools.partial(http.server.SimpleHTTPRequestHandler, directory=out)
-    http.server.ThreadingHTTPServer(("127.0.0.1", port), handler).serve_forever()
+    http.server.ThreadingHTTPServer((host, port), handler).serve_forever()

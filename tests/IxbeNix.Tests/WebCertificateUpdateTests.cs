@@ -146,7 +146,7 @@ namespace IxbeNix.Tests
                 + " && openssl pkcs12 -export -out site.pfx -inkey site.key -in site.pem -certfile ca.pem -passout pass:Pfx-Pass-1"
                 + " -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 2>/dev/null");
             File.Copy(Path.Combine(dir, "site.pfx"), "Tls\\msm_site.pfx", true);
-            X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            X509Store store = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
             try
             {
                 CertificateConfigure form = null;
@@ -192,7 +192,7 @@ namespace IxbeNix.Tests
         [Fact]
         public void CheckForUpdates_ReportsNoSiteThenFindsDownloadsChecksAndUnpacksThePackage()
         {
-            MainForm.gLicense.gIni.Writue("Setting", "FirmwareWebsiteURL", "http://127.0.0.1:");
+            MainForm.gLicense.gIni.Writue("Setting", "FirmwareWebsiteURL", "http://127.0.0.3:");
             UpgradeForm form = null;
             Manager.Ui(() =>
             {
@@ -207,10 +207,10 @@ namespace IxbeNix.Tests
                 Manager.Ui(() => Click(form, "buttonSubmit_Click"));
                 WaitFor(() => status() == "Update Unavailable", 90);
 
-                site = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "FirmwareSite", "firmware_site.py") + "\" 453 \"" + Path.Combine(gManager.Folder, "site") + "\"") { UseShellExecute = false });
+                site = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "FirmwareSite", "firmware_site.py") + "\" 453 \"" + Path.Combine(gManager.Folder, "site") + "\" 127.0.0.3") { UseShellExecute = false });
                 for (int i = 0; i < 50; i++, Thread.Sleep(200))
                 {
-                    try { using (WebClient web = new WebClient()) { web.DownloadString("http://127.0.0.1:453/firmware-version.xml"); } break; } catch (WebException) { }
+                    try { using (WebClient web = new WebClient()) { web.DownloadString("http://127.0.0.3:453/firmware-version.xml"); } break; } catch (WebException) { }
                 }
                 Manager.Ui(() => Click(form, "buttonSubmit_Click"));
                 WaitFor(() => status() == "Update Available", 90);
