@@ -10,6 +10,8 @@ public class LoginTests
         SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
         using (var browser = new Browser())
         {
+            browser.Get("Home3.aspx");
+            Assert.Equal("/Default.aspx", browser.Location);
             browser.Login("admin", "Admin-Pass-1");
             Assert.Equal("/Home3.aspx", browser.Location);
             string session = browser.Cookies["ASP.NET_SessionId"];
