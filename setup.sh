@@ -40,6 +40,12 @@ if [ "$(mysql --protocol=socket -uroot -N -e 'select @@have_ssl')" != "YES" ]; t
     service mariadb restart
 fi
 
+# The command-interpreter stand-in (stubs/cmd), under the Windows name that the manager starts: Mono finds
+# "C:\Windows\System32\cmd.exe" on the PATH, then runs that path with its backslashes turned into slashes.
+mkdir -p '/usr/local/bin/C:/Windows/System32'
+install -m 755 stubs/cmd/cmd.sh '/usr/local/bin/C:/Windows/System32/cmd.exe'
+ln -sfn 'C:/Windows/System32/cmd.exe' '/usr/local/bin/C:\Windows\System32\cmd.exe'
+
 # slapd: the directory in which the multi-client manager looks up AD users (WebFunc.AD_Connect), with a
 # test OU "Users" holding three users (password "secret").
 if ! ldapsearch -x -H ldap://127.0.0.1 -b "" -s base >/dev/null 2>&1; then
