@@ -21,6 +21,7 @@ stop() {
             pid=$(cat "$run/$name.pid")
             kill "$pid" 2>/dev/null || true
             for _ in $(seq 1 50); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+            kill -9 "$pid" 2>/dev/null || true
             rm -f "$run/$name.pid"
         fi
     done
@@ -28,10 +29,15 @@ stop() {
 
 start() {
     if answers; then
+        if [ "$(cat "$run/site" 2>/dev/null)" != "$site" ]; then
+            echo "Port $port serves another site; stop it first" >&2
+            exit 1
+        fi
         echo "The site already answers on http://127.0.0.1:$port/"
         return
     fi
     mkdir -p "$run" "$site/ErrorLogs" "$site/PDFs" "$site/UploadFiles" "$site/audio"
+    echo "$site" > "$run/site"
     nohup fastcgi-mono-server4 "/applications=/:$site" "/socket=tcp:127.0.0.1:$fastcgi_port" \
         > "$run/fastcgi.log" 2>&1 &
     echo $! > "$run/fastcgi.pid"

@@ -21,7 +21,6 @@ public class SiteFixture : IDisposable
     public const string DbPassword = "Msm-Web-2026";
     public static readonly string Root = FindRoot();
     public static string SiteFolder => Path.Combine(Root, "001_IxbeNix");
-    private readonly bool started;
 
     public SiteFixture()
     {
@@ -62,24 +61,22 @@ public class SiteFixture : IDisposable
         AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
         AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
 
-        var info = new ProcessStartInfo("bash", "001_IxbeNix/site.sh start") { WorkingDirectory = Root, UseShellExecute = false };
-        info.EnvironmentVariables["SITE_PORT"] = Port.ToString();
-        using (var probe = new Browser())
-            started = probe.Status("Default.aspx") != 200;
-        if (started)
-        {
-            var process = Process.Start(info);
-            process.WaitForExit(180000);
-            Assert.Equal(0, process.ExitCode);
-        }
+        // A fresh start, so that the site runs the code just built.
+        Assert.Equal(0, Site("stop"));
+        Assert.Equal(0, Site("start"));
     }
 
-    public void Dispose()
+    public void Dispose() => Site("stop");
+
+    private static int Site(string command)
     {
-        if (!started) return;
-        var info = new ProcessStartInfo("bash", "001_IxbeNix/site.sh stop") { WorkingDirectory = Root, UseShellExecute = false };
+        var info = new ProcessStartInfo("bash", "001_IxbeNix/site.sh " + command) { WorkingDirectory = Root, UseShellExecute = false };
         info.EnvironmentVariables["SITE_PORT"] = Port.ToString();
-        Process.Start(info).WaitForExit(30000);
+        using (var process = Process.Start(info))
+        {
+            process.WaitForExit(180000);
+            return process.ExitCode;
+        }
     }
 
     public static DatabaseOperationClass Database()
