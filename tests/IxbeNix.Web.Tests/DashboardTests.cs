@@ -4,17 +4,23 @@ using Xunit;
 [Collection("site")]
 public class DashboardTests
 {
-    const string Online = "00:1A:2B:00:00:01", Offline = "00:1A:2B:00:00:02", East = "00:1A:2B:00:00:03";
+    static readonly string Online = SiteFixture.Device(1), Offline = SiteFixture.Device(2), East = SiteFixture.Device(3);
 
     static void StoreDevices()
     {
-        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        SiteFixture.AddAdmin();
         SiteFixture.AddUser("webguest", "Guest-Pass-1", "guest", 0, Online);
         SiteFixture.AddDevice(Online, "North Gate", "Default", "On", 1);
         SiteFixture.AddDevice(Offline, "Pump House", "Default", "Off", 1);
         SiteFixture.AddDevice(East, "East Tower", "East", "On", 1);
         SiteFixture.Sql("update nl4_table set flash_state = 4, status = 3 where mac = '" + Online + "'");
     }
+
+    // The device's selected row in equipment_upgrade_table, stored again right before an action: a service
+    // running on the same database drops the rows of devices it has not seen.
+    static void Selected(string mac) =>
+        SiteFixture.Sql("insert into equipment_upgrade_table (mac, support_upgrade_sign, upgrade_sign, upgrade_status, operation_type, device_type, group_name) " +
+            "values ('" + mac + "', 9, 1, 0, 0, 0, 'Default') on duplicate key update upgrade_sign = 1, upgrade_status = 0, operation_type = 0");
 
     static string Equipment(string column, string mac) =>
         SiteFixture.Value("select " + column + " from equipment_upgrade_table where mac = '" + mac + "'");
@@ -36,14 +42,17 @@ public class DashboardTests
             browser.Get("Home3.aspx?checkboxEvent=" + East + "&checkedStatus=false");
             Assert.Equal("0", Equipment("upgrade_sign", East));
 
-            // A firmware for the controllers (type 0) is ready: the batch upgrade marks the selected online controller.
+            // The selected online controller is marked for a reboot; then, with a firmware for the controllers
+            // (type 0) ready, for an upgrade.
+            Selected(Online);
+            browser.Get("Home3.aspx?rebootSelectedDevices=1");
+            Assert.Equal("2", Equipment("operation_type", Online));
             SiteFixture.Sql("update multi_user_home_table set up_firmware_version = '4.2.0$$$$$$$$$$$', up_firmware_type = '0$$$$$$$$$$$' where user_name = 'admin'");
+            Selected(Online);
             browser.Get("Home3.aspx?batchUpgradeEvent=1");
             Assert.Equal("1", Equipment("operation_type", Online));
             Assert.Equal("4.2.0", Equipment("version", Online));
             Assert.Equal("0", Equipment("operation_type", East));
-            browser.Get("Home3.aspx?rebootSelectedDevices=1");
-            Assert.Equal("2", Equipment("operation_type", Online));
 
             browser.Get("Home3.aspx?SortEvent=wan_ip");
             Assert.Equal("wan_ip", SiteFixture.Value("select sort_status from multi_user_home_table where user_name = 'admin'"));
@@ -57,6 +66,7 @@ public class DashboardTests
             browser.Get("Home3.aspx?analyzeEvent=" + Online);
             Assert.Equal(Online, System.Uri.UnescapeDataString(browser.Cookies["curMac"]));
 
+            Selected(Offline);
             browser.Get("Home3.aspx?clearOfflineEvent=1");
             Assert.Equal("", SiteFixture.Value("select mac from nl4_table where mac = '" + Offline + "'"));
         }

@@ -7,13 +7,13 @@ using Xunit;
 [Collection("site")]
 public class ExportTests
 {
-    const string Mac = "00:1A:2B:00:00:01";
+    static readonly string Mac = SiteFixture.Device(1);
 
     static Browser AnalyzeAsAdmin()
     {
-        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        SiteFixture.AddAdmin();
         SiteFixture.AddDevice(Mac, "North Gate", "Default", "On", 1);
-        SiteFixture.AddDevice("00:1A:2B:00:00:02", "Pump House", "East", "Off", 1);
+        SiteFixture.AddDevice(SiteFixture.Device(2), "Pump House", "East", "Off", 1);
         SiteFixture.AddHistory(Mac, 4);
         SiteFixture.AddModules(Mac);
         var browser = new Browser();

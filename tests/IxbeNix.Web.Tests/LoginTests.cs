@@ -7,7 +7,7 @@ public class LoginTests
     [Fact]
     public void LoginAndLogout()
     {
-        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        SiteFixture.AddAdmin();
         using (var browser = new Browser())
         {
             browser.Get("Home3.aspx");
@@ -29,7 +29,7 @@ public class LoginTests
     [Fact]
     public void WrongOrEmptyPasswordGivesAMessageAndNoSession()
     {
-        SiteFixture.AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
+        SiteFixture.AddUser("webguest", "Guest-Pass-1", "guest", 0, SiteFixture.Device(1));
         using (var browser = new Browser())
         {
             Assert.Contains("Please enter the user name and the password.", browser.Login("webguest", ""));

@@ -6,8 +6,8 @@ public class NaviTests
     [Fact]
     public void HeaderShowsTheUserAndHidesAdminItemsFromOthers()
     {
-        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
-        SiteFixture.AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
+        SiteFixture.AddAdmin();
+        SiteFixture.AddUser("webguest", "Guest-Pass-1", "guest", 0, SiteFixture.Device(1));
         using (var admin = new Browser())
         using (var guest = new Browser())
         {

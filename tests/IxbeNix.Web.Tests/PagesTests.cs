@@ -6,8 +6,8 @@ public class PagesTests
     [Fact]
     public void RedirectTargetsWithoutCodeOfTheirOwnOpen()
     {
-        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
-        SiteFixture.AddDevice("00:1A:2B:00:00:01", "North Gate", "Default", "On", 1);
+        SiteFixture.AddAdmin();
+        SiteFixture.AddDevice(SiteFixture.Device(1), "North Gate", "Default", "On", 1);
         using (var browser = new Browser())
         {
             browser.Login("admin", "Admin-Pass-1");
@@ -28,7 +28,7 @@ public class ReportPagesTests
     [Fact]
     public void ReportPagesOpenForTheChosenDevice()
     {
-        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        SiteFixture.AddAdmin();
         using (var browser = new Browser())
         {
             browser.Login("admin", "Admin-Pass-1");
@@ -37,7 +37,7 @@ public class ReportPagesTests
                 browser.Get(page);
                 Assert.Equal("/Home2.aspx", browser.Location);
             }
-            browser.Cookies["curMac"] = "00:1A:2B:00:00:01";
+            browser.Cookies["curMac"] = SiteFixture.Device(1);
             foreach (string page in new[] { "Analysis.aspx", "CriticalEvents.aspx", "Reports.aspx", "MSMChart.aspx", "Snapshot.aspx", "Statistics.aspx" })
             {
                 Assert.Contains("Navi.aspx", browser.Get(page));

@@ -16,7 +16,8 @@ using Xunit;
 /// </summary>
 public class SiteFixture : IDisposable
 {
-    public const int Port = 8099;
+    // A port of this checkout's own (8100-8899), so that copies of the project on one machine do not meet.
+    public static readonly int Port = 8100 + (int)((uint)FindRoot().GetHashCode() % 800);
     public const string DbUser = "msm_web";
     public const string DbPassword = "Msm-Web-2026";
     public static readonly string Root = FindRoot();
@@ -58,8 +59,8 @@ public class SiteFixture : IDisposable
         if (db.isFPxDataTable(1) != 0) db.createFPxDataTable(1);
         if (db.isM8TablexDataTable(1) != 0) db.createM8TablexDataTable(1);
         db.closeDatabase();
-        AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
-        AddUser("webguest", "Guest-Pass-1", "guest", 0, "00:1A:2B:00:00:01");
+        AddAdmin();
+        AddUser("webguest", "Guest-Pass-1", "guest", 0, Device(1));
 
         // A fresh start, so that the site runs the code just built.
         Assert.Equal(0, Site("stop"));
@@ -94,6 +95,15 @@ public class SiteFixture : IDisposable
             Exec(connection, sql);
         }
     }
+
+    /// <summary>The devices the tests store; the tests' admin is given these alone, so devices that others store in the shared database stay out.</summary>
+    public static string Device(int n) => MacPrefix + n.ToString("X2");
+    public static string Devices => Device(1) + "," + Device(2) + "," + Device(3);
+    // A prefix of this run's own, so that a service already running (which knows the devices it has seen) leaves them alone.
+    private static readonly string MacPrefix = "00:1A:" + new Random().Next(256).ToString("X2") + ":" + new Random().Next(256).ToString("X2") + ":00:";
+
+    /// <summary>The manager's "admin" account (the one that may switch accounts), with the tests' devices.</summary>
+    public static void AddAdmin() => AddUser("admin", "Admin-Pass-1", "admin", 0, Devices);
 
     /// <summary>Registers a user as the manager does: the password AES-encoded with the SQL key, one row in each multi-user table.</summary>
     public static void AddUser(string name, string password, string right, int selectType, string macs)

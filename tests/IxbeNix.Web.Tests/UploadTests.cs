@@ -12,7 +12,7 @@ public class UploadTests
 
     static Browser Admin()
     {
-        SiteFixture.AddUser("admin", "Admin-Pass-1", "admin", 9999, "");
+        SiteFixture.AddAdmin();
         var browser = new Browser();
         browser.Login("admin", "Admin-Pass-1");
         browser.Get("Home3.aspx");
