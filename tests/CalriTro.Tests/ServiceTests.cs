@@ -68,6 +68,14 @@ public class ServiceFixture : IDisposable
         service.Stop();
         firmwareSite.Close();
         smtp.Kill();
+        // The test devices leave the shared tables.
+        DatabaseOperationClass db = ServiceTests.Db();
+        for (int i = 1; i <= 7; i++)
+        {
+            db.deleteNL4Data("02:C7:00:00:00:0" + i);
+            db.deleteEquipmentUpgradeData("02:C7:00:00:00:0" + i);
+        }
+        db.closeDatabase();
     }
 }
 

@@ -190,6 +190,9 @@ namespace CalriTro
                 warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex.Message + " Read MSMConfig.ini; }\r\n";
             }
             gLimitDeviceSum = gLicense.Check_LocalLicense();
+            // Written at the head of each day's log.
+            gMachineInfo = "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ Host = " + gLicense.gHardwareInfo.GetHostName()
+                + ", CPU = " + gLicense.gHardwareInfo.GetCpuID() + ", device limit = " + gLimitDeviceSum.ToString() + " }\r\n";
             string macStr = "", portStr = "", ipStr = "", ipAddress = "";
             gLicense.Check_MACPORT(ref macStr, ref portStr, ref ipStr, ref ipAddress);
             if (portStr.Length > 0)
