@@ -158,11 +158,11 @@ namespace CalriTro.DBOperation
             string str = "";
             try
             {
-                if (text.Length < 3)
+                if (text.Length < 8)
                 {
                     return str;
                 }
-                if (!text.Substring(0, 3).Equals("Torrinor"))
+                if (!text.Substring(0, 8).Equals("Torrinor"))
                 {
                     byte[] B = Encoding.Default.GetBytes(text);
                     str = DecryptText(B, gKey, gIV);
@@ -170,7 +170,7 @@ namespace CalriTro.DBOperation
                 }
                 else
                 {
-                    string text2 = text.Remove(0, 3);
+                    string text2 = text.Remove(0, 8);
                     byte[] byt = new byte[text2.Length / 2];
                     for (int i = 0; i < text2.Length; i += 2)
                     {
