@@ -40,6 +40,9 @@ public class ServiceFixture : IDisposable
         firmwareSite.Start();
         firmwareSite.BeginGetContext(ServeVersionFile, null);
         Service.gLicense.gIni.Writue("Setting", "FirmwareWebsiteURL", "http://127.0.0.1:");
+        // The database login as the manager stores it (MainForm.5.cs).
+        Service.gLicense.gIni.Writue("Setting", "MySQLServerName", Service.gLicense.gDes.DO_DES("127.0.0.1"));
+        Service.gLicense.gIni.Writue("Setting", "MySQLUserName", Service.gLicense.gDes.DO_DES("root"));
         DatabaseOperationClass db = ServiceTests.Db();
         if (db.isAlertEnableTable() != 0)
             db.createAlertEnableTable();
@@ -134,6 +137,13 @@ public class ServiceTests : IClassFixture<ServiceFixture>
         if (history != null)
             NL4Device.Send(client.GetStream(), 'H', type, line, Encoding.ASCII.GetBytes(history), out fileName, out file);
         return client;
+    }
+
+    [Fact]
+    public void StartReadsTheManagersDatabaseLogin()
+    {
+        Assert.Equal("127.0.0.1", Service.gMySQLServerName);
+        Assert.Equal("root", Service.gMySQLUserName);
     }
 
     [Fact]
