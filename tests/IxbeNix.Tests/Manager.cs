@@ -25,6 +25,7 @@ namespace IxbeNix.Tests
         public MainForm Form;
         public string Folder;
         public bool VisibleAfterStart;
+        public int ServicePort;
         public long DatabaseCount;
         public int AdminSelectType;
         public long AdminHomeRows;
@@ -45,6 +46,13 @@ namespace IxbeNix.Tests
             Environment.CurrentDirectory = Folder;
             Execute("create database if not exists nl4_database", "server=127.0.0.1;user id=root;password=");
             try { Execute("delete from multi_client_table where user_name = 'admin'"); } catch (MySqlException) { }
+            // The start runs the service on the stored port: a free one, not the default that other
+            // programs' tests may use.
+            System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            free.Start();
+            ServicePort = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            MainForm.gLicense.Write_MACPORT("00:00:00:00:00:00", ServicePort.ToString(), false, "");
             Ui(() =>
             {
                 Form = new MainForm();
@@ -150,7 +158,9 @@ namespace IxbeNix.Tests
 
         public void Dispose()
         {
-            Ui(() => { Form.Close(); Form.Dispose(); });
+            // The start runs the service (Start_Run); it is stopped with the manager's own stop.
+            Environment.CurrentDirectory = Folder;
+            Ui(() => { Call(Form, "Stop_Run"); Form.Close(); Form.Dispose(); });
         }
     }
 
