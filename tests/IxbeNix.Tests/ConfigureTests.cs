@@ -135,8 +135,6 @@ namespace IxbeNix.Tests
                 Assert.Equal(new[] { "Email Configure Success!" }, texts);
                 Assert.Equal(port.ToString(), Manager.Scalar("select smtp_port from email_setting_table"));
 
-                OpenConfigureTab();
-                SelectAdmin();
                 texts = Manager.Answering(() => Manager.Call(gManager.Form, "buttonEmailTest_Click", null, EventArgs.Empty));
                 Assert.Equal(new[] { "Email send test Ok" }, texts);
                 string[] mails = System.IO.Directory.GetFiles(System.IO.Path.Combine(maildir, "new"));
@@ -150,8 +148,6 @@ namespace IxbeNix.Tests
                     Control<TextBox>("textBoxReceiveEmail1").Text = "operator at monitor";
                     Manager.Call(gManager.Form, "buttonEmailSettingSubmit_Click", null, EventArgs.Empty);
                 });
-                OpenConfigureTab();
-                SelectAdmin();
                 texts = Manager.Answering(() => Manager.Call(gManager.Form, "buttonEmailTest_Click", null, EventArgs.Empty));
                 Assert.Single(texts);
                 Assert.StartsWith("Email test failed(", texts[0]);

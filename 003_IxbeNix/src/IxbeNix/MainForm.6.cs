@@ -789,6 +789,8 @@ namespace IxbeNix
                 }
                 else
                 {
+                    // The saved settings are read back, so the e-mail test sends with them.
+                    Read_EmailData_FromSql(use_reg);
                     MessageBox.Show("Email Configure Success!", "Success");
                 }
             }
