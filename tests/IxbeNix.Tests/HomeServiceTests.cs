@@ -70,6 +70,8 @@ namespace IxbeNix.Tests
                 Assert.EndsWith(" Installed", Label("labelSQLStatus"));
                 Assert.Equal((string)Manager.Scalar("select version()"), Label("labelSQLServerVersion"));
                 Assert.Equal(ServiceRunning() ? "Running" : "Stopped", Label("labelServiceStatus"));
+                // The start configured and started the web site (on the IIS stand-in).
+                Assert.Equal("Started", Label("labelWebSiteStatus"));
             }
             finally
             {
