@@ -26,6 +26,7 @@ namespace IxbeNix.Tests
         public string Folder;
         public bool VisibleAfterStart;
         public int ServicePort;
+        public bool ServiceListening;
         public long DatabaseCount;
         public int AdminSelectType;
         public long AdminHomeRows;
@@ -64,6 +65,10 @@ namespace IxbeNix.Tests
             DatabaseCount = Convert.ToInt64(Scalar("select count(*) from information_schema.schemata where schema_name = 'nl4_database'"));
             AdminSelectType = Convert.ToInt32(Scalar("select select_type from multi_client_table where user_name = 'admin'"));
             AdminHomeRows = Convert.ToInt64(Scalar("select count(*) from multi_user_home_table where user_name = 'admin'"));
+            for (int i = 0; i < 100 && !ServiceListening; i++)
+            {
+                try { new System.Net.Sockets.TcpClient("127.0.0.1", ServicePort).Close(); ServiceListening = true; } catch (System.Net.Sockets.SocketException) { Thread.Sleep(100); }
+            }
             // With no licence the start shows the licence note (LicenseProcess) from its own thread
             // after three seconds; it is closed here so that no modal window opens mid-test.
             for (int i = 0; i < 100 && LicenseNote() == null; i++) Thread.Sleep(100);

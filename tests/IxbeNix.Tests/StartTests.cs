@@ -23,6 +23,8 @@ namespace IxbeNix.Tests
             Assert.Equal(9999, gManager.AdminSelectType);
             Assert.Equal(1L, gManager.AdminHomeRows);
             Assert.True(gManager.LicenseNoteShown);
+            // The start ran the service on the stored port.
+            Assert.True(gManager.ServiceListening);
             Assert.True(MainForm.Check_X509Certificate());
         }
 
