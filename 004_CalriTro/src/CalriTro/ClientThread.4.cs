@@ -213,36 +213,11 @@ namespace CalriTro
         /// </summary>
         public void Read_NPR_HistoyRAM_ForSQL(Object pj)
         {
-            HistoryStructType s = (HistoryStructType)pj;
-            string strMAC = "";
-            try
-            {
-                List<string[]> rows = new List<string[]>();
-                DateTime[] times = ReadHistoryReport(s, ref strMAC, rows);
-                if (times == null)
-                    return;
-                DatabaseOperationClass dataBaseStub = new DatabaseOperationClass();
-                if (dataBaseStub.connectionDatabase(CalriTro.gMySQLServerName, CalriTro.gMySQLUserName, CalriTro.gMySQLPassword))
-                {
-                    if (dataBaseStub.isPOE_Table() != 0)
-                        dataBaseStub.createPOE_Table();
-                    for (int j = 0; j < times.Length; j++)
-                    {
-                        POE_Class poe = new POE_Class();
-                        poe.MAC_Address = strMAC;
-                        poe.DateTime = times[j];
-                        foreach (string[] row in rows)
-                            SetHistoryField(poe, row[1], row.Length > j + 2 ? row[j + 2] : "");
-                        // A timestamp already stored for this MAC is refused by the table's key.
-                        dataBaseStub.addPOE_TablexData(poe);
-                    }
-                }
-                dataBaseStub.closeDatabase();
-            }
-            catch (Exception myException_)
-            {
-                CalriTro.warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + strMAC + " " + myException_.Message + " Ex29; }\r\n";
-            }
+            Read_ModuleHistory_ForSQL((HistoryStructType)pj,
+                db => { if (db.isPOE_Table() != 0) db.createPOE_Table(); },
+                (mac, time) => new POE_Class { MAC_Address = mac, DateTime = time },
+                // A timestamp already stored for this MAC is refused by the table's key.
+                (db, poe) => db.addPOE_TablexData(poe));
         }
 
         /// <summary>
@@ -251,7 +226,16 @@ namespace CalriTro
         /// </summary>
         public void Read_PDU_HistoyRAM_ForSQL(Object pj)
         {
-            HistoryStructType s = (HistoryStructType)pj;
+            Read_ModuleHistory_ForSQL((HistoryStructType)pj,
+                db => { if (db.isPDU_Table() != 0) db.createPDU_Table(); },
+                (mac, time) => new PDU_Class { MAC_Address = mac, DateTime = time },
+                (db, pdu) => db.addPDU_TablexData(pdu));
+        }
+
+        // Stores one record a timestamp of an NPR or PDU report, its fields set from the report's rows.
+        private void Read_ModuleHistory_ForSQL<T>(HistoryStructType s, Action<DatabaseOperationClass> ensureTable,
+            Func<string, DateTime, T> newRecord, Action<DatabaseOperationClass, T> addRecord)
+        {
             string strMAC = "";
             try
             {
@@ -262,16 +246,13 @@ namespace CalriTro
                 DatabaseOperationClass dataBaseStub = new DatabaseOperationClass();
                 if (dataBaseStub.connectionDatabase(CalriTro.gMySQLServerName, CalriTro.gMySQLUserName, CalriTro.gMySQLPassword))
                 {
-                    if (dataBaseStub.isPDU_Table() != 0)
-                        dataBaseStub.createPDU_Table();
+                    ensureTable(dataBaseStub);
                     for (int j = 0; j < times.Length; j++)
                     {
-                        PDU_Class pdu = new PDU_Class();
-                        pdu.MAC_Address = strMAC;
-                        pdu.DateTime = times[j];
+                        T record = newRecord(strMAC, times[j]);
                         foreach (string[] row in rows)
-                            SetHistoryField(pdu, row[1], row.Length > j + 2 ? row[j + 2] : "");
-                        dataBaseStub.addPDU_TablexData(pdu);
+                            SetHistoryField(record, row[1], row.Length > j + 2 ? row[j + 2] : "");
+                        addRecord(dataBaseStub, record);
                     }
                 }
                 dataBaseStub.closeDatabase();
