@@ -45,6 +45,8 @@ namespace IxbeNix.Tests
             Folder = Path.Combine(Path.GetTempPath(), "IxbeNixTests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             Environment.CurrentDirectory = Folder;
+            // Mono's file dialogs open on the user's Desktop and stop on a message box where it is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.DoNotVerify));
             Execute("create database if not exists nl4_database", "server=127.0.0.1;user id=root;password=");
             try { Execute("delete from multi_client_table where user_name = 'admin'"); } catch (MySqlException) { }
             // The start runs the service on the stored port: a free one, not the default that other
