@@ -139,6 +139,7 @@ public partial class Default : System.Web.UI.Page
         if (database != null)
         {
             database.queryMultiUserHome(userName, ref home);
+            Home3.prepareAccount(database, home, userName, Server);
             database.closeDatabase();
         }
         return "Home" + (home.HomeColum >= 1 && home.HomeColum <= 3 ? home.HomeColum : 2) + ".aspx";

@@ -1599,7 +1599,6 @@ public partial class Home3 : System.Web.UI.Page
     protected void switchAccount(DatabaseOperationClass DatabaseClass, string curAccount)
     {
         int defaultIndex = 0;
-        string[] deviceDir = new string[] { "/NG2", "/NLX", "/NPR", "/NPX", "/POE", "/SWT", "/PDU", "/NG3" };
         try
         {
             List<MultiClientClass> multiClient_list = new List<MultiClientClass>();
@@ -1641,15 +1640,10 @@ public partial class Home3 : System.Web.UI.Page
                 multiUsrHome.UserName = curAccount;
                 DatabaseClass.addMultiUserHome(multiUsrHome);
             }
+            prepareAccount(DatabaseClass, multiUsrHome, curAccount, Server);
 
             if (Request.QueryString["curAccount"] != null)
             {
-                if (multiUsrHome.HomeColum < 1 || multiUsrHome.HomeColum > 3)
-                {
-                    multiUsrHome.HomeColum = 2;
-                    DatabaseClass.modifyMultiUserHome(multiUsrHome.UserName, multiUsrHome);
-                }
-
                 if (multiUsrHome.HomeColum == 3)
                     this.Page.ClientScript.RegisterStartupScript(this.GetType(), "myscript", "<script>dispalySwitchAccount(1,3)</script>");
                 else if (multiUsrHome.HomeColum == 2)
@@ -1661,21 +1655,33 @@ public partial class Home3 : System.Web.UI.Page
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "myscript", "<script>dispalySwitchAccount(1,0)</script>");
 
             DatabaseClass.closeDatabase();
-
-            string newDir = Server.MapPath("~/UploadFiles/" + curAccount.Replace("\\", ""));
-            if (!Directory.Exists(newDir))
-                Directory.CreateDirectory(newDir);
-            for (int i = 0; i < deviceDir.Length; i++)
-            {
-                newDir = Server.MapPath("~/UploadFiles/" + curAccount.Replace("\\", "")) + deviceDir[i];
-                if (!Directory.Exists(newDir))
-                    Directory.CreateDirectory(newDir);
-            }
         }
         catch (Exception Ex)
         {
             ErrorLog Logger = new ErrorLog();
             Logger.WriteLog(Ex, "Ex899");
+        }
+    }
+
+    // Leaves an account ready for the dashboard (the account switch and the login): home_colum 2 stored
+    // when it is not 1..3, and the account's UploadFiles folder with its device folders.
+    public static void prepareAccount(DatabaseOperationClass DatabaseClass, MultiUserHomeClass multiUsrHome, string curAccount, HttpServerUtility Server)
+    {
+        string[] deviceDir = new string[] { "/NG2", "/NLX", "/NPR", "/NPX", "/POE", "/SWT", "/PDU", "/NG3" };
+        if (multiUsrHome.HomeColum < 1 || multiUsrHome.HomeColum > 3)
+        {
+            multiUsrHome.HomeColum = 2;
+            DatabaseClass.modifyMultiUserHome(multiUsrHome.UserName, multiUsrHome);
+        }
+
+        string newDir = Server.MapPath("~/UploadFiles/" + curAccount.Replace("\\", ""));
+        if (!Directory.Exists(newDir))
+            Directory.CreateDirectory(newDir);
+        for (int i = 0; i < deviceDir.Length; i++)
+        {
+            newDir = Server.MapPath("~/UploadFiles/" + curAccount.Replace("\\", "")) + deviceDir[i];
+            if (!Directory.Exists(newDir))
+                Directory.CreateDirectory(newDir);
         }
     }
 

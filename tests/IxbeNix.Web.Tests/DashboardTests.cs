@@ -18,7 +18,7 @@ public class DashboardTests
 
     // The device's selected row in equipment_upgrade_table, stored again right before an action: a service
     // running on the same database drops the rows of devices it has not seen.
-    static void Selected(string mac) =>
+    internal static void Selected(string mac) =>
         SiteFixture.Sql("insert into equipment_upgrade_table (mac, support_upgrade_sign, upgrade_sign, upgrade_status, operation_type, device_type, group_name) " +
             "values ('" + mac + "', 9, 1, 0, 0, 0, 'Default') on duplicate key update upgrade_sign = 1, upgrade_status = 0, operation_type = 0");
 

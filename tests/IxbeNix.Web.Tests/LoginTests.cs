@@ -13,7 +13,7 @@ public class LoginTests
             browser.Get("Home3.aspx");
             Assert.Equal("/Default.aspx", browser.Location);
             browser.Login("admin", "Admin-Pass-1");
-            Assert.Equal("/Home3.aspx", browser.Location);
+            Assert.Equal("/Home2.aspx", browser.Location);
             string session = browser.Cookies["ASP.NET_SessionId"];
             Assert.Equal("admin", SiteFixture.Value("select user_right from session_managerment_table where session_id = '" + session + "'"));
             Assert.Contains("Table1", browser.Get("Home3.aspx"));
@@ -55,7 +55,7 @@ public class LoginTests
             Assert.Contains("The account is locked", browser.Login("weblocked", "Locked-Pass-1"));
             SiteFixture.Sql("update user_lock_table set lock_date_time = now() - interval 6 minute where user_name = 'weblocked'");
             browser.Login("weblocked", "Locked-Pass-1");
-            Assert.Equal("/Home3.aspx", browser.Location);
+            Assert.Equal("/Home2.aspx", browser.Location);
             Assert.Equal("0", SiteFixture.Value("select error_count from user_lock_table where user_name = 'weblocked'"));
         }
     }

@@ -15,7 +15,9 @@ public class NaviTests
             string adminNavi = admin.Get("Navi.aspx");
             Assert.Contains(">admin</span>", adminNavi);
             Assert.DoesNotContain("hideConfig()", adminNavi);
-            Assert.Contains("href=\"Home3.aspx\"", adminNavi);
+            // A user newly registered in the manager: the dashboard and the firmware upload of the login's stored home_colum.
+            Assert.Contains("href=\"Home2.aspx\"", adminNavi);
+            Assert.Contains("href=\"Download.aspx?HomeCol=2\"", adminNavi);
 
             guest.Login("webguest", "Guest-Pass-1");
             string guestNavi = guest.Get("Navi.aspx");

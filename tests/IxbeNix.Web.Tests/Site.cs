@@ -118,7 +118,7 @@ public class SiteFixture : IDisposable
         user.Password = user.VerifyPassword = license.Get_SQL_TORRINOR_AESEncryot(password, sqlKey);
         db.addNL4UserRegisterData(user);
         db.addMultiClientData(new MultiClientClass { UserName = name, SelectType = selectType, Mac_Group1 = macs });
-        db.addMultiUserHome(new MultiUserHomeClass { UserName = name, HomeColum = 3, SortStatus = "site_id", SortFlag = "asc" });
+        db.addMultiUserHome(new MultiUserHomeClass { UserName = name });
         db.closeDatabase();
     }
 
