@@ -577,7 +577,11 @@ public partial class Download : System.Web.UI.Page
                                     Response.Redirect("Home1.aspx?Manual=" + firmwareType, false);
                             }
                             else
+                            {
+                                multiuserhomeclass.AudioPath = Path.GetFileName(uploadFile);
+                                databaseclass.modifyMultiUserHome(userName, multiuserhomeclass);
                                 Response.Redirect("Configure.aspx?audio=success", false);
+                            }
                         }
                         catch (Exception e1)
                         {

@@ -77,10 +77,21 @@ public class UploadTests
     }
 
     [Fact]
-    public void AlarmSoundIsUploadedAndCancelRemovesIt()
+    public void AlarmSoundConfirmedIsPlayedAndCancelRemovesIt()
     {
         using (var browser = Admin())
         {
+            foreach (string sound in new[] { "bell.mp3", "horn.mp3" })
+            {
+                Upload(browser, "Download.aspx?Config=1", sound, "audio/mpeg", new byte[1024]);
+                string page = "Download.aspx?Config=Success&filename=" + sound;
+                browser.Post(page, browser.Get(page), new Dictionary<string, string> { ["downbtnid"] = "Confirm" });
+                Assert.Equal("/Configure.aspx?audio=success", browser.Location);
+            }
+            Assert.Contains("<audio id=\"alarm\" src=\"audio/webadmin_horn.mp3\"", browser.Get("Home3.aspx"));
+            Upload(browser, "Download.aspx?Config=1", "notes.txt", "text/plain", new byte[100]);
+            Assert.Contains("This file is incorrect. please select audio file.", browser.Get(browser.Location.TrimStart('/')));
+
             string saved = Path.Combine(SiteFixture.SiteFolder, "audio", "webadmin_siren.mp3");
             Upload(browser, "Download.aspx?Config=1", "siren.mp3", "audio/mpeg", new byte[2048]);
             Assert.Equal("/Download.aspx?Config=Success&filename=siren.mp3", browser.Location);
@@ -90,6 +101,8 @@ public class UploadTests
             browser.Post("Download.aspx?Config=Success&filename=siren.mp3", confirm, new Dictionary<string, string> { ["cancelbtnid"] = "Cancel" });
             Assert.Equal("/Configure.aspx", browser.Location);
             Assert.False(File.Exists(saved));
+            // Neither the text file nor the cancelled sound changed the sound played.
+            Assert.Contains("<audio id=\"alarm\" src=\"audio/webadmin_horn.mp3\"", browser.Get("Home3.aspx"));
         }
     }
 }
