@@ -50,6 +50,11 @@ public partial class Analysis : System.Web.UI.Page
                 if (config.ReturnDefaultPage(this.Request)) return;
                 string fileName = "ANALYSIS_CHARTS.pdf";
                 string fullName = Server.MapPath("PDFs/" + fileName);
+                DES_Encrypt_Decrypt cp = new DES_Encrypt_Decrypt();
+                DatabaseOperationClass dboc = new DatabaseOperationClass();
+                dboc.connectionDatabase(cp.GetRootServerName(), cp.GetRootUsr(), cp.GetRootPwd());
+                new Report().WriteCharts(dboc, Request.Cookies["curMac"].Value, HttpUtility.UrlDecode(Request.Cookies["startdatetime"].Value), HttpUtility.UrlDecode(Request.Cookies["endatetime"].Value), fileName, false);
+                dboc.closeDatabase();
                 FileStream iStream = new FileStream(fullName, FileMode.Open);
                 // The cast limits the file to int.MaxValue bytes.
                 byte[] bytes = new byte[(int)iStream.Length];

@@ -6,6 +6,8 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.IO;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Collections.Concurrent;
 using System.Web.Mail;
 using System.Net.Mail;
@@ -26,8 +28,8 @@ using System.Web.Script.Serialization;
 public partial class CriticalEvents : System.Web.UI.Page,IRequiresSessionState
 {
     /// <summary>
-    /// Page that streams the fixed CRITICAL_EVENTS.pdf from the PDFs folder when the epxortevents
-    /// query key is present.
+    /// Page that writes the chosen device's events of the chosen time range into PDFs/CRITICAL_EVENTS.pdf
+    /// and streams it when the epxortevents query key is present.
     /// </summary>
     public Config config = new Config();
 
@@ -62,6 +64,24 @@ public partial class CriticalEvents : System.Web.UI.Page,IRequiresSessionState
                 // UrlEncode keeps the underscore and dot, so the header name stays
                 // "CRITICAL_EVENTS.pdf".
                 string encodedFileName = System.Web.HttpUtility.UrlEncode(filename, Encoding.UTF8);
+
+                DES_Encrypt_Decrypt cp = new DES_Encrypt_Decrypt();
+                DatabaseOperationClass dboc = new DatabaseOperationClass();
+                dboc.connectionDatabase(cp.GetRootServerName(), cp.GetRootUsr(), cp.GetRootPwd());
+                List<DeviceEventClass> events = new List<DeviceEventClass>();
+                dboc.queryDeviceEvent(Request.Cookies["curMac"].Value, ref events,
+                    DateTime.ParseExact(HttpUtility.UrlDecode(Request.Cookies["startdatetime"].Value), "MM-dd-yyyy HH:mm:ss", CultureInfo.CurrentCulture),
+                    DateTime.ParseExact(HttpUtility.UrlDecode(Request.Cookies["endatetime"].Value), "MM-dd-yyyy HH:mm:ss", CultureInfo.CurrentCulture));
+                dboc.closeDatabase();
+                Document doc = new Document();
+                FileStream pdfStream = new FileStream(absoluteFileName, FileMode.Create);
+                PdfWriter.GetInstance(doc, pdfStream);
+                doc.Open();
+                doc.Add(new Paragraph("Critical events"));
+                foreach (DeviceEventClass ev in events)
+                    doc.Add(new Paragraph(ev.DateTime.ToString("MM-dd-yyyy HH:mm:ss") + "  " + ev.SiteID + "  " + string.Join("  ", ev.Event)));
+                doc.Close();
+                pdfStream.Close(); // doc.Close leaves the file open
 
                 FileStream fs = new FileStream(absoluteFileName, FileMode.Open);
                 // The cast to int limits this path to files under 2 GB.

@@ -37,7 +37,7 @@ public partial class DatabaseOperationClass
         {
             // BETWEEN includes both bounds, so readings stamped exactly at start_time or end_time
             // are returned. Rows come back oldest first.
-            MySqlCommand DatabaseCommand = new MySqlCommand("select mac, date_time, site_id, event1, event2, event3, dev_event1, dev_event2 from device_event_table where mac = @mac and date_time between @start_time and @end_time order by date_time ASC", DatabaseConnection);
+            MySqlCommand DatabaseCommand = new MySqlCommand("select mac, date_time, site_id, event1, event2, event3 from device_event_table where mac = @mac and date_time between @start_time and @end_time order by date_time ASC", DatabaseConnection);
             DatabaseCommand.Parameters.AddWithValue("@mac", toSqlText(mac));
             // Times are sent as text at whole-second precision, the same format used when rows are
             // stored. Any fraction of a second in start_time or end_time is dropped before
@@ -63,9 +63,6 @@ public partial class DatabaseOperationClass
                     if (!DatabaseDataReader.IsDBNull(3)) { ts_class.Event[0] = DatabaseDataReader.GetString(3); }
                     if (!DatabaseDataReader.IsDBNull(4)) { ts_class.Event[1] = DatabaseDataReader.GetString(4); }
                     if (!DatabaseDataReader.IsDBNull(5)) { ts_class.Event[2] = DatabaseDataReader.GetString(5); }
-
-                    if (!DatabaseDataReader.IsDBNull(6)) { ts_class.Dev_Event[0] = DatabaseDataReader.GetString(6); }
-                    if (!DatabaseDataReader.IsDBNull(7)) { ts_class.Dev_Event[1] = DatabaseDataReader.GetString(7); }
 
 
                     struct_class_list.Add(ts_class);

@@ -53,9 +53,6 @@ public partial class Report : System.Web.UI.Page
                 Response.Redirect("Home2.aspx", false);
                 return;
             }
-            string fileContent = "";
-            string fileContent2 = "";
-            int newPageCnt = 0;
             string MAC_address = Request.Cookies["curMac"].Value;
             string param_start = Request.QueryString["startDatetime"];
             string param_end = Request.QueryString["endDatetime"];
@@ -83,6 +80,41 @@ public partial class Report : System.Web.UI.Page
                     return;
                 }
 
+                String Pdf_name = "MSM_Chart_Reports_" + DateTime.Now.ToString("yyyy-MM-dd") + ".pdf";
+                WriteCharts(dboc, MAC_address, param_start, param_end, Pdf_name, secureChk);
+                try {
+                    //Response PDF file
+                    string FilePath = Server.MapPath("PDFs/" + Pdf_name);
+                    FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    byte[] bytes = new byte[(int)fs.Length];
+                    fs.Read(bytes, 0, bytes.Length);
+                    fs.Close();
+                    Response.ContentType = "application/octet-stream";
+                    //通知瀏覽器下載檔案 而不是開啟
+                    Response.AddHeader("Content-Disposition", "attachment; filename=" + HttpUtility.UrlEncode(Pdf_name, System.Text.Encoding.UTF8));
+                    Response.BinaryWrite(bytes);
+                    Response.Flush();
+                }
+                catch(Exception Ex640){
+                    ErrorLog errorLog = new ErrorLog();
+                    errorLog.WriteLog(Ex640, "Ex640");
+                }
+            }
+            else
+                Response.Redirect("Data.aspx", false);
+        }
+        catch (DocumentException dex)
+        {
+            Response.Write(dex.ToString());
+        }                          
+    }
+
+    /* Writes the charts of the device over the time range into PDFs/Pdf_name (Report and Analysis) */
+    public void WriteCharts(DatabaseOperationClass dboc, string MAC_address, string param_start, string param_end, string Pdf_name, bool secureChk)
+    {
+            string fileContent = "";
+            string fileContent2 = "";
+            int newPageCnt = 0;
                 List<MicroControlUnitClass> MCU_SubData = new List<MicroControlUnitClass>();
                 MCU_SubData.Clear();
                 int all_records = dboc.queryMicroControlUnitData(MAC_address,"ASC",ref MCU_SubData);
@@ -123,9 +155,9 @@ public partial class Report : System.Web.UI.Page
                 datetime_list.Clear();
                 dboc.queryDeviceParameterDatas("mcu_table","date_time",MAC_address,MCU_SubData[startSelectIndex].DateTime,MCU_SubData[endSelectIndex].DateTime,ref datetime_list);
 
-                String Pdf_name = "MSM_Chart_Reports_" + DateTime.Now.ToString("yyyy-MM-dd") + ".pdf";
                 Document doc = new Document();
-                PdfWriter.GetInstance(doc, new FileStream(Server.MapPath("PDFs/" + Pdf_name), FileMode.Create));
+                FileStream pdfStream = new FileStream(Server.MapPath("PDFs/" + Pdf_name), FileMode.Create);
+                PdfWriter.GetInstance(doc, pdfStream);
                 doc.Open();
 
                 //Device ID List
@@ -329,32 +361,7 @@ public partial class Report : System.Web.UI.Page
                 }
                     
                 doc.Close();                
-                
-                try {
-                    //Response PDF file
-                    string FilePath = Server.MapPath("PDFs/" + Pdf_name);
-                    FileStream fs = new FileStream(FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                    byte[] bytes = new byte[(int)fs.Length];
-                    fs.Read(bytes, 0, bytes.Length);
-                    fs.Close();
-                    Response.ContentType = "application/octet-stream";
-                    //通知瀏覽器下載檔案 而不是開啟
-                    Response.AddHeader("Content-Disposition", "attachment; filename=" + HttpUtility.UrlEncode(Pdf_name, System.Text.Encoding.UTF8));
-                    Response.BinaryWrite(bytes);
-                    Response.Flush();
-                }
-                catch(Exception Ex640){
-                    ErrorLog errorLog = new ErrorLog();
-                    errorLog.WriteLog(Ex640, "Ex640");
-                }
-            }
-            else
-                Response.Redirect("Data.aspx", false);
-        }
-        catch (DocumentException dex)
-        {
-            Response.Write(dex.ToString());
-        }                          
+                pdfStream.Close(); // doc.Close leaves the file open
     }
 
     /*產出pdf頁面，*/

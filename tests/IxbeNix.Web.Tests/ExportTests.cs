@@ -79,6 +79,52 @@ public class ExportTests
         }
     }
 
+    static string PdfText(byte[] pdf)
+    {
+        var reader = new PdfReader(pdf);
+        return string.Concat(Enumerable.Range(1, reader.NumberOfPages).Select(page => System.Text.Encoding.ASCII.GetString(reader.GetPageContent(page))));
+    }
+
+    [Fact]
+    public void CriticalEventsOfTheChosenDeviceAreAPdf()
+    {
+        using (var browser = AnalyzeAsAdmin())
+        {
+            SiteFixture.AddEvent(Mac, "North Gate", "Door opened", "Alice");
+            browser.Get("CriticalEvents.aspx?epxortevents=1");
+            Assert.Contains("CRITICAL_EVENTS.pdf", browser.LastDisposition);
+            Assert.Contains("North Gate  Door opened    Alice", PdfText(browser.LastBytes));
+
+            SiteFixture.AddHistory(SiteFixture.Device(2), 3);
+            SiteFixture.AddEvent(SiteFixture.Device(2), "Pump House", "Pump stopped", "Bob");
+            browser.Get("Home3.aspx?analyzeEvent=" + SiteFixture.Device(2));
+            browser.Get("CriticalEvents.aspx?epxortevents=1");
+            string text = PdfText(browser.LastBytes);
+            Assert.Contains("Pump House  Pump stopped    Bob", text);
+            Assert.DoesNotContain("North Gate", text);
+        }
+    }
+
+    [Fact]
+    public void AnalysisChartsOfTheChosenDeviceAreAPdf()
+    {
+        using (var browser = AnalyzeAsAdmin())
+        {
+            browser.Get("Analysis.aspx?exportCharts=1");
+            Assert.Contains("ANALYSIS_CHARTS.pdf", browser.LastDisposition);
+            string text = PdfText(browser.LastBytes);
+            Assert.Contains("SITE_ID:North Gate", text);
+            Assert.Contains("FP1 Output Voltage", text);
+
+            SiteFixture.AddHistory(SiteFixture.Device(2), 3);
+            browser.Get("Home3.aspx?analyzeEvent=" + SiteFixture.Device(2));
+            browser.Get("Analysis.aspx?exportCharts=1");
+            text = PdfText(browser.LastBytes);
+            Assert.Contains("SITE_ID:Pump House", text);
+            Assert.DoesNotContain("FP1 Output Voltage", text);
+        }
+    }
+
     [Fact]
     public void GuestsAndEmptyRangesGetNoExport()
     {

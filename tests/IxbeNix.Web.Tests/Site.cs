@@ -59,6 +59,8 @@ public class SiteFixture : IDisposable
         if (db.isFPxDataTable(1) != 0) db.createFPxDataTable(1);
         if (db.isM8TablexDataTable(1) != 0) db.createM8TablexDataTable(1);
         db.closeDatabase();
+        // The events table as the manager and the service create it.
+        Sql("create table if not exists device_event_table(mac varchar(50), date_time datetime, site_id varchar(50), event1 varchar(1024), event2 varchar(1024), event3 varchar(1024), primary key(mac, date_time))");
         AddAdmin();
         AddUser("webguest", "Guest-Pass-1", "guest", 0, Device(1));
 
@@ -175,6 +177,17 @@ public class SiteFixture : IDisposable
             db.addM8TablexData(1, m8);
         }
         db.closeDatabase();
+    }
+
+    /// <summary>Stores a device event (a report's Trigger and Owner rows) at one of the controller readings, as the service does.</summary>
+    public static void AddEvent(string mac, string siteId, string trigger, string owner)
+    {
+        var db = Database();
+        var times = new List<MicroControlUnitClass>();
+        db.queryMicroControlUnitData(mac, ref times);
+        db.closeDatabase();
+        Sql("delete from device_event_table where mac = '" + mac + "'; insert into device_event_table (mac, date_time, site_id, event1, event2, event3) values ('" +
+            mac + "', '" + times[1].DateTime.ToString("yyyy-MM-dd HH:mm:ss") + "', '" + siteId + "', '" + trigger + "', '', '" + owner + "')");
     }
 
     public static string Value(string sql)
