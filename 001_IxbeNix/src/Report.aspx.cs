@@ -853,6 +853,7 @@ public partial class Report : System.Web.UI.Page
     }
 
     protected void setCookie(string key,string val,Boolean isSecure){
+        HttpResponse Response = HttpContext.Current.Response; // the request's, also when Analysis calls WriteCharts
         Response.Cookies[key].Value = val;
         Response.Cookies[key].Expires = DateTime.Now.AddDays(7);
         Response.Cookies[key].HttpOnly = true;
