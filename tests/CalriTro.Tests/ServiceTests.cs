@@ -264,6 +264,9 @@ public class ServiceTests : IClassFixture<ServiceFixture>
         home.UserName = TestUser; home.Altert = alertBits;
         db.addMultiUserHome(home);
         db.closeDatabase();
+        // The service reads these settings every 5 s (Read_ServiceSetting): wait until it holds them.
+        Assert.True(WaitFor(() => fixture.service.gEmailSql.SMTP_Port == email.SMTP_Port
+            && fixture.service.gMultiClientList.Exists(u => u.UserName == TestUser), 15));
     }
 
     string WaitForMail(string text, int seconds)

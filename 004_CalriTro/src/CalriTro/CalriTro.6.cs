@@ -106,7 +106,7 @@ namespace CalriTro
         // Passes that an online or offline mail waits after the last change, so that devices
         // changing together go in one mail.
         public static int gEmailWaitPasses = 30;
-        private List<MultiClientClass> gMultiClientList = new List<MultiClientClass>();
+        internal List<MultiClientClass> gMultiClientList = new List<MultiClientClass>();
         internal static List<ClientThread> gClientList = new List<ClientThread>();
         private TcpListener gListener = null;
         private Thread gListenThread = null;
