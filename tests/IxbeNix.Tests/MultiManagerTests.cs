@@ -125,6 +125,7 @@ namespace IxbeNix.Tests
         public void UserTypes_ListRegisterDirectoryAndWindowsUsers_AndTheDevicesWithTheirGroup()
         {
             Manager.Execute("replace into ldap_table (server_name, port, dcdc, ou, auth, tls) values ('127.0.0.1', '389', 'ixbenix.test', 'Users', '', 0)");
+            string host = Environment.MachineName.ToUpper();
             Open();
             List<string> register = null, directory = null, wrongPassword = null, windows = null;
             List<Tuple<string, string, string, bool>> rows = null;
@@ -144,15 +145,18 @@ namespace IxbeNix.Tests
                 Click("buttonConnectAD_Click");
                 wrongPassword = names();
                 F<ComboBox>("comboBoxUserType").SelectedIndex = 2;
-                F<TextBox>("textBoxTypeUserName").Text = "ROOT";
                 F<TextBox>("textBoxTypePassword").Text = "x";
-                Click("buttonConnectAD_Click");
-                windows = names();
+                windows = new[] { "ROOT", host + "\\ROOT", "OTHERPC\\ROOT", host + "\\NOSUCHUSER" }.SelectMany(n =>
+                {
+                    F<TextBox>("textBoxTypeUserName").Text = n;
+                    Click("buttonConnectAD_Click");
+                    return names();
+                }).ToList();
             });
             Assert.Contains(User, register);
             Assert.Equal(new[] { "ALICE", "BOB", "CAROL" }, directory.OrderBy(n => n));
             Assert.Empty(wrongPassword);
-            Assert.Equal(new[] { "ROOT" }, windows);
+            Assert.Equal(new[] { "ROOT", host + "\\ROOT" }, windows);
             Assert.Contains(Tuple.Create("MMT-A", "00:4D:4D:00:00:11", "MMLab", false), rows);
             Assert.Contains(Tuple.Create("MMT-C", "00:4D:4D:00:00:13", "", false), rows);
         }

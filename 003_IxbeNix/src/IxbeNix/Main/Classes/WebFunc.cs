@@ -202,10 +202,11 @@ namespace IxbeNix.Main.Classes
 
         /// <summary>
         /// Windows account logon. Stand-in for the sign-in service: accepts a name that is an
-        /// account of this machine, with a password given.
+        /// account of this machine, bare or as COMPUTER\USER with this machine's name, with a password given.
         /// </summary>
         public bool WindowsDirectoryLogin(string userName, string password)
         {
+            if (userName.StartsWith(Environment.MachineName + "\\", StringComparison.OrdinalIgnoreCase)) userName = userName.Substring(Environment.MachineName.Length + 1);
             if (userName.Length <= 0 || password.Length <= 0 || !File.Exists("/etc/passwd")) return false;
             foreach (string line in File.ReadAllLines("/etc/passwd"))
             {
