@@ -44,6 +44,9 @@ public class ServiceFixture : IDisposable
         Service.gLicense.gIni.Writue("Setting", "MySQLServerName", Service.gLicense.gDes.DO_DES("127.0.0.1"));
         Service.gLicense.gIni.Writue("Setting", "MySQLUserName", Service.gLicense.gDes.DO_DES("root"));
         DatabaseOperationClass db = ServiceTests.Db();
+        // The database as the manager's start leaves it (MainForm.2.cs): latin1, in which the service's tables
+        // fit (a new server's default, utf8mb4, refuses poe_table and multi_client_table).
+        db.executeNonQuery("alter database nl4_database character set latin1");
         if (db.isAlertEnableTable() != 0)
             db.createAlertEnableTable();
         MSM.AlertEnableClass alert = new MSM.AlertEnableClass();

@@ -33,6 +33,8 @@ public class SiteFixture : IDisposable
                 Exec(root, "create user if not exists '" + DbUser + "'@'" + host + "' identified by '" + DbPassword + "';" +
                     "grant all on nl4_database.* to '" + DbUser + "'@'" + host + "';");
             Exec(root, "create database if not exists nl4_database");
+            // As the manager's start leaves it (MainForm.2.cs): latin1, in which the programs' tables fit.
+            Exec(root, "alter database nl4_database character set latin1");
         }
         var license = new TORRINOREncryptionClass();
         string dataKey = license.Get_Data_TORRINORKey();
