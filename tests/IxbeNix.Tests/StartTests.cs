@@ -31,7 +31,10 @@ namespace IxbeNix.Tests
         [Fact]
         public void CheckSQLTable_AddsAMissingFieldAndThenReportsTheTablesWhole()
         {
-            Manager.Execute("alter table mcu_name_table drop column " + "current_sensor4_name");
+            // MariaDB keeps an instantly dropped column in the row's size until the table is rebuilt,
+            // so it is rebuilt first: repeated runs would otherwise fill the row and refuse the add.
+            Manager.Execute("alter table mcu_name_table force");
+            Manager.Execute("alter table mcu_name_table drop column if exists current_sensor4_name");
             Assert.False((bool)Manager.Call(gManager.Form, "Check_SQLTable"));
             Assert.True((bool)Manager.Call(gManager.Form, "Check_SQLTable"));
             Assert.Equal(1L, Convert.ToInt64(Manager.Scalar("select count(*) from information_schema.columns where table_schema = 'nl4_database' and table_name = 'mcu_name_table' and column_name = 'current_sensor4_name'")));
