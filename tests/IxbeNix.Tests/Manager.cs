@@ -22,6 +22,7 @@ namespace IxbeNix.Tests
     {
         public const string ConnectionString = "server=127.0.0.1;user id=root;password=;database=nl4_database";
         private static readonly BlockingCollection<Action> gQueue = new BlockingCollection<Action>();
+        private static readonly Thread gUiThread;
         public MainForm Form;
         public string Folder;
         public bool VisibleAfterStart;
@@ -34,10 +35,10 @@ namespace IxbeNix.Tests
         static Manager()
         {
             // Mono's WinForms binds each window to the thread that made it: every form call runs here.
-            Thread ui = new Thread(() => { foreach (Action a in gQueue.GetConsumingEnumerable()) a(); });
-            ui.IsBackground = true;
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
+            gUiThread = new Thread(() => { foreach (Action a in gQueue.GetConsumingEnumerable()) a(); });
+            gUiThread.IsBackground = true;
+            gUiThread.SetApartmentState(ApartmentState.STA);
+            gUiThread.Start();
         }
 
         public Manager()
@@ -168,6 +169,9 @@ namespace IxbeNix.Tests
             // The start runs the service (Start_Run); it is stopped with the manager's own stop.
             Environment.CurrentDirectory = Folder;
             Ui(() => { Call(Form, "Stop_Run"); Form.Close(); Form.Dispose(); });
+            // The window thread ends here, so that xunit's unloading of the test domain does not abort it.
+            gQueue.CompleteAdding();
+            gUiThread.Join();
         }
     }
 
