@@ -64,6 +64,7 @@ public partial class Analysis : System.Web.UI.Page
                 Response.AddHeader("Content-Disposition", "attachment; filename=" + HttpUtility.UrlEncode(fileName, System.Text.Encoding.UTF8));
                 Response.BinaryWrite(bytes);
                 Response.Flush();
+                Response.SuppressContent = true;
             }
         }
         catch (Exception ex)
@@ -75,7 +76,7 @@ public partial class Analysis : System.Web.UI.Page
         finally
         {
             // This runs on every path, including the early returns and the download, and skips the
-            // remaining pipeline events so no page markup follows.
+            // remaining pipeline events; the page itself still renders.
             HttpContext.Current.ApplicationInstance.CompleteRequest();
         }
     }
