@@ -95,6 +95,8 @@ public partial class CriticalEvents : System.Web.UI.Page,IRequiresSessionState
                 Response.AddHeader("Content-Disposition", "attachment; filename=" + encodedFileName);
                 Response.BinaryWrite(bytes);
                 Response.Flush();
+                Response.SuppressContent = true;
+                HttpContext.Current.ApplicationInstance.CompleteRequest();
             }
         }
         catch (Exception ex)
