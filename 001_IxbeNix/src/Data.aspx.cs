@@ -77,6 +77,8 @@ public partial class Data : System.Web.UI.Page,IRequiresSessionState
                 Response.ContentType = Request.QueryString["exportDataEvent"] != null ? "application/x-msexcel" : "application/pdf";
                 Response.WriteFile(fd.FullName);
                 Response.Flush();
+                Response.SuppressContent = true;
+                Context.ApplicationInstance.CompleteRequest();
             }
             
         }
