@@ -17,7 +17,7 @@ public partial class DatabaseOperationClass
         // touching the list.
         if (DatabaseConnection == null)
             return local;
-        MySqlDataReader data_reader;
+        MySqlDataReader data_reader = null;
         // A closed connection is dropped, not reopened. Every later call then stops at the null
         // check above and returns 0 until a new connection is assigned.
         if (DatabaseConnection.State == ConnectionState.Closed)
@@ -153,6 +153,11 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(exp.ToString());
                 local = 0;
             }
+            finally
+            {
+                if (data_reader != null)
+                    data_reader.Close();
+            }
         }
         return local; 
     }
@@ -166,7 +171,7 @@ public partial class DatabaseOperationClass
         M8TablexClass m8_x_struct_class = null;
         if (DatabaseConnection == null)
             return local;
-        MySqlDataReader data_reader;
+        MySqlDataReader data_reader = null;
         // A closed connection is dropped as in the time-range query, so later calls return 0 until
         // a new one is assigned.
         if (DatabaseConnection.State == ConnectionState.Closed)
@@ -298,6 +303,11 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(exp.ToString());
                 local = 0;
             }
+            finally
+            {
+                if (data_reader != null)
+                    data_reader.Close();
+            }
         }
         return local; 
     }
@@ -311,7 +321,7 @@ public partial class DatabaseOperationClass
         int local = 0;
         if (DatabaseConnection == null)
             return local;
-        MySqlDataReader data_reader;
+        MySqlDataReader data_reader = null;
         // A closed connection is dropped, and the call returns 0 with the caller's object
         // untouched.
         if (DatabaseConnection.State == ConnectionState.Closed)
@@ -435,6 +445,11 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(exp.ToString());
                 local = 0;
+            }
+            finally
+            {
+                if (data_reader != null)
+                    data_reader.Close();
             }
         }
         return local; 
