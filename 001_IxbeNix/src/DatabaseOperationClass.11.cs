@@ -131,7 +131,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader DatabaseTableReader = DatabaseCommand.ExecuteReader();
+                using (MySqlDataReader DatabaseTableReader = DatabaseCommand.ExecuteReader())
+                {
 
                 // Only the first row is used. Because the timestamp is matched exactly, the ASC or
                 // DESC order only decides which row comes first when several rows share that MAC
@@ -239,6 +240,7 @@ public partial class DatabaseOperationClass
                 // The reader is closed because the connection can have only one open reader. A
                 // reader left open would make the next command on this connection fail.
                 DatabaseTableReader.Close();
+                }
             }
             catch (MySqlException error)
             {
@@ -621,7 +623,8 @@ public partial class DatabaseOperationClass
 
         try
         {
-            MySqlDataReader DatabaseTableReader = DatabaseCommand.ExecuteReader();
+            using (MySqlDataReader DatabaseTableReader = DatabaseCommand.ExecuteReader())
+            {
 
             // An empty table adds nothing and returns 0.
             while (DatabaseTableReader.Read() == true)
@@ -649,6 +652,7 @@ public partial class DatabaseOperationClass
 
             // The reader must be closed before the connection can run another command.
             DatabaseTableReader.Close();
+            }
         }
         catch (MySqlException error)
         {
@@ -706,7 +710,8 @@ public partial class DatabaseOperationClass
 
                 DatabaseCommand.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = user_name;
 
-                MySqlDataReader DatabaseTableReader = DatabaseCommand.ExecuteReader();
+                using (MySqlDataReader DatabaseTableReader = DatabaseCommand.ExecuteReader())
+                {
 
                 // user_name is the primary key, so at most one row can match.
                 if (DatabaseTableReader.Read() == true)
@@ -729,6 +734,7 @@ public partial class DatabaseOperationClass
                 }
 
                 DatabaseTableReader.Close();
+                }
             }
             catch (MySqlException error)
             {
