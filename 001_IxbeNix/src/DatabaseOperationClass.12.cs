@@ -207,11 +207,12 @@ public partial class DatabaseOperationClass
 
         MySqlCommand MySqlCmd = new MySqlCommand("select user_name, altert, center_id, center_name, audio_path, home_colum, enable_sound, sort_status, sort_flag, batch_upgrade_status, up_firmware_version, up_firmware_type, up_firmware_index from multi_user_home_table", DatabaseConnection);
 
+        MySqlDataReader MySqlDataRd = null;
         try
         {
             // One connection can have only one open reader. It must be closed before another
             // command runs on the same connection.
-            MySqlDataReader MySqlDataRd = MySqlCmd.ExecuteReader();
+            MySqlDataRd = MySqlCmd.ExecuteReader();
             while (MySqlDataRd.Read())
             {
                 multi_user_home_struct_data = new MultiUserHomeClass();
@@ -249,6 +250,11 @@ public partial class DatabaseOperationClass
             // Rows read before an error stay in the list even though the result is reset to 0.
             result = 0;
         }
+        finally
+        {
+            if (MySqlDataRd != null)
+                MySqlDataRd.Close();
+        }
 
         return result;      // return n: n >= 0 successful.
     }
@@ -272,6 +278,7 @@ public partial class DatabaseOperationClass
 
         if (user_name != null)
         {
+            MySqlDataReader MySqlDataRd = null;
             try
             {
                 MySqlCommand MySqlCmd = new MySqlCommand("select user_name, altert, center_id, center_name, audio_path, home_colum, enable_sound, sort_status, sort_flag, batch_upgrade_status, up_firmware_version, up_firmware_type, up_firmware_index from multi_user_home_table where user_name = @UserName", DatabaseConnection);
@@ -279,7 +286,7 @@ public partial class DatabaseOperationClass
                 // assign @UserName parameter value of multi_user_home_table.
                 MySqlCmd.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = user_name;
 
-                MySqlDataReader MySqlDataRd = MySqlCmd.ExecuteReader();
+                MySqlDataRd = MySqlCmd.ExecuteReader();
                 // Only the first matching row is read, so the result is at most 1.
                 if (MySqlDataRd.Read())
                 {
@@ -306,6 +313,11 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(database_error.ToString());
                 result = 0;
+            }
+            finally
+            {
+                if (MySqlDataRd != null)
+                    MySqlDataRd.Close();
             }
         }
 
@@ -367,10 +379,11 @@ public partial class DatabaseOperationClass
         // joined into the text. The two switches above limit them to the listed column names and
         // to ASC or DESC in all upper or all lower case.
         MySqlCommand MySqlCmd = new MySqlCommand("select user_name, altert, center_id, center_name, audio_path, home_colum, enable_sound, sort_status, sort_flag, batch_upgrade_status, up_firmware_version, up_firmware_type, up_firmware_index from multi_user_home_table order by " + attributes + " " + arrange_strings, DatabaseConnection);
+        MySqlDataReader MySqlDataRd = null;
 
         try
         {
-            MySqlDataReader MySqlDataRd = MySqlCmd.ExecuteReader();
+            MySqlDataRd = MySqlCmd.ExecuteReader();
             while (MySqlDataRd.Read())
             {
                 multi_user_home_struct_data = new MultiUserHomeClass();
@@ -402,6 +415,11 @@ public partial class DatabaseOperationClass
         {
             printfDatabaseErrorDiary(database_error.ToString());
             result = 0;
+        }
+        finally
+        {
+            if (MySqlDataRd != null)
+                MySqlDataRd.Close();
         }
 
         return result;      // return n: n >= 0 successful.
