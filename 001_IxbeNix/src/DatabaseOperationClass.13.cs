@@ -102,10 +102,11 @@ public partial class DatabaseOperationClass
             MySqlCommand cmdsql1 = new MySqlCommand(sql1, this.DatabaseConnection);
             try
             {
-                // The reader is not in a using block, so it stays open if anything other than a
+                // The reader is in a using block, so it is closed even if anything other than a
                 // MySqlException is thrown. GetString and GetInt32 throw on SQL NULL, so every
                 // selected column has to be non-null.
-                MySqlDataReader rows = cmdsql1.ExecuteReader();
+                using (MySqlDataReader rows = cmdsql1.ExecuteReader())
+                {
                 while (rows.Read())
                 {
                     temp_tmulti_user_upgrade = new MultiUserUpgradeClass();
@@ -124,6 +125,7 @@ public partial class DatabaseOperationClass
                     result_count++;
                 }
                 rows.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -164,7 +166,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader rows = cmdsql1.ExecuteReader();
+                using (MySqlDataReader rows = cmdsql1.ExecuteReader())
+                {
                 while (rows.Read())
                 {
                     temp_tmulti_user_upgrade = new MultiUserUpgradeClass();
@@ -183,6 +186,7 @@ public partial class DatabaseOperationClass
                     result_count++;
                 }
                 rows.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -221,7 +225,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader rows = cmdsql1.ExecuteReader();
+                using (MySqlDataReader rows = cmdsql1.ExecuteReader())
+                {
                 // When more than one row matches, each later row overwrites the fields, so the
                 // object holds the last row read while the count shows every row. A return of 0
                 // leaves the object unchanged.
@@ -241,6 +246,7 @@ public partial class DatabaseOperationClass
                     result_count++;
                 }
                 rows.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -330,7 +336,8 @@ public partial class DatabaseOperationClass
                     }
                     try
                     {
-                        MySqlDataReader rows = cmdsql1.ExecuteReader();
+                        using (MySqlDataReader rows = cmdsql1.ExecuteReader())
+                        {
                         while (rows.Read())
                         {
                             temp_tmulti_user_upgrade = new MultiUserUpgradeClass();
@@ -351,6 +358,7 @@ public partial class DatabaseOperationClass
                         // The reader is closed before break so the connection is free for the next
                         // command, since MySql.Data allows only one open reader per connection.
                         rows.Close();
+                        }
                     }
                     catch (MySqlException ex)
                     {
