@@ -373,9 +373,10 @@ public partial class DatabaseOperationClass
             // The mac value is bound as a parameter rather than concatenated, so it needs no
             // character check. Only the table and column names go into the query text.
             dcmd.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader rd = null;
             try
             {
-                MySqlDataReader rd = dcmd.ExecuteReader();
+                rd = dcmd.ExecuteReader();
                 // Every row with this mac adds one entry. The list is appended to and never
                 // cleared, so entries the caller already had stay in front of the new ones.
                 while (rd.Read())
@@ -407,6 +408,10 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(e.ToString());
                 drec = 0;
+            }
+            finally
+            {
+                if (rd != null) rd.Close();
             }
         }
         return drec;
