@@ -358,7 +358,8 @@ public partial class DatabaseOperationClass
         {
             // Every matching row adds one value, so several rows with the same address and
             // timestamp each count.
-            MySqlDataReader reader = queryCommand.ExecuteReader();
+            using (MySqlDataReader reader = queryCommand.ExecuteReader())
+            {
             while (reader.Read())
             {
                 // date_time is read as a DateTime and rewritten in the same "yyyy-MM-dd HH:mm:ss"
@@ -382,6 +383,7 @@ public partial class DatabaseOperationClass
 
             }
             reader.Close();
+            }
         }
         catch (MySqlException message)
         {
