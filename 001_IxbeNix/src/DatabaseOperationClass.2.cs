@@ -154,7 +154,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader();
+                using (MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader())
+                {
                 while (data.Read())
                 {
                     // Columns 0 to 12 are read without a DBNull check, so a NULL in any of them
@@ -212,6 +213,7 @@ public partial class DatabaseOperationClass
                 // The reader is closed before another command is run on the same connection,
                 // because only one open reader is allowed per connection.
                 data.Close();
+                }
             }
             catch (MySqlException mysqlException)
             {
@@ -252,7 +254,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader();
+                using (MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader())
+                {
                 while (data.Read())
                 {
                     // Read() has already returned true here, so HasRows is always true inside the
@@ -312,6 +315,7 @@ public partial class DatabaseOperationClass
                 }
 
                 data.Close();
+                }
             }
             catch (MySqlException mysqlException)
             {
@@ -348,7 +352,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader();
+                using (MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader())
+                {
                 while (data.Read())
                 {
                     if (data.HasRows)
@@ -406,6 +411,7 @@ public partial class DatabaseOperationClass
                 }
 
                 data.Close();
+                }
             }
             catch (MySqlException mysqlException)
             {
@@ -467,7 +473,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader();
+                using (MySql.Data.MySqlClient.MySqlDataReader data = sql.ExecuteReader())
+                {
 
                 while (data.Read())
                 {
@@ -527,6 +534,7 @@ public partial class DatabaseOperationClass
                 }
 
                 data.Close();
+                }
             }
             catch (MySqlException mysqlException)
             {
