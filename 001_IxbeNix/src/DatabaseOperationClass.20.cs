@@ -357,7 +357,7 @@ public partial class DatabaseOperationClass
             record_counter++;//調整刪除方式，restrict_number 設為0時還有最後一個資料需要刪除(最新的報表資料)
 
             //printf陣列是反過來的(最舊的在前面，最新在後面)，所以刪除時需要這樣中斷刪除
-            for (int x = 0; x < record_counter; x++) this.deleteMicroControlUnitData(temp_list[x].MAC_Address, temp_list[x].DateTime);
+            for (int x = 0; (x < record_counter) && (x < temp_list.Count); x++) this.deletePOE_TablexData(temp_list[x].MAC_Address, temp_list[x].DateTime);
         }
 
         temp_list.Clear();
