@@ -59,9 +59,9 @@ public partial class DatabaseOperationClass {
             SqlCmd.Parameters.AddWithValue("@MAC", mac);
 
             try {
-                // The reader is closed only on success. After an exception it stays open on this
-                // shared connection.
-                MySqlDataReader reader = SqlCmd.ExecuteReader();
+                // The reader is closed when this block exits, also after an exception, so the
+                // shared connection is freed.
+                using (MySqlDataReader reader = SqlCmd.ExecuteReader()) {
                 while (reader.Read()) {
                     poe_struct_class = new POE_Class();
                     poe_struct_class.MAC_Address = reader.GetString(0);
@@ -102,6 +102,7 @@ public partial class DatabaseOperationClass {
                     ++count;
                 }
                 reader.Close();
+                }
             }
 
             /* error exception */
@@ -248,7 +249,7 @@ public partial class DatabaseOperationClass {
             SqlCmd.Parameters.AddWithValue("@MAC", mac);
 
             try {
-                MySqlDataReader reader = SqlCmd.ExecuteReader();
+                using (MySqlDataReader reader = SqlCmd.ExecuteReader()) {
                 while (reader.Read()) {
                     poe_struct_class = new POE_Class();
                     poe_struct_class.MAC_Address = reader.GetString(0);
@@ -289,6 +290,7 @@ public partial class DatabaseOperationClass {
                     ++count;
                 }
                 reader.Close();
+                }
             }
 
             /* error exception */
@@ -349,7 +351,7 @@ public partial class DatabaseOperationClass {
             SqlCmd.Parameters.AddWithValue("@DateTime", datatime.ToString("yyyy-MM-dd HH:mm:ss"));
 
             try {
-                MySqlDataReader reader = SqlCmd.ExecuteReader();
+                using (MySqlDataReader reader = SqlCmd.ExecuteReader()) {
                 // Only the first matching row is read, even if several share this time.
                 if (reader.Read()) {
                     poe_struct_class.MAC_Address = reader.GetString(0);
@@ -383,6 +385,7 @@ public partial class DatabaseOperationClass {
                     ++count;
                 }
                 reader.Close();
+                }
             }
 
             /* error exception */
@@ -825,7 +828,7 @@ public partial class DatabaseOperationClass {
         MySqlCommand SqlCmd = new MySqlCommand("select id, name, description, user from group_manage_table", DatabaseConnection);
 
         try {
-            MySqlDataReader reader = SqlCmd.ExecuteReader();
+            using (MySqlDataReader reader = SqlCmd.ExecuteReader()) {
             while (reader.Read()) {
                 datas = new GroupManageClass();
 
@@ -841,6 +844,7 @@ public partial class DatabaseOperationClass {
                 ++count;
             }
             reader.Close();
+            }
         }
 
         /* error exception */
