@@ -77,9 +77,10 @@ public partial class DatabaseOperationClass
             MySqlCommand cmd = new MySqlCommand(MySQLcommand, DatabaseConnection);
             cmd.Parameters.Add("@MAC", MySqlDbType.VarChar, 50).Value = mac;
             int counter = 0;
+            MySqlDataReader reader = null;
             try
             {
-                MySqlDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
 
                 while (reader.Read())
                 {
@@ -137,6 +138,11 @@ public partial class DatabaseOperationClass
 
                 // The count is reported as 0 after any MySqlException.
                 ret = 0;
+            }
+            finally
+            {
+                if (reader != null && !reader.IsClosed)
+                    reader.Close();
             }
         }
 
@@ -213,9 +219,10 @@ public partial class DatabaseOperationClass
             MySqlCommand cmd = new MySqlCommand(MySQLcommand, DatabaseConnection);
             cmd.Parameters.Add("@MAC", MySqlDbType.VarChar, 50).Value = mac;
             int counter = 0;
+            MySqlDataReader reader = null;
             try
             {
-                MySqlDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
 
                 while (reader.Read())
                 {
@@ -271,6 +278,11 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(e.ToString());
 
                 ret = 0;
+            }
+            finally
+            {
+                if (reader != null && !reader.IsClosed)
+                    reader.Close();
             }
         }
 
@@ -337,9 +349,10 @@ public partial class DatabaseOperationClass
             MySqlCommand cmd = new MySqlCommand(MySQLcommand, DatabaseConnection);
             cmd.Parameters.Add("@MAC", MySqlDbType.VarChar, 50).Value = mac;
             int counter = 0;
+            MySqlDataReader reader = null;
             try
             {
-                MySqlDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
 
                 //读数据,且只读一个
                 if (reader.Read())
@@ -392,6 +405,11 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(e.ToString());
 
                 ret = 0;
+            }
+            finally
+            {
+                if (reader != null && !reader.IsClosed)
+                    reader.Close();
             }
         }
 
