@@ -214,8 +214,8 @@ public partial class DatabaseOperationClass
             try
             {
                 MySqlDataReader result = executecommand.ExecuteReader();
-                result.Read();
-                result_return = result.GetString(0);
+                if (result.Read() && (result.IsDBNull(0) == false))
+                    result_return = result.GetString(0);
                 result.Close();
             }
             catch (MySqlException Comerr)
