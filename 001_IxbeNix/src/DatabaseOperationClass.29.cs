@@ -96,7 +96,8 @@ public partial class DatabaseOperationClass
                 //=========== Add Parameter to MysqlCommand ===========
                 MysqlCommandExecute.Parameters.Add("@SessionID", SessionIDType, sessionIDSize).Value = session_id;
 
-                MySqlDataReader MysqlDataReaderObj = MysqlCommandExecute.ExecuteReader();
+                using (MySqlDataReader MysqlDataReaderObj = MysqlCommandExecute.ExecuteReader())
+                {
                 if (MysqlDataReaderObj.Read())
                 {
                     session_managerment_struct_data.SessionID = MysqlDataReaderObj.GetString(0);
@@ -108,6 +109,7 @@ public partial class DatabaseOperationClass
                     executeSqlCount++;
                 }
                 MysqlDataReaderObj.Close();
+                }
             }
             catch (MySqlException e)
             {
@@ -141,7 +143,8 @@ public partial class DatabaseOperationClass
         try
         {
             session_managerment_struct_data_list.Clear();
-            MySqlDataReader MysqlDataReaderObj = MysqlCommandExecute.ExecuteReader();
+            using (MySqlDataReader MysqlDataReaderObj = MysqlCommandExecute.ExecuteReader())
+            {
             while (MysqlDataReaderObj.Read())
             {
                 session_managerment_struct_data = new SessionManagerment();
@@ -155,6 +158,7 @@ public partial class DatabaseOperationClass
                 executeSqlCount++;
             }
             MysqlDataReaderObj.Close();
+            }
         }
         catch (MySqlException e)
         {
