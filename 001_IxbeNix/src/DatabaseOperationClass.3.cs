@@ -45,9 +45,10 @@ public partial class DatabaseOperationClass
             // The value is sent as a parameter, so a unit address with quotes or other SQL
             // characters is matched literally.
             sqlQuery.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 // Rows are appended after whatever the caller's list already holds; the list is
                 // never cleared here.
                 while (sqlDataReader.Read())
@@ -93,6 +94,13 @@ public partial class DatabaseOperationClass
                 // Rows read before the error stay in the list, while the return value drops to 0.
                 queryNumber = 0;
             }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
+            }
         }
         return queryNumber;
     }
@@ -120,9 +128,10 @@ public partial class DatabaseOperationClass
         {
             MySqlCommand sqlQuery = new MySqlCommand("select mac, date_time, status, version, enclosure_temperature, external_temperature, current_sense1, current_sense2, adc1_reading, adc2_reading, external_event, control1, control2, system_version, current_sense3, current_sense4, group_name from mcu_table where group_name = @group_name order by date_time ASC", DatabaseConnection);
             sqlQuery.Parameters.AddWithValue("@group_name", group_name);
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 while (sqlDataReader.Read())
                 {
                     everyMcuStruct = new MicroControlUnitClass();
@@ -162,6 +171,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(e.ToString());
                 queryNumber = 0;
+            }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
             }
         }
         return queryNumber;
@@ -195,9 +211,10 @@ public partial class DatabaseOperationClass
             // 10:15:30. A start later than the end returns no rows.
             sqlQuery.Parameters.AddWithValue("@start_time", start_time.ToString("yyyy-MM-dd HH:mm:ss"));
             sqlQuery.Parameters.AddWithValue("@end_time", end_time.ToString("yyyy-MM-dd HH:mm:ss"));
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 while (sqlDataReader.Read())
                 {
                     everyMcuStruct = new MicroControlUnitClass();
@@ -237,6 +254,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(e.ToString());
                 queryNumber = 0;
+            }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
             }
         }
         return queryNumber;
@@ -277,9 +301,10 @@ public partial class DatabaseOperationClass
             sqlQuery.Parameters.AddWithValue("@mac", mac);
             sqlQuery.Parameters.AddWithValue("@start_time", start_time.ToString("yyyy-MM-dd HH:mm:ss"));
             sqlQuery.Parameters.AddWithValue("@end_time", end_time.ToString("yyyy-MM-dd HH:mm:ss"));
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 while (sqlDataReader.Read())
                 {
                     everyMcuStruct = new MicroControlUnitClass();
@@ -320,6 +345,13 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(e.ToString());
                 queryNumber = 0;
             }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
+            }
         }
         return queryNumber;
     }
@@ -354,9 +386,10 @@ public partial class DatabaseOperationClass
         {
             MySqlCommand sqlQuery = new MySqlCommand("select mac, date_time, status, version, enclosure_temperature, external_temperature, current_sense1, current_sense2, adc1_reading, adc2_reading, external_event, control1, control2, system_version, current_sense3, current_sense4, group_name from mcu_table where mac = @mac order by date_time " + sort, DatabaseConnection);
             sqlQuery.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 while (sqlDataReader.Read())
                 {
                     everyMcuStruct = new MicroControlUnitClass();
@@ -397,6 +430,13 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(e.ToString());
                 queryNumber = 0;
             }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
+            }
         }
         return queryNumber;
     }
@@ -436,9 +476,10 @@ public partial class DatabaseOperationClass
         {
             MySqlCommand sqlQuery = new MySqlCommand("select mac, date_time, status, version, enclosure_temperature, external_temperature, current_sense1, current_sense2, adc1_reading, adc2_reading, external_event, control1, control2, system_version, current_sense3, current_sense4, group_name from mcu_table where mac = @mac order by date_time " + sort, DatabaseConnection);
             sqlQuery.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 // Rows are only scanned, not stored. The loop stops at the first match, so later
                 // rows with the same time are never counted.
                 while (sqlDataReader.Read())
@@ -460,6 +501,13 @@ public partial class DatabaseOperationClass
             catch (MySqlException e)
             {
                 printfDatabaseErrorDiary(e.ToString());                
+            }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
             }
         }
         return subscript;
@@ -498,9 +546,10 @@ public partial class DatabaseOperationClass
         {
             MySqlCommand sqlQuery = new MySqlCommand("select mac, date_time, status, version, enclosure_temperature, external_temperature, current_sense1, current_sense2, adc1_reading, adc2_reading, external_event, control1, control2, system_version, current_sense3, current_sense4, group_name from mcu_table where mac = @mac order by date_time " + sort, DatabaseConnection);
             sqlQuery.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 while (sqlDataReader.Read())
                 {
                     everyMcuStruct = new MicroControlUnitClass();
@@ -552,6 +601,13 @@ public partial class DatabaseOperationClass
                 // the count is reset to 0.
                 queryNumber = 0;
             }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
+            }
         }
         return queryNumber;
     }
@@ -581,9 +637,10 @@ public partial class DatabaseOperationClass
             // Whole seconds only, as in the range queries, so the lookup matches the stored second
             // of the record.
             sqlQuery.Parameters.AddWithValue("@date_time", datatime.ToString("yyyy-MM-dd HH:mm:ss"));
+            MySqlDataReader sqlDataReader = null;
             try
             {
-                MySqlDataReader sqlDataReader = sqlQuery.ExecuteReader();
+                sqlDataReader = sqlQuery.ExecuteReader();
                 // Only one row is read. When nothing matches, the caller's object is left
                 // untouched.
                 if (sqlDataReader.Read())
@@ -625,6 +682,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(e.ToString());
                 queryNumber = 0;
+            }
+            finally
+            {
+                if (sqlDataReader != null)
+                {
+                    sqlDataReader.Close();
+                }
             }
         }
         return queryNumber;
