@@ -138,11 +138,11 @@ public partial class DatabaseOperationClass
             {
                 nl4_user_register_struct_data = new NL4UserRegisterClass();
 
-                nl4_user_register_struct_data.MAC_Address = command_reader.GetString(0);
-                nl4_user_register_struct_data.UserName = command_reader.GetString(1);
-                nl4_user_register_struct_data.Password = command_reader.GetString(2);
-                nl4_user_register_struct_data.VerifyPassword = command_reader.GetString(3);
-                nl4_user_register_struct_data.Authorization = command_reader.GetString(4);
+                nl4_user_register_struct_data.MAC_Address = command_reader.IsDBNull(0) ? null : command_reader.GetString(0);
+                nl4_user_register_struct_data.UserName = command_reader.IsDBNull(1) ? null : command_reader.GetString(1);
+                nl4_user_register_struct_data.Password = command_reader.IsDBNull(2) ? null : command_reader.GetString(2);
+                nl4_user_register_struct_data.VerifyPassword = command_reader.IsDBNull(3) ? null : command_reader.GetString(3);
+                nl4_user_register_struct_data.Authorization = command_reader.IsDBNull(4) ? null : command_reader.GetString(4);
 
                 nl4_user_register_struct_data_list.Add(nl4_user_register_struct_data);
 
@@ -403,8 +403,7 @@ public partial class DatabaseOperationClass
 
     /// <summary>
     /// Reads only the first settings row. Returns 1 if a row was found and 0 for an empty table, no
-    /// connection or an error. Columns must be non-null, since GetString is called without IsDBNull
-    /// checks.
+    /// connection or an error. A NULL column is read as null.
     /// </summary>
     public int queryEmailSettingData(ref EmailSettingsClass email_setting_struct_data)
     {
@@ -428,20 +427,20 @@ public partial class DatabaseOperationClass
             MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
             if (command_reader.Read())
             {
-                email_setting_struct_data.SenderSMTP_Server = command_reader.GetString(0);
-                email_setting_struct_data.SenderEmail = command_reader.GetString(1);
-                email_setting_struct_data.SenderEmailPassword = command_reader.GetString(2);
+                email_setting_struct_data.SenderSMTP_Server = command_reader.IsDBNull(0) ? null : command_reader.GetString(0);
+                email_setting_struct_data.SenderEmail = command_reader.IsDBNull(1) ? null : command_reader.GetString(1);
+                email_setting_struct_data.SenderEmailPassword = command_reader.IsDBNull(2) ? null : command_reader.GetString(2);
 
-                email_setting_struct_data.TLS = command_reader.GetString(3);
-                email_setting_struct_data.SMTP_Port = command_reader.GetString(4);
-                email_setting_struct_data.Authentication = command_reader.GetString(5);
+                email_setting_struct_data.TLS = command_reader.IsDBNull(3) ? null : command_reader.GetString(3);
+                email_setting_struct_data.SMTP_Port = command_reader.IsDBNull(4) ? null : command_reader.GetString(4);
+                email_setting_struct_data.Authentication = command_reader.IsDBNull(5) ? null : command_reader.GetString(5);
 
-                email_setting_struct_data.SendPeriod = command_reader.GetString(6);
+                email_setting_struct_data.SendPeriod = command_reader.IsDBNull(6) ? null : command_reader.GetString(6);
 
-                email_setting_struct_data.ReceiveEmailAddress1 = command_reader.GetString(7);
-                email_setting_struct_data.ReceiveEmailAddress2 = command_reader.GetString(8);
-                email_setting_struct_data.ReceiveEmailAddress3 = command_reader.GetString(9);
-                email_setting_struct_data.ReceiveEmailAddress4 = command_reader.GetString(10);
+                email_setting_struct_data.ReceiveEmailAddress1 = command_reader.IsDBNull(7) ? null : command_reader.GetString(7);
+                email_setting_struct_data.ReceiveEmailAddress2 = command_reader.IsDBNull(8) ? null : command_reader.GetString(8);
+                email_setting_struct_data.ReceiveEmailAddress3 = command_reader.IsDBNull(9) ? null : command_reader.GetString(9);
+                email_setting_struct_data.ReceiveEmailAddress4 = command_reader.IsDBNull(10) ? null : command_reader.GetString(10);
 
                 query_result++;
             }
