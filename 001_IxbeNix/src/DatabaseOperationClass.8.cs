@@ -118,12 +118,11 @@ public partial class DatabaseOperationClass
                 // otherwise 0, and the passed object is left untouched when no row is found.
                 if(DatabaseReader.Read())
                 {
-                    // These reads assume non-null columns, unlike the list queries, which skip
-                    // NULL fields.
-                    multi_client_struct_data.UserName = DatabaseReader.GetString(0);
-                    multi_client_struct_data.SelectType = DatabaseReader.GetInt32(1);
-                    multi_client_struct_data.Mac_Group1 = DatabaseReader.GetString(2);
-                    multi_client_struct_data.Mac_Group2 = DatabaseReader.GetString(3);
+                    // Like the list queries, NULL fields are skipped and leave the existing value.
+                    if(!DatabaseReader.IsDBNull(0)) multi_client_struct_data.UserName = DatabaseReader.GetString(0);
+                    if(!DatabaseReader.IsDBNull(1)) multi_client_struct_data.SelectType = DatabaseReader.GetInt32(1);
+                    if(!DatabaseReader.IsDBNull(2)) multi_client_struct_data.Mac_Group1 = DatabaseReader.GetString(2);
+                    if(!DatabaseReader.IsDBNull(3)) multi_client_struct_data.Mac_Group2 = DatabaseReader.GetString(3);
                     return_num++;
                 }
                 DatabaseReader.Close();
