@@ -1004,7 +1004,7 @@ public partial class DatabaseOperationClass
         {
             query = new MySqlCommand("update nl4_table set vpn_ip = @new_vpn_ip, wan_ip = @new_wan_ip, mac = @new_mac, port = @new_port, http_status = @new_http_status, ipv4 = @new_ipv4, client_id = @new_client_id, site_id = @new_site_id, status = @new_status, fai = @new_fai, nl4_version = @new_nl4_version, nl4_connect_status = @new_nl4_connect_status, hash_key = @new_hash_key, https_port = @new_https_port, execution_status = @new_execution_status, connect_time = @new_connect_time"
                 + ", offline_time = @new_offline_time, flash_state = "
-                + "@new_flash_state, device_state = @new_device_state, device_type = @new_device_type, group_name = @new_group_name where vpn_ip = "
+                + "@new_flash_state, device_state = @new_device_state, device_type = @new_device_type, group_name = @new_group_name, iframe = @new_iframe where vpn_ip = "
                 + "@old_vpn_ip and wan_ip = @old_wan_ip and mac = "
                 + "@old_mac and port = @old_port and http_status = "
                 + "@old_http_status and ipv4 = @old_ipv4 and client_id = "
