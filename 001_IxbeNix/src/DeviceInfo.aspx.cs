@@ -17,6 +17,7 @@ public partial class DeviceInfo : System.Web.UI.Page
     private static string rootPassword = "";
     private static string rootUsr = "";
     private static string rootServerName = "";
+    [ThreadStatic]
     public static int TotalNL4 = 0;
     private static int MAX_ROW = 100;
     private static string[] deviceHeaderInfo = new string[] { "IP Address", "Port", "MAC Address", "Firmware Version", "Site ID", "Group Name" };
@@ -92,11 +93,14 @@ public partial class DeviceInfo : System.Web.UI.Page
         List<NL4StructClass> nl4_struct_list = new List<NL4StructClass>();
         int colIdx = 0;
 
+        DatabaseOperationClass DatabaseOperationClass1 = null;
+        bool dbOpen = false;
         try
         {
-            DatabaseOperationClass DatabaseOperationClass1 = new DatabaseOperationClass();
+            DatabaseOperationClass1 = new DatabaseOperationClass();
             if (DatabaseOperationClass1.connectionDatabase(rootServerName, rootUsr, rootPassword) == true)
             {
+                dbOpen = true;
                 SessionManagerment sessionManagerment = new SessionManagerment();
                 DatabaseOperationClass1.querySessionManagermentData(Request.Cookies["ASP.NET_SessionId"].Value, ref sessionManagerment);
                 string UserName = sessionManagerment.UserName;
@@ -105,6 +109,7 @@ public partial class DeviceInfo : System.Web.UI.Page
                 if ((UserName.Length == 0) || (sessionManagerment.UserRight == "guest"))
                 {
                     DatabaseOperationClass1.closeDatabase();
+                    dbOpen = false;
                     // Passing false keeps the redirect from aborting the thread, so the method has
                     // to return on its own.
                     Response.Redirect("Default.aspx", false);
@@ -144,6 +149,9 @@ public partial class DeviceInfo : System.Web.UI.Page
                 // TotalNL4 is replaced by the count left after filtering, and every loop below
                 // uses that count.
                 curNLxCnt(DatabaseOperationClass1, sessionManagerment, ref nl4_struct_list, ref TotalNL4);
+                int cellNeed = (TotalNL4 + col_num - 1) / col_num * col_num;
+                if (cellNeed > TableCell1.Length)
+                    Array.Resize(ref TableCell1, cellNeed);
 
                 for (int i = 0; i < TotalNL4; i++)
                 {
@@ -169,6 +177,16 @@ public partial class DeviceInfo : System.Web.UI.Page
 
                     // Device i goes into cell index i, filling the grid left to right and then row
                     // by row.
+                    if (TableCell1[i] == null && i % col_num == 0)
+                    {
+                        TableRow extraRow = new TableRow();
+                        for (colIdx = 0; colIdx < col_num; colIdx++)
+                        {
+                            TableCell1[i + colIdx] = new TableCell();
+                            extraRow.Controls.Add(TableCell1[i + colIdx]);
+                        }
+                        Table1.Controls.Add(extraRow);
+                    }
                     TableCell1[i].Controls.Add(CheckBox1);
                     TableCell1[i].Controls.Add(Label1);
                 }
@@ -188,6 +206,11 @@ public partial class DeviceInfo : System.Web.UI.Page
         {
             ErrorLog errorLog = new ErrorLog();
             errorLog.WriteLog(exception, "Ex210");
+        }
+        finally
+        {
+            if (dbOpen)
+                DatabaseOperationClass1.closeDatabase();
         }
     }
 
