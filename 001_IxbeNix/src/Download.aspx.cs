@@ -113,6 +113,8 @@ public partial class Download : System.Web.UI.Page
         {
             ErrorLog errorlog = new ErrorLog();
             errorlog.WriteLog(exception, "Ex65");
+            Response.Redirect("Default.aspx", false);
+            return;
         }
         if (rootPassword == null || rootPassword.Length <= 0)
         {
@@ -187,7 +189,7 @@ public partial class Download : System.Web.UI.Page
                             fwVer = fwVersions[10];
                         
                         if (fwVer.Length > 0)
-                            firmverid.Text = "The firmware verison avaliable for batch upgrade is ver " + fwVer + "<br/>Select the browse button below to upload a newer release.";
+                            firmverid.Text = "The firmware verison avaliable for batch upgrade is ver " + HttpUtility.HtmlEncode(fwVer) + "<br/>Select the browse button below to upload a newer release.";
                     }
                     catch (Exception e1)
                     {
