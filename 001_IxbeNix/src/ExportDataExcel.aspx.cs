@@ -24,7 +24,7 @@ public partial class ExportDataExcel : System.Web.UI.Page
         public string[] mcu_field = { "system_version", "status" , "version", "enclosure_temperature", "external_temperature", "current_sense1", "current_sense2", "current_sense3", "current_sense4", "adc1_reading", "adc2_reading", "external_event", "control1", "control2" };
         public string[] mcu_params = { "System Version", "Status" , "Version", "Enclosure Temperature", "External Temperature", "Current Sensor 1(Amps)", "Current Sensor 2(Amps)", "Current Sensor 3(Amps)", "Current Sensor 4(Amps)", "ADC1 Reading(Volts)", "ADC2 Reading(Volts)", "External Event", "Control1", "Control2" };
         public string[] fp_field = { "model_number", "version", "system_fault_status", "system_fault_detail", "ac_fault_satus", "fai_status", "output_latching_on_fai", "output_voltage", "output_current", "input_ac_voltage", "battery_voltage", "battary_charge_current", "total_power_up_time", "battery_install_time", "ac_fault_total", "system_fault_total", "battery_electric_quantity_state", "battery_runtime_test_total", "battery_runtime_test_failed_total", "required_battery_runtime", "required_actual_standby" };
-        public string[] fp_params = { "Model Number", "Version", "System Fault Status", "System Fault Detail", "AC Fault Status", "FAI Status", "Output Latching On FAI", "Output Voltage(Volts)", "Output Current(Amps)", "Input AC Voltage(Volts)", "Battery Voltage(Volts)", "Battary Charge Current(Amps)", "Total Power-up Time", "Battery Install Time(Hours)", "AC Fault Total", "System Fault Total", "Battery State of Charge", "battery_runtime_test_total", "Battery Runtime Test Total", "Battery Runtime Test Failed Total", "Required Standby(Hours)" };
+        public string[] fp_params = { "Model Number", "Version", "System Fault Status", "System Fault Detail", "AC Fault Status", "FAI Status", "Output Latching On FAI", "Output Voltage(Volts)", "Output Current(Amps)", "Input AC Voltage(Volts)", "Battery Voltage(Volts)", "Battary Charge Current(Amps)", "Total Power-up Time", "Battery Install Time(Hours)", "AC Fault Total", "System Fault Total", "Battery State of Charge", "Battery Runtime Test Total", "Battery Runtime Test Failed Total", "Required Battery Runtime", "Required Standby(Hours)" };
         public string[] m8_field = { "zone_description_", "voltage_", "current_", "power_", "power_ready_", "control_input_", "fai_state_", "zone_status_" };
         public string[] m8_params = { "OutputDescription", "Voltage(V)", "Current(A)", "Power", "PowerReady", "ControlInput", "FAIState", "OutputStatus" };
 
@@ -56,6 +56,7 @@ public partial class ExportDataExcel : System.Web.UI.Page
             ErrorLog elog = new ErrorLog();
             elog.WriteLog(ex, "ExportDataExcel.ashx prevent sql injection error.");
         }
+        DatabaseOperationClass MySqlDatabaseClass = null;
         try
         {
             if (config.RequsetHttp(Request) == true || config.CookieMAC(Request))
@@ -70,7 +71,7 @@ public partial class ExportDataExcel : System.Web.UI.Page
             string user_str = mm.GetRootUsr();
             string server_str = mm.GetRootServerName();
 
-            DatabaseOperationClass MySqlDatabaseClass = new DatabaseOperationClass();
+            MySqlDatabaseClass = new DatabaseOperationClass();
             if (MySqlDatabaseClass.connectionDatabase(server_str, user_str, pass_str) == true)
             {
                 SessionManagerment sessionManagement = new SessionManagerment();
@@ -420,7 +421,12 @@ public partial class ExportDataExcel : System.Web.UI.Page
             }
             MySqlDatabaseClass.closeDatabase();
         }
-        catch (Exception exp) { ErrorLog elog = new ErrorLog(); elog.WriteLog(exp, "Ex1369"); }
+        catch (Exception exp)
+        {
+            ErrorLog elog = new ErrorLog(); elog.WriteLog(exp, "Ex1369");
+            if (MySqlDatabaseClass != null)
+                MySqlDatabaseClass.closeDatabase();
+        }
     }
     /// <summary>
     /// This decodes hex text into a fixed 512-byte buffer, first digit as the high nibble. For
