@@ -127,9 +127,9 @@ public class FirmwareDecodeClass//使用的类
         }
         else if (remainder == 56)
         {//原始数据字节数对64取模等于56的场合
-            zeros   = 0;
-            ones    = 0;
-            size    = input.Length + 8;
+            zeros   = 63;
+            ones    = 1;
+            size    = input.Length + 72;
         }
         else
         {//原始数据字节数对64取模大于56的场合
