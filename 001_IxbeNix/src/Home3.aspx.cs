@@ -163,7 +163,7 @@ public partial class Home3 : System.Web.UI.Page
                         {
                             curGroup = sessionManagerment.GroupName;
                         }
-                        initGroup(DatabaseClass, curGroup, Request.QueryString["curAccount"] != null ? Request.QueryString["curAccount"] : sessionManagerment.UserName);
+                        initGroup(DatabaseClass, curGroup, Request.QueryString["curAccount"] != null && sessionManagerment.AccName == "admin" ? Request.QueryString["curAccount"] : sessionManagerment.UserName);
                         try
                         {
                             if (sessionManagerment.AccName == "admin")
@@ -359,6 +359,7 @@ public partial class Home3 : System.Web.UI.Page
                     else
                         linkURL = "https$" + NL4Struct.WAN_Address + "$" + NL4Struct.S_Port + "$" + strSalt + "[$%&*#]";
                     Response.Write(linkURL);
+                    DatabaseClass.closeDatabase();
                     return;
                 }
                 #endregion
@@ -419,7 +420,7 @@ public partial class Home3 : System.Web.UI.Page
                     if (sessionManagerment.UserRight != "guest" && Request.QueryString["SoundEvent"] != null)
                         sound_Click(DatabaseClass, sessionManagerment.UserName, ref multiUsrHome);
 
-                    if (Request.QueryString["checkboxEvent"] != null)
+                    if (sessionManagerment.UserRight != "guest" && Request.QueryString["checkboxEvent"] != null)
                         checkbox_Click(DatabaseClass);
 
                     if (sessionManagerment.UserRight != "guest" && Request.QueryString["clearOfflineEvent"] != null)
