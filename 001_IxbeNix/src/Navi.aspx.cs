@@ -35,6 +35,8 @@ public partial class Navi : System.Web.UI.Page
                 return;
             }
             DatabaseOperationClass objDatabaseOperationClass = new DatabaseOperationClass();
+            try
+            {
             if (objDatabaseOperationClass.connectionDatabase(strRootServerName, strRootUsr, strRootPwd))
             {
                 SessionManagerment objSessionManagerment = new SessionManagerment();
@@ -53,7 +55,11 @@ public partial class Navi : System.Web.UI.Page
             {
                 this.Page.ClientScript.RegisterStartupScript(this.GetType(), "myscript", "<script>$.MsgBox.Alert('Tips', 'The MySQL database connection failed.');</script>");
             }
-            objDatabaseOperationClass.closeDatabase();
+            }
+            finally
+            {
+                objDatabaseOperationClass.closeDatabase();
+            }
         }
         catch (Exception ex)
         {
