@@ -53,13 +53,18 @@ public partial class Analysis : System.Web.UI.Page
                 DES_Encrypt_Decrypt cp = new DES_Encrypt_Decrypt();
                 DatabaseOperationClass dboc = new DatabaseOperationClass();
                 dboc.connectionDatabase(cp.GetRootServerName(), cp.GetRootUsr(), cp.GetRootPwd());
+                byte[] bytes;
+                // Report writes its charts and PDFs under the same shared names.
+                lock (Report.reportLock)
+                {
                 new Report().WriteCharts(dboc, Request.Cookies["curMac"].Value, HttpUtility.UrlDecode(Request.Cookies["startdatetime"].Value), HttpUtility.UrlDecode(Request.Cookies["endatetime"].Value), fileName, false);
                 dboc.closeDatabase();
                 FileStream iStream = new FileStream(fullName, FileMode.Open);
                 // The cast limits the file to int.MaxValue bytes.
-                byte[] bytes = new byte[(int)iStream.Length];
+                bytes = new byte[(int)iStream.Length];
                 iStream.Read(bytes, 0, bytes.Length);
                 iStream.Close();
+                }
                 Response.ContentType = "application/octet-stream";
                 Response.AddHeader("Content-Disposition", "attachment; filename=" + HttpUtility.UrlEncode(fileName, System.Text.Encoding.UTF8));
                 Response.BinaryWrite(bytes);

@@ -31,6 +31,7 @@ public partial class Report : System.Web.UI.Page
     private static string rootPassword = "";
     private static string rootUsr = "";
     private static string rootServerName = "";
+    internal static readonly object reportLock = new object();
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -47,6 +48,7 @@ public partial class Report : System.Web.UI.Page
             errorLog.WriteLog(ex,"Reports.aspx prevent sql injection error.");
         }
 
+        lock(reportLock)
         try
         {   
             if(config.CookieMAC(Request)){
@@ -94,11 +96,13 @@ public partial class Report : System.Web.UI.Page
                     Response.AddHeader("Content-Disposition", "attachment; filename=" + HttpUtility.UrlEncode(Pdf_name, System.Text.Encoding.UTF8));
                     Response.BinaryWrite(bytes);
                     Response.Flush();
+                    Response.SuppressContent = true;
                 }
                 catch(Exception Ex640){
                     ErrorLog errorLog = new ErrorLog();
                     errorLog.WriteLog(Ex640, "Ex640");
                 }
+                dboc.closeDatabase();
             }
             else
                 Response.Redirect("Data.aspx", false);
@@ -118,6 +122,11 @@ public partial class Report : System.Web.UI.Page
                 List<MicroControlUnitClass> MCU_SubData = new List<MicroControlUnitClass>();
                 MCU_SubData.Clear();
                 int all_records = dboc.queryMicroControlUnitData(MAC_address,"ASC",ref MCU_SubData);
+                if(all_records<=0){
+                    dboc.closeDatabase();
+                    Response.Redirect("Data.aspx", false);
+                    return;
+                }
 
                 List<string> Mcu_List = new List<string>();
 
