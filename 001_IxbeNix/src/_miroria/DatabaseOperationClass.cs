@@ -536,9 +536,10 @@ using System.Security.Cryptography;
                         " server_name, port, dcdc, ou, auth, tls" +
                         " from ldap_table", DatabaseConnection);
 
+            MySqlDataReader reader = null;
             try
             {
-                MySqlDataReader reader = command.ExecuteReader();
+                reader = command.ExecuteReader();
                 while (reader.Read())
                 {
                     datas = new LDAP_Class();
@@ -559,6 +560,11 @@ using System.Security.Cryptography;
             {
                 printfDatabaseErrorDiary(ex.ToString());
                 ret = 0;
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
             }
             return ret;
         }
@@ -590,9 +596,10 @@ using System.Security.Cryptography;
                         , DatabaseConnection);
             command.Parameters.Add("@ServerName", MySqlDbType.String, 128).Value = server_name;
 
+            MySqlDataReader reader = null;
             try
             {
-                MySqlDataReader reader = command.ExecuteReader();
+                reader = command.ExecuteReader();
                 // Fields of the caller's datas object are overwritten; it must not be null.
                 // Because server_name is the key, at most one row matches, so ret is 0 or 1.
                 while (reader.Read())
@@ -611,6 +618,11 @@ using System.Security.Cryptography;
             {
                 printfDatabaseErrorDiary(ex.ToString());
                 ret = 0;
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
             }
             return ret;
         }
