@@ -78,11 +78,12 @@ public partial class DatabaseOperationClass
             // looked up at its whole second.
             myCommand.Parameters.Add("@DateTime", MySqlDbType.VarChar).Value = datatime.ToString("yyyy-MM-dd HH:mm:ss");
 
+            MySqlDataReader myReader = null;
             try
             {
                 // Connector/NET allows one open reader per connection, so this reader must be
                 // closed before the next command runs on DatabaseConnection.
-                MySqlDataReader myReader = myCommand.ExecuteReader();
+                myReader = myCommand.ExecuteReader();
                 // Only the first row is read. Every matched row has the same date_time, so the
                 // order clause does not choose among duplicates.
                 if (myReader.Read() != false)
@@ -173,6 +174,11 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(ex.ToString());
                 dataCount = 0;
             }
+            finally
+            {
+                if (myReader != null)
+                    myReader.Close();
+            }
         }
         return dataCount;
     }
@@ -248,9 +254,10 @@ public partial class DatabaseOperationClass
             myCommand.Parameters.Add("@Mac", MySqlDbType.VarChar).Value = mac;
             myCommand.Parameters.Add("@DateTime", MySqlDbType.VarChar).Value = datatime.ToString("yyyy-MM-dd HH:mm:ss");
 
+            MySqlDataReader myReader = null;
             try
             {
-                MySqlDataReader myReader = myCommand.ExecuteReader();
+                myReader = myCommand.ExecuteReader();
                 if (myReader.Read() != false)
                 {
                     m8_x_struct_class.MAC_Address = myReader.GetString(0);
@@ -332,6 +339,11 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(ex.ToString());
                 dataCount = 0;
+            }
+            finally
+            {
+                if (myReader != null)
+                    myReader.Close();
             }
         }
         return dataCount;
