@@ -39,7 +39,8 @@ public partial class DatabaseOperationClass
             {
                 MySqlCommand DatabaseCmd = new MySqlCommand("select user_name, altert, center_id, center_name, audio_path, home_colum, enable_sound, sort_status, sort_flag, batch_upgrade_status, up_firmware_version, up_firmware_type, up_firmware_index from multi_user_home_table where user_name = @UserName", DatabaseConnection);
                 DatabaseCmd.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = user_name;
-                MySqlDataReader DatabaseCmdReader = DatabaseCmd.ExecuteReader();
+                using (MySqlDataReader DatabaseCmdReader = DatabaseCmd.ExecuteReader())
+                {
                 // Only the first matching row is read. Any further rows are ignored.
                 if (DatabaseCmdReader.Read() == true)
                 {
@@ -61,6 +62,7 @@ public partial class DatabaseOperationClass
                     n_result++;
                 }
                 DatabaseCmdReader.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -132,7 +134,8 @@ public partial class DatabaseOperationClass
         MySqlCommand DatabaseCmd = new MySqlCommand("select user_name, altert, center_id, center_name, audio_path, home_colum, enable_sound, sort_status, sort_flag, batch_upgrade_status, up_firmware_version, up_firmware_type, up_firmware_index from multi_user_home_table order by " + attributes + " " + arrange_strings, DatabaseConnection);
         try
         {
-            MySqlDataReader DatabaseCmdReader = DatabaseCmd.ExecuteReader();
+            using (MySqlDataReader DatabaseCmdReader = DatabaseCmd.ExecuteReader())
+            {
             // Rows are appended to the caller's list. The list is not cleared first.
             while (DatabaseCmdReader.Read() == true)
             {
@@ -156,6 +159,7 @@ public partial class DatabaseOperationClass
                 n_result++;
             }
             DatabaseCmdReader.Close();
+            }
         }
         catch (MySqlException ex)
         {
@@ -522,29 +526,31 @@ public partial class DatabaseOperationClass
         MySqlCommand DatabaseCmd = new MySqlCommand("select user_name, device_name, firmware_download_flag, firmware_download_state, download_version, download_path, latest_version, firmware1_crc, firmware2_crc, firmware3_crc from multi_user_upgrade_table", DatabaseConnection);
         try
         {
-            MySqlDataReader DatabaseCmdReader = DatabaseCmd.ExecuteReader();
+            using (MySqlDataReader DatabaseCmdReader = DatabaseCmd.ExecuteReader())
+            {
             while (DatabaseCmdReader.Read() == true)
             {
                 multi_user_upgrade_struct_data = new MultiUserUpgradeClass();
 
-                // Each column read here must be non-null, because the typed getters throw on NULL
-                // and only MySqlException is caught below. The table definition leaves every
+                // Nullable columns are checked for NULL before reading, because the typed getters
+                // throw on NULL and only MySqlException is caught below. The table definition leaves every
                 // column except the key nullable.
                 multi_user_upgrade_struct_data.UserName = DatabaseCmdReader.GetString(0);
                 multi_user_upgrade_struct_data.DeviceName = DatabaseCmdReader.GetString(1);
-                multi_user_upgrade_struct_data.FirmwareDownloadFlag = DatabaseCmdReader.GetInt32(2);
-                multi_user_upgrade_struct_data.FirmwareDownloadState = DatabaseCmdReader.GetInt32(3);
-                multi_user_upgrade_struct_data.DownloadVersion = DatabaseCmdReader.GetString(4);
-                multi_user_upgrade_struct_data.DownloadPath = DatabaseCmdReader.GetString(5);
-                multi_user_upgrade_struct_data.LatestVersion = DatabaseCmdReader.GetString(6);
-                multi_user_upgrade_struct_data.Firmware1_CRC = DatabaseCmdReader.GetString(7);
-                multi_user_upgrade_struct_data.Firmware2_CRC = DatabaseCmdReader.GetString(8);
-                multi_user_upgrade_struct_data.Firmware3_CRC = DatabaseCmdReader.GetString(9);
+                multi_user_upgrade_struct_data.FirmwareDownloadFlag = DatabaseCmdReader.IsDBNull(2) ? 0 : DatabaseCmdReader.GetInt32(2);
+                multi_user_upgrade_struct_data.FirmwareDownloadState = DatabaseCmdReader.IsDBNull(3) ? 0 : DatabaseCmdReader.GetInt32(3);
+                multi_user_upgrade_struct_data.DownloadVersion = DatabaseCmdReader.IsDBNull(4) ? null : DatabaseCmdReader.GetString(4);
+                multi_user_upgrade_struct_data.DownloadPath = DatabaseCmdReader.IsDBNull(5) ? null : DatabaseCmdReader.GetString(5);
+                multi_user_upgrade_struct_data.LatestVersion = DatabaseCmdReader.IsDBNull(6) ? null : DatabaseCmdReader.GetString(6);
+                multi_user_upgrade_struct_data.Firmware1_CRC = DatabaseCmdReader.IsDBNull(7) ? null : DatabaseCmdReader.GetString(7);
+                multi_user_upgrade_struct_data.Firmware2_CRC = DatabaseCmdReader.IsDBNull(8) ? null : DatabaseCmdReader.GetString(8);
+                multi_user_upgrade_struct_data.Firmware3_CRC = DatabaseCmdReader.IsDBNull(9) ? null : DatabaseCmdReader.GetString(9);
 
                 multi_user_upgrade_list.Add(multi_user_upgrade_struct_data);
                 n_result++;
             }
             DatabaseCmdReader.Close();
+            }
         }
         catch (MySqlException ex)
         {
