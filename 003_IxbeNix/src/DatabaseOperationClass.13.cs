@@ -110,9 +110,10 @@ public partial class DatabaseOperationClass
 				break;
 		}
 
+		MySqlDataReader reader = null;
 		try
 		{
-			MySqlDataReader reader = command.ExecuteReader();
+			reader = command.ExecuteReader();
 
 			while (reader.Read())
 			{
@@ -140,6 +141,13 @@ public partial class DatabaseOperationClass
 			// The count resets to 0, but entries appended before the exception stay in the list.
 			printfDatabaseErrorDiary(ex.ToString());
 			retvalue = 0;
+		}
+		finally
+		{
+			if (reader != null)
+			{
+				reader.Close();
+			}
 		}
 
 		return retvalue;
