@@ -63,7 +63,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader Reader = command.ExecuteReader();
+                using (MySqlDataReader Reader = command.ExecuteReader())
+                {
 
                 while (Reader.Read())
                 {
@@ -115,6 +116,7 @@ public partial class DatabaseOperationClass
                     count++;
                 }
                 Reader.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -183,7 +185,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader Reader = command.ExecuteReader();
+                using (MySqlDataReader Reader = command.ExecuteReader())
+                {
 
                 while (Reader.Read())
                 {
@@ -228,6 +231,7 @@ public partial class DatabaseOperationClass
                     count++;
                 }
                 Reader.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -292,7 +296,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader Reader = command.ExecuteReader();
+                using (MySqlDataReader Reader = command.ExecuteReader())
+                {
 
                 while (Reader.Read())
                 {
@@ -334,6 +339,7 @@ public partial class DatabaseOperationClass
                     count++;
                 }
                 Reader.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -403,7 +409,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader Reader = command.ExecuteReader();
+                using (MySqlDataReader Reader = command.ExecuteReader())
+                {
 
                 while (Reader.Read())
                 {
@@ -420,6 +427,7 @@ public partial class DatabaseOperationClass
                     count++;
                 }
                 Reader.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -488,7 +496,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader Reader = command.ExecuteReader();
+                using (MySqlDataReader Reader = command.ExecuteReader())
+                {
 
                 while (Reader.Read())
                 {
@@ -540,6 +549,7 @@ public partial class DatabaseOperationClass
 
                 }
                 Reader.Close();
+                }
             }
             catch (MySqlException ex)
             {
@@ -602,7 +612,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader Reader = command.ExecuteReader();
+                using (MySqlDataReader Reader = command.ExecuteReader())
+                {
 
                 // Only the first returned row is used. The query has no order by, so if several
                 // rows share the timestamp, which one comes first is not fixed.
@@ -645,6 +656,7 @@ public partial class DatabaseOperationClass
                     count++;
                 }
                 Reader.Close();
+                }
             }
             catch (MySqlException ex)
             {
