@@ -68,6 +68,7 @@ public partial class DatabaseOperationClass
 
 			readCommand = new MySqlCommand(cmd, DatabaseConnection);
 			readCommand.Parameters.Add("@MAC", MySqlDbType.VarChar).Value = mac;
+			reader = null;
 
 			try
 			{
@@ -136,6 +137,10 @@ public partial class DatabaseOperationClass
 				// 0 is returned on error, but elements filled before the failure keep their new
 				// values.
 				rt_cnt = 0;
+			}
+			finally
+			{
+				if (reader != null) reader.Close();
 			}
 		}
 
@@ -385,7 +390,7 @@ public partial class DatabaseOperationClass
 		{
 			deleteCommand = new MySqlCommand("delete from group_manage_table where id = @ID and user = @User", DatabaseConnection);
 			deleteCommand.Parameters.Add("@ID", MySqlDbType.Int32).Value = id;
-			deleteCommand.Parameters.Add("@User", MySqlDbType.VarChar, 10).Value = user;
+			deleteCommand.Parameters.Add("@User", MySqlDbType.VarChar, 64).Value = user;
 
 			try
 			{
@@ -549,6 +554,7 @@ public partial class DatabaseOperationClass
 		}
 
 		readCommand = new MySqlCommand("select id, name, description, user from group_manage_table", DatabaseConnection);
+		reader = null;
 
 		try
 		{
@@ -576,6 +582,10 @@ public partial class DatabaseOperationClass
 			this.printfDatabaseErrorDiary(ex.ToString());
 			rt_cnt = 0;
 		}
+		finally
+		{
+			if (reader != null) reader.Close();
+		}
 
 		return rt_cnt;
 	}
@@ -600,6 +610,7 @@ public partial class DatabaseOperationClass
 		readCommand = new MySqlCommand("select id, name, description, user from group_manage_table where id = @ID and user = @User", DatabaseConnection);
 		readCommand.Parameters.Add("@ID", MySqlDbType.Int32).Value = id;
 		readCommand.Parameters.Add("@User", MySqlDbType.VarChar, 64).Value = user;
+		reader = null;
 
 		try
 		{
@@ -622,6 +633,10 @@ public partial class DatabaseOperationClass
 		{
 			this.printfDatabaseErrorDiary(ex.ToString());
 			rt_cnt = 0;
+		}
+		finally
+		{
+			if (reader != null) reader.Close();
 		}
 
 		return rt_cnt;
@@ -647,7 +662,8 @@ public partial class DatabaseOperationClass
 		}
 
 		readCommand = new MySqlCommand("select id, name, description, user from group_manage_table where user = @User", DatabaseConnection);
-		readCommand.Parameters.Add("@User", MySqlDbType.VarChar, 10).Value = user;
+		readCommand.Parameters.Add("@User", MySqlDbType.VarChar, 64).Value = user;
+		reader = null;
 
 		try
 		{
@@ -670,6 +686,10 @@ public partial class DatabaseOperationClass
 		{
 			this.printfDatabaseErrorDiary(ex.ToString());
 			rt_cnt = 0;
+		}
+		finally
+		{
+			if (reader != null) reader.Close();
 		}
 
 		return rt_cnt;
@@ -708,6 +728,7 @@ public partial class DatabaseOperationClass
 		}
 
 		readCommand = new MySqlCommand("select id, name, description, user from group_manage_table where " + parameter + " = @Value", DatabaseConnection);
+		reader = null;
 		switch (parameter)
 		{
 			case "id":
@@ -751,6 +772,10 @@ public partial class DatabaseOperationClass
 		{
 			this.printfDatabaseErrorDiary(ex.ToString());
 			rt_cnt = 0;
+		}
+		finally
+		{
+			if (reader != null) reader.Close();
 		}
 
 		return rt_cnt;
