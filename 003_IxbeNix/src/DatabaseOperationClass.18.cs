@@ -128,9 +128,10 @@ public partial class DatabaseOperationClass
 
         MySqlCommand select_command = new MySqlCommand("select server_name, port, dcdc, ou, auth, tls from ldap_table", DatabaseConnection);
 
+        MySqlDataReader firewall_event = null;
         try
         {
-            MySqlDataReader firewall_event = select_command.ExecuteReader();
+            firewall_event = select_command.ExecuteReader();
             while (firewall_event.Read())
             {
                 // A new object is created for each row, so list entries do not share state.
@@ -154,6 +155,13 @@ public partial class DatabaseOperationClass
         {
             printfDatabaseErrorDiary(ex.ToString());
             select_num = 0;
+        }
+        finally
+        {
+            if (firewall_event != null)
+            {
+                firewall_event.Close();
+            }
         }
 
         return select_num;
@@ -913,9 +921,10 @@ public partial class DatabaseOperationClass
 
             int select = 0;
 
+            MySqlDataReader select_event = null;
             try
             {
-                MySqlDataReader select_event = select_command.ExecuteReader();
+                select_event = select_command.ExecuteReader();
                 while (select_event.Read())
                 {
                     if (select_num < struct_class_array.Length)
@@ -991,6 +1000,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(ex.ToString());
                 select_num = 0;
+            }
+            finally
+            {
+                if (select_event != null)
+                {
+                    select_event.Close();
+                }
             }
         }
 
