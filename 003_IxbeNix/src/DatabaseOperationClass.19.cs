@@ -34,7 +34,7 @@ public partial class DatabaseOperationClass
         {
             string c_mysql;
             MySqlCommand mysqlCommand;
-            MySqlDataReader mysqlDataReader;
+            MySqlDataReader mysqlDataReader = null;
             int int_item;
 
             //加入查詢用的SQL語句
@@ -106,6 +106,11 @@ public partial class DatabaseOperationClass
                 // may already hold new values.
                 int_return = 0;
             } //end catch
+            finally
+            {
+                if (mysqlDataReader != null && !mysqlDataReader.IsClosed)
+                    mysqlDataReader.Close();
+            }
         } //end else
 
         //回傳結果
