@@ -514,9 +514,9 @@ public partial class DatabaseOperationClass
         
         if (DatabaseConnection == null)
         {
-            // This exit returns 0. A closed connection, a bad sort, a null mac, no match or a
-            // failed query all return -1.
-            return count;
+            // This exit returns -1, as do a closed connection, a bad sort, a null mac, no match
+            // or a failed query.
+            return ret;
         }
 
         if (DatabaseConnection.State == ConnectionState.Closed)
