@@ -478,10 +478,14 @@ public partial class DatabaseOperationClass
         MySqlCommand queryCommand = new MySqlCommand(command, this.DatabaseConnection);
         try
         {
-            MySqlDataReader queryDataReader = queryCommand.ExecuteReader(); //query
-            queryDataReader.Read();
-            result = queryDataReader.GetString(0);
-            queryDataReader.Close();
+            using (MySqlDataReader queryDataReader = queryCommand.ExecuteReader()) //query
+            {
+                if (queryDataReader.Read() && queryDataReader.IsDBNull(0) == false)
+                {
+                    result = queryDataReader.GetString(0);
+                }
+                queryDataReader.Close();
+            }
         }
         catch (MySqlException e)
         {
