@@ -899,7 +899,7 @@ public partial class DatabaseOperationClass
             contain_count = contain_count - restrict_number + 1;
             for (int i = 0; i < contain_count; ++i)
             {
-                deleteMicroControlUnitData(pdu_list[i].MAC_Address, pdu_list[i].DateTime);
+                deletePDU_TablexData(pdu_list[i].MAC_Address, pdu_list[i].DateTime);
             }
         }
         pdu_list.Clear();
