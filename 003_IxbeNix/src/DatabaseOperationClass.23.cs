@@ -85,9 +85,10 @@ public partial class DatabaseOperationClass
             MySqlCommand command_query_data = new MySqlCommand(query_string, DatabaseConnection);
             command_query_data.Parameters.AddWithValue("@mac", mac);
 
+            MySqlDataReader query_data_reader_data = null;
             try
             {
-                MySqlDataReader query_data_reader_data = command_query_data.ExecuteReader();
+                query_data_reader_data = command_query_data.ExecuteReader();
                 while (query_data_reader_data.Read())
                 {
                     list_pdu_struct_class = new PDU_Class();
@@ -153,6 +154,11 @@ public partial class DatabaseOperationClass
                 // the list.
                 execute_status = 0;
             }
+            finally
+            {
+                if (query_data_reader_data != null)
+                    query_data_reader_data.Close();
+            }
         }
 
         return execute_status;
@@ -198,9 +204,10 @@ public partial class DatabaseOperationClass
             MySqlCommand command_query_data = new MySqlCommand(query_string, DatabaseConnection);
             command_query_data.Parameters.AddWithValue("@mac", mac);
 
+            MySqlDataReader query_data_reader_data = null;
             try
             {
-                MySqlDataReader query_data_reader_data = command_query_data.ExecuteReader();
+                query_data_reader_data = command_query_data.ExecuteReader();
                 // Only the first matching row is read.
                 if (query_data_reader_data.Read())
                 {
@@ -251,6 +258,11 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(e.ToString());
                 execute_status = 0;
+            }
+            finally
+            {
+                if (query_data_reader_data != null)
+                    query_data_reader_data.Close();
             }
         }
 
@@ -308,9 +320,10 @@ public partial class DatabaseOperationClass
             MySqlCommand command_query_data = new MySqlCommand(query_string, DatabaseConnection);
             command_query_data.Parameters.AddWithValue("@mac", mac);
 
+            MySqlDataReader query_data_reader_data = null;
             try
             {
-                MySqlDataReader query_data_reader_data = command_query_data.ExecuteReader();
+                query_data_reader_data = command_query_data.ExecuteReader();
                 while (query_data_reader_data.Read())
                 {
                     // Stop once the array is full. Elements past the returned count keep their
@@ -368,6 +381,11 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(e.ToString());
                 execute_status = 0;
+            }
+            finally
+            {
+                if (query_data_reader_data != null)
+                    query_data_reader_data.Close();
             }
         }
 
