@@ -85,10 +85,11 @@ public partial class DatabaseOperationClass
                 myCommandTt.Parameters.AddWithValue("@date_time", datatime.ToString("yyyy-MM-dd HH:mm:ss"));
 
                 int k = 0;
+                MySqlDataReader dr = null;
                 try
                 {//偵測是否有異常
                     // 執行SQL語句，讀取資料
-                    MySqlDataReader dr = myCommandTt.ExecuteReader();
+                    dr = myCommandTt.ExecuteReader();
                     //判斷是否有記錄
                     if (dr.Read())
                     {
@@ -141,6 +142,13 @@ public partial class DatabaseOperationClass
                     printfDatabaseErrorDiary(ex.ToString());
                     i = 0;
                 }//catch
+                finally
+                {
+                    if (dr != null && !dr.IsClosed)
+                    {
+                        dr.Close();
+                    }
+                }//finally
             }//if
         }
         return i;
