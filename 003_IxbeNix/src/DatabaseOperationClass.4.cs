@@ -179,11 +179,16 @@ public partial class DatabaseOperationClass
                 //判斷陣列索引編號是否超出陣列大小
                 if (result_value < nl4_user_register_struct_data_array.Length)
                 {
-                    nl4_user_register_struct_data_array[result_value].MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                    nl4_user_register_struct_data_array[result_value].UserName = nl4_user_register_table_reader.GetString(0x01);
-                    nl4_user_register_struct_data_array[result_value].Password = nl4_user_register_table_reader.GetString(0x02);
-                    nl4_user_register_struct_data_array[result_value].VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                    nl4_user_register_struct_data_array[result_value].Authorization = nl4_user_register_table_reader.GetString(0x04);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x00))
+                        nl4_user_register_struct_data_array[result_value].MAC_Address = nl4_user_register_table_reader.GetString(0x00);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x01))
+                        nl4_user_register_struct_data_array[result_value].UserName = nl4_user_register_table_reader.GetString(0x01);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x02))
+                        nl4_user_register_struct_data_array[result_value].Password = nl4_user_register_table_reader.GetString(0x02);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x03))
+                        nl4_user_register_struct_data_array[result_value].VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x04))
+                        nl4_user_register_struct_data_array[result_value].Authorization = nl4_user_register_table_reader.GetString(0x04);
                     result_value++;
                 }
                 else
@@ -223,11 +228,16 @@ public partial class DatabaseOperationClass
                 MySqlDataReader nl4_user_register_table_reader = nl4_user_register_table_query.ExecuteReader();
                 if (nl4_user_register_table_reader.Read())
                 {
-                    nl4_user_register_struct_data.MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                    nl4_user_register_struct_data.UserName = nl4_user_register_table_reader.GetString(0x01);
-                    nl4_user_register_struct_data.Password = nl4_user_register_table_reader.GetString(0x02);
-                    nl4_user_register_struct_data.VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                    nl4_user_register_struct_data.Authorization = nl4_user_register_table_reader.GetString(0x04);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x00))
+                        nl4_user_register_struct_data.MAC_Address = nl4_user_register_table_reader.GetString(0x00);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x01))
+                        nl4_user_register_struct_data.UserName = nl4_user_register_table_reader.GetString(0x01);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x02))
+                        nl4_user_register_struct_data.Password = nl4_user_register_table_reader.GetString(0x02);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x03))
+                        nl4_user_register_struct_data.VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
+                    if (!nl4_user_register_table_reader.IsDBNull(0x04))
+                        nl4_user_register_struct_data.Authorization = nl4_user_register_table_reader.GetString(0x04);
                     result_value++;
                 }
                 nl4_user_register_table_reader.Close();
@@ -318,11 +328,16 @@ public partial class DatabaseOperationClass
             {
                 //產生NL4授權註冊資料結構空間
                 nl4_user_register_struct_data = new NL4UserRegisterClass();
-                nl4_user_register_struct_data.MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                nl4_user_register_struct_data.UserName = nl4_user_register_table_reader.GetString(0x01);
-                nl4_user_register_struct_data.Password = nl4_user_register_table_reader.GetString(0x02);
-                nl4_user_register_struct_data.VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                nl4_user_register_struct_data.Authorization = nl4_user_register_table_reader.GetString(0x04);
+                if (!nl4_user_register_table_reader.IsDBNull(0x00))
+                    nl4_user_register_struct_data.MAC_Address = nl4_user_register_table_reader.GetString(0x00);
+                if (!nl4_user_register_table_reader.IsDBNull(0x01))
+                    nl4_user_register_struct_data.UserName = nl4_user_register_table_reader.GetString(0x01);
+                if (!nl4_user_register_table_reader.IsDBNull(0x02))
+                    nl4_user_register_struct_data.Password = nl4_user_register_table_reader.GetString(0x02);
+                if (!nl4_user_register_table_reader.IsDBNull(0x03))
+                    nl4_user_register_struct_data.VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
+                if (!nl4_user_register_table_reader.IsDBNull(0x04))
+                    nl4_user_register_struct_data.Authorization = nl4_user_register_table_reader.GetString(0x04);
                 nl4_user_register_struct_data_list.Add(nl4_user_register_struct_data);
                 result_value++;
             }
@@ -546,17 +561,28 @@ public partial class DatabaseOperationClass
             MySqlDataReader email_setting_table_reader = email_setting_table_query.ExecuteReader();
             if (email_setting_table_reader.Read())
             {
-                email_setting_struct_data.SenderSMTP_Server     = email_setting_table_reader.GetString(0x00);
-                email_setting_struct_data.SenderEmail           = email_setting_table_reader.GetString(0x01);
-                email_setting_struct_data.SenderEmailPassword   = email_setting_table_reader.GetString(0x02);
-                email_setting_struct_data.TLS                   = email_setting_table_reader.GetString(0x03);
-                email_setting_struct_data.SMTP_Port             = email_setting_table_reader.GetString(0x04);
-                email_setting_struct_data.Authentication        = email_setting_table_reader.GetString(0x05);
-                email_setting_struct_data.SendPeriod            = email_setting_table_reader.GetString(0x06);
-                email_setting_struct_data.ReceiveEmailAddress1  = email_setting_table_reader.GetString(0x07);
-                email_setting_struct_data.ReceiveEmailAddress2  = email_setting_table_reader.GetString(0x08);
-                email_setting_struct_data.ReceiveEmailAddress3  = email_setting_table_reader.GetString(0x09);
-                email_setting_struct_data.ReceiveEmailAddress4  = email_setting_table_reader.GetString(0x0A);
+                if (!email_setting_table_reader.IsDBNull(0x00))
+                    email_setting_struct_data.SenderSMTP_Server     = email_setting_table_reader.GetString(0x00);
+                if (!email_setting_table_reader.IsDBNull(0x01))
+                    email_setting_struct_data.SenderEmail           = email_setting_table_reader.GetString(0x01);
+                if (!email_setting_table_reader.IsDBNull(0x02))
+                    email_setting_struct_data.SenderEmailPassword   = email_setting_table_reader.GetString(0x02);
+                if (!email_setting_table_reader.IsDBNull(0x03))
+                    email_setting_struct_data.TLS                   = email_setting_table_reader.GetString(0x03);
+                if (!email_setting_table_reader.IsDBNull(0x04))
+                    email_setting_struct_data.SMTP_Port             = email_setting_table_reader.GetString(0x04);
+                if (!email_setting_table_reader.IsDBNull(0x05))
+                    email_setting_struct_data.Authentication        = email_setting_table_reader.GetString(0x05);
+                if (!email_setting_table_reader.IsDBNull(0x06))
+                    email_setting_struct_data.SendPeriod            = email_setting_table_reader.GetString(0x06);
+                if (!email_setting_table_reader.IsDBNull(0x07))
+                    email_setting_struct_data.ReceiveEmailAddress1  = email_setting_table_reader.GetString(0x07);
+                if (!email_setting_table_reader.IsDBNull(0x08))
+                    email_setting_struct_data.ReceiveEmailAddress2  = email_setting_table_reader.GetString(0x08);
+                if (!email_setting_table_reader.IsDBNull(0x09))
+                    email_setting_struct_data.ReceiveEmailAddress3  = email_setting_table_reader.GetString(0x09);
+                if (!email_setting_table_reader.IsDBNull(0x0A))
+                    email_setting_struct_data.ReceiveEmailAddress4  = email_setting_table_reader.GetString(0x0A);
                 result_value++;
             }
             email_setting_table_reader.Close();
