@@ -593,12 +593,11 @@ public int queryMultiClientData(ref MultiClientClass[] multi_client_struct_data_
             // and 3 is returned.
             if(query_ret < multi_client_struct_data_arrary.Length)
             {
-                // Unlike the list overloads, these reads have no DBNull check, so every column of
-                // every row read must hold a value.
-                multi_client_struct_data_arrary[query_ret].UserName = temp_data.GetString(0);  //UserName
-                multi_client_struct_data_arrary[query_ret].SelectType = temp_data.GetInt32(1);  //SelectType
-                multi_client_struct_data_arrary[query_ret].Mac_Group1 = temp_data.GetString(2);  //Mac_Group1
-                multi_client_struct_data_arrary[query_ret].Mac_Group2 = temp_data.GetString(3);  //Mac_Group2
+                // Like the list overloads, NULL columns leave the slot's existing values in place.
+                if(!temp_data.IsDBNull(0)) multi_client_struct_data_arrary[query_ret].UserName = temp_data.GetString(0);  //UserName
+                if(!temp_data.IsDBNull(1)) multi_client_struct_data_arrary[query_ret].SelectType = temp_data.GetInt32(1);  //SelectType
+                if(!temp_data.IsDBNull(2)) multi_client_struct_data_arrary[query_ret].Mac_Group1 = temp_data.GetString(2);  //Mac_Group1
+                if(!temp_data.IsDBNull(3)) multi_client_struct_data_arrary[query_ret].Mac_Group2 = temp_data.GetString(3);  //Mac_Group2
                 query_ret++;
             }
             else
@@ -646,10 +645,10 @@ public int queryMultiClientData(string user_name, ref MultiClientClass multi_cli
             // matches.
             if(temp_data.Read())
             {
-                multi_client_struct_data.UserName = temp_data.GetString(0);  //UserName
-                multi_client_struct_data.SelectType = temp_data.GetInt32(1);  //SelectType
-                multi_client_struct_data.Mac_Group1 = temp_data.GetString(2);  //Mac_Group1
-                multi_client_struct_data.Mac_Group2 = temp_data.GetString(3);  //Mac_Group2
+                if(!temp_data.IsDBNull(0)) multi_client_struct_data.UserName = temp_data.GetString(0);  //UserName
+                if(!temp_data.IsDBNull(1)) multi_client_struct_data.SelectType = temp_data.GetInt32(1);  //SelectType
+                if(!temp_data.IsDBNull(2)) multi_client_struct_data.Mac_Group1 = temp_data.GetString(2);  //Mac_Group1
+                if(!temp_data.IsDBNull(3)) multi_client_struct_data.Mac_Group2 = temp_data.GetString(3);  //Mac_Group2
                 query_ret++;
             }
             temp_data.Close();
