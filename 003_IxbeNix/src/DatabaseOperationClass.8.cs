@@ -194,7 +194,7 @@ public partial class DatabaseOperationClass{
         // When the device already has restrict_number or more rows, enough are removed that the
         // insert leaves exactly restrict_number. Example: with a limit of 5 and 7 found, 7-5+1 = 3
         // are deleted, 4 remain, and the insert makes 5.
-        if (find_number >= restrict_number)    //保留數量超出限制範圍
+        if (restrict_number > 0 && find_number >= restrict_number)    //保留數量超出限制範圍
         {
             find_number -= restrict_number;
             find_number++;
@@ -369,7 +369,8 @@ public partial class DatabaseOperationClass{
         sql.Parameters.AddWithValue("@mac", mac);
         try
         {
-            MySqlDataReader reader = sql.ExecuteReader();
+            using (MySqlDataReader reader = sql.ExecuteReader())
+            {
             while (reader.Read())
             {
                 // Rows past the array length are still read but discarded, so the count never
@@ -406,6 +407,7 @@ public partial class DatabaseOperationClass{
                 }
             }
             reader.Close();
+            }
         }
         catch (MySqlException ex)
         {
@@ -448,7 +450,8 @@ public partial class DatabaseOperationClass{
         sql.Parameters.AddWithValue("@mac", mac);
         try
         {
-            MySqlDataReader reader = sql.ExecuteReader();
+            using (MySqlDataReader reader = sql.ExecuteReader())
+            {
             while (reader.Read())
             {
                 // A new object is made per row. The list is appended to and never cleared, so the
@@ -481,6 +484,7 @@ public partial class DatabaseOperationClass{
                 rval++;
             }
             reader.Close();
+            }
         }
         catch (MySqlException ex)
         {
@@ -529,7 +533,8 @@ public partial class DatabaseOperationClass{
         sql.Parameters.AddWithValue("@end_time", end_time.ToString("yyyy-MM-dd HH:mm:ss"));
         try
         {
-            MySqlDataReader reader = sql.ExecuteReader();
+            using (MySqlDataReader reader = sql.ExecuteReader())
+            {
             while (reader.Read())
             {
                 if (rval < fpx_struct_class_array.Length)
@@ -561,6 +566,7 @@ public partial class DatabaseOperationClass{
                 }
             }
             reader.Close();
+            }
         }
         catch (MySqlException ex)
         {
@@ -607,7 +613,8 @@ public partial class DatabaseOperationClass{
         sql.Parameters.AddWithValue("@end_time", end_time.ToString("yyyy-MM-dd HH:mm:ss"));
         try
         {
-            MySqlDataReader reader = sql.ExecuteReader();
+            using (MySqlDataReader reader = sql.ExecuteReader())
+            {
             while (reader.Read())
             {
                 temp_fpx_class = new FPxClass();
@@ -638,6 +645,7 @@ public partial class DatabaseOperationClass{
                 rval++;
             }
             reader.Close();
+            }
         }
         catch (MySqlException ex)
         {
@@ -692,7 +700,8 @@ public partial class DatabaseOperationClass{
         sql.Parameters.AddWithValue("@mac", mac);
         try
         {
-            MySqlDataReader reader = sql.ExecuteReader();
+            using (MySqlDataReader reader = sql.ExecuteReader())
+            {
             while (reader.Read())
             {
                 // With a short array, DESC keeps the newest rows and ASC the oldest.
@@ -726,6 +735,7 @@ public partial class DatabaseOperationClass{
                 }
             }
             reader.Close();
+            }
         }
         catch (MySqlException ex)
         {
