@@ -833,8 +833,8 @@ public partial class DatabaseOperationClass
         // Both objects must be non-null; otherwise nothing changes and 0 is returned.
         if ((old_nl4_struct_data != null) && (new_nl4_struct_data != null))
         {
-            // iframe is matched in the where clause but not set, so an update leaves the stored
-            // iframe as it was. Every old column must equal the stored row, so a row changed since
+            // iframe is matched in the where clause and set like every other column. Every old
+            // column must equal the stored row, so a row changed since
             // it was read gives 0.
             string cmd = "update nl4_table set vpn_ip = @new_vpn_ip, wan_ip = @new_wan_ip, mac = @new_mac, " +
                 "port = @new_port, http_status = @new_http_status, ipv4 = @new_ipv4, client_id = @new_client_id, " +
@@ -842,7 +842,7 @@ public partial class DatabaseOperationClass
                 "nl4_connect_status = @new_nl4_connect_status, hash_key = @new_hash_key, https_port = @new_https_port, " +
                 "execution_status = @new_execution_status, connect_time = @new_connect_time, offline_time = @new_offline_time, " +
                 "flash_state = @new_flash_state, device_state = @new_device_state, device_type = @new_device_type, " +
-                "group_name = @new_group_name where vpn_ip = @old_vpn_ip and wan_ip = @old_wan_ip and mac = @old_mac and " +
+                "group_name = @new_group_name, iframe = @new_iframe where vpn_ip = @old_vpn_ip and wan_ip = @old_wan_ip and mac = @old_mac and " +
                 "port = @old_port and http_status = @old_http_status and ipv4 = @old_ipv4 and client_id = @old_client_id and " +
                 "site_id = @old_site_id and status = @old_status and fai = @old_fai and nl4_version = @old_nl4_version and " +
                 "nl4_connect_status = @old_nl4_connect_status and hash_key = @old_hash_key and https_port = @old_https_port and " +
