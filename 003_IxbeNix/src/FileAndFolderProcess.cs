@@ -258,6 +258,7 @@ class FileAndFolderProcess
         }
         catch (Exception ex)
         {
+            throw;
         }
     }
 }
