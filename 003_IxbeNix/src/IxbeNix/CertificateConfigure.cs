@@ -263,7 +263,7 @@ namespace IxbeNix
                     if (!bResultfound1)
                     {
                         X509Store x509StorePersonalLocalMachine = new X509Store(StoreName.My, StoreLocation.LocalMachine);
-                        x509StorePersonalLocalMachine.Open(OpenFlags.ReadWrite);
+                        x509StorePersonalLocalMachine.Open(OpenFlags.ReadOnly);
                         // A match only needs the name somewhere in the subject name, and with
                         // validOnly false, expired or untrusted certificates also count.
                         X509Certificate2Collection searchedCertCollection = x509StorePersonalLocalMachine.Certificates.Find(X509FindType.FindBySubjectName, lcn[i], false);
@@ -291,7 +291,7 @@ namespace IxbeNix
                     if (!bResultfound1)
                     {
                         X509Store x509StoreRootLocalMachine = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
-                        x509StoreRootLocalMachine.Open(OpenFlags.ReadWrite);
+                        x509StoreRootLocalMachine.Open(OpenFlags.ReadOnly);
                         X509Certificate2Collection searchedCertCollection = x509StoreRootLocalMachine.Certificates.Find(X509FindType.FindBySubjectName, lcn[i], false);
                         x509StoreRootLocalMachine.Close();
                         if (searchedCertCollection.Count > 0)
