@@ -157,10 +157,11 @@
                                                                 " from m8_" + table_num.ToString() + "_table where mac = @mac" +
                                                                 " order by date_time ASC", DatabaseConnection);
                 command.Parameters.AddWithValue("@mac", mac);
+                MySqlDataReader reader = null;
                 try
                 {
                     // Rows come back in ascending date_time, so slot 0 receives the oldest record.
-                    MySqlDataReader reader = command.ExecuteReader();
+                    reader = command.ExecuteReader();
 
                     while (reader.Read())
                     {
@@ -272,6 +273,13 @@
                     printfDatabaseErrorDiary(exception.ToString());
                     out_num = 0;
                 }
+                finally
+                {
+                    if (reader != null)
+                    {
+                        reader.Close();
+                    }
+                }
             }
 
             return out_num;
@@ -374,10 +382,11 @@
                 // Only mac is bound as a parameter. The table name is built from the integer
                 // table_num.
                 command.Parameters.AddWithValue("@mac", mac);
+                MySqlDataReader reader = null;
                 try
                 {
                     // Ascending order means the appended entries run oldest to newest.
-                    MySqlDataReader reader = command.ExecuteReader();
+                    reader = command.ExecuteReader();
 
                     while (reader.Read())
                     {
@@ -478,6 +487,13 @@
                     // in it.
                     printfDatabaseErrorDiary(exception.ToString());
                     out_num = 0;
+                }
+                finally
+                {
+                    if (reader != null)
+                    {
+                        reader.Close();
+                    }
                 }
             }
 
@@ -586,11 +602,12 @@
                 // mac is bound as a parameter, while both range bounds are written into the
                 // statement text as whole-second strings.
                 command.Parameters.AddWithValue("@mac", mac);
+                MySqlDataReader reader = null;
                 try
                 {
                     // Rows come back in ascending date_time within the range, so slot 0 holds the
                     // earliest one found.
-                    MySqlDataReader reader = command.ExecuteReader();
+                    reader = command.ExecuteReader();
 
                     while (reader.Read())
                     {
@@ -692,6 +709,13 @@
                     // their new values.
                     printfDatabaseErrorDiary(exception.ToString());
                     out_num = 0;
+                }
+                finally
+                {
+                    if (reader != null)
+                    {
+                        reader.Close();
+                    }
                 }
             }
 
