@@ -386,11 +386,11 @@ namespace IxbeNix
                         FileTool.CopyDirectory(gIISRootFolderPath + "\\UploadFiles", @"c:\\MSM_TEMP_DIR\\UploadFiles");
                         FileTool.CopyDirectory(gIISRootFolderPath + "\\ErrorLogs", @"c:\\MSM_TEMP_DIR\\ErrorLogs");
 
-                        // CurAudio is read only from an XMLConfig.xml already in the temp folder.
+                        // CurAudio is read from the current XMLConfig.xml in the root before the unzip.
                         // Without one, ActiveAudio stays empty.
-                        if (File.Exists(@"c:\\MSM_TEMP_DIR\\XMLConfig.xml") == true)
+                        if (File.Exists(gIISRootFolderPath + "\\XMLConfig.xml") == true)
                         {
-                            XDocument settingInDoc = XDocument.Load(@"c:\\MSM_TEMP_DIR\\XMLConfig.xml");
+                            XDocument settingInDoc = XDocument.Load(gIISRootFolderPath + "\\XMLConfig.xml");
                             XElement settingRoot = settingInDoc.Element("Config").Element("CurAudio");
                             if (settingRoot != null)
                             {
