@@ -140,9 +140,9 @@ namespace IxbeNix
                         fafolder.CopyDirectory(gIISRootFolderPath + "\\audio", "c:\\\\MSM_TEMP_DIR\\\\audio");
                         fafolder.CopyDirectory(gIISRootFolderPath + "\\UploadFiles", "c:\\\\MSM_TEMP_DIR\\\\UploadFiles");
                         fafolder.CopyDirectory(gIISRootFolderPath + "\\ErrorLogs", "c:\\\\MSM_TEMP_DIR\\\\ErrorLogs");
-                        if (File.Exists("c:\\\\MSM_TEMP_DIR\\\\XMLConfig.xml"))
+                        if (File.Exists(gIISRootFolderPath + "\\XMLConfig.xml"))
                         {
-                            XDocument xmlDoc = XDocument.Load("c:\\\\MSM_TEMP_DIR\\\\XMLConfig.xml");
+                            XDocument xmlDoc = XDocument.Load(gIISRootFolderPath + "\\XMLConfig.xml");
                             XElement rootXEType = xmlDoc.Element("Config").Element("CurAudio");
                             if (rootXEType != null)
                             {
