@@ -715,17 +715,25 @@ namespace IxbeNix
                     // Create SQL database
                     DatabaseOperationClass dbOperation = new DatabaseOperationClass();
                     dbOperation.connectionDatabase(gMySQLServerName, gMySQLUserName, gMySQLPassword);
+                    bool deleted = false;
                     try
                     {
                         dbOperation.deleteDatabase(gMySQLServerName, gMySQLUserName, gMySQLPassword);
-
+                        deleted = true;
                     }
                     catch (Exception e)
                     {
-
+                        warning = warning + "[" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + e.Message + " Ex10008; }\r\n";
                     }
                     dbOperation.closeDatabase();
-                    MessageBox.Show("Delete SQL Data Success", "Delete SQL Data", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    if (deleted)
+                    {
+                        MessageBox.Show("Delete SQL Data Success", "Delete SQL Data", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    }
+                    else
+                    {
+                        MessageBox.Show("Delete SQL Data Failed", "Delete SQL Data", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    }
                 }
 
             }
@@ -919,11 +927,20 @@ namespace IxbeNix
                     output = myProcess.StandardOutput.ReadLine();
                     all += output;
                 }
-                myProcess.StandardInput.WriteLine("exit");
+                myProcess.StandardInput.WriteLine("exit %ERRORLEVEL%");
                 myProcess.StandardInput.AutoFlush = true;
                 myProcess.WaitForExit();
+                int exitCode = myProcess.ExitCode;
                 myProcess.Close();
-                MessageBox.Show("SQL data import success!");
+                if (exitCode == 0)
+                {
+                    MessageBox.Show("SQL data import success!");
+                }
+                else
+                {
+                    MessageBox.Show("SQL data import failed!");
+                    warning = warning + "[" + System.DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ SQL data import exit code " + exitCode.ToString() + " Ex10010; }\r\n";
+                }
 
             }
             catch (Exception e)
