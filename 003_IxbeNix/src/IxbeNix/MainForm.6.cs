@@ -190,15 +190,21 @@ namespace IxbeNix
                 try
                 {
                     StartService();
+                    ServiceController sCheck = new ServiceController("CalriTro");
+                    if (sCheck.Status == ServiceControllerStatus.Stopped)
+                    {
+                        MessageBox.Show("CalriTro could not start !", "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        return;
+                    }
                 }
                 catch (Exception ex)
                 {
                     warning = warning + "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex.Message + " Ex10021; }\r\n";
+                    return;
                 }
                 #endregion
-                // These UI changes run whenever the steps above return. StopService and
-                // StartService catch their own exceptions, so a failed start does not stop this
-                // switch to the "Stop" state.
+                // These UI changes run only when the service was not left stopped after the start
+                // request.
                 delToolStripDelSqlDataItem.Enabled = false;
                 ClientThreadStop = false;
                 btnStart.Text = "Stop";
@@ -605,7 +611,11 @@ namespace IxbeNix
                     textBoxVerifyPasswordDemo.Text = "";
                     MessageBox.Show("User Configure Success!", "Success");
                 }
-                catch (Exception ex) { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("User Configure Fail!");
+                    warning = warning + "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex.Message + " Ex10026; }\r\n";
+                }
                 conFun.closeDatabase();
                 // The tab click handler is called with null arguments to reload the account list
                 // from the database.
