@@ -93,11 +93,11 @@ namespace IxbeNix
                     }
                     catch (Exception ex)
                     {
-                        ;
+                        nRet = 1;
                     }
 
                     // Runs even after an exception in the block above, and the message then
-                    // reflects nRet as it stood when the exception was thrown.
+                    // reports the failure.
                     IMS_Database.closeDatabase();
 
                     if (nRet > 0)
@@ -360,7 +360,7 @@ namespace IxbeNix
                         }
                         catch (Exception ex)
                         {
-                            ;
+                            nRet = 1;
                         }
                     }
                 }
