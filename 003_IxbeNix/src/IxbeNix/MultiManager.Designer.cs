@@ -184,6 +184,7 @@ namespace IxbeNix
 					}
 					catch (Exception Exception1)
 					{
+						MessageBox.Show(Exception1.Message);
 					}
 					db.closeDatabase(); //連線到MySQL END
 					if (queryok > 0)
