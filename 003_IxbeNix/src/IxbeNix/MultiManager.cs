@@ -318,7 +318,7 @@ namespace IxbeNix
                                 if (lTabelMultiClient[i].SelectType != 9999)
                                 {
                                     tmpMultiClient.UserName = lTabelMultiClient[i].UserName;
-                                    tmpMultiClient.SelectType = 0;
+                                    tmpMultiClient.SelectType = lTabelMultiClient[i].SelectType;
                                     tmpMultiClient.Mac_Group1 = lTabelMultiClient[i].Mac_Group1;
                                     tmpMultiClient.Mac_Group2 = "";
                                     if (lTabelMultiClient[i].Mac_Group2.Length > 0)
@@ -526,13 +526,14 @@ namespace IxbeNix
                         tmpMultiUserUpgrade.UserName = tUserName;
                         //if MultiUpgrade is not exist then add a new record
                         lDatabaseOperation.addMultiUserUpgrade(tmpMultiUserUpgrade);
+                        MessageBox.Show("Success!", "Save List", MessageBoxButtons.OK, MessageBoxIcon.Information);
                     }
                     catch (Exception ex)
                     {
                         MainForm.warning = MainForm.warning + "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex.Message + " Ex7000233; }\r\n";
+                        MessageBox.Show("Failure!", "Save List", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     lDatabaseOperation.closeDatabase();
-                    MessageBox.Show("Success!", "Save List", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }
             catch (Exception ex)
@@ -964,7 +965,7 @@ namespace IxbeNix
                                         GROUParr[tGroupNums++] = "";
                                         tmpe = lstr_received[i];
                                         //if the imported group is unrepeated string then attach to group string
-                                        if (!IsListExist(ref GROUParr, tmpe))
+                                        if ((tmpe.Length > 0) && !IsListExist(ref GROUParr, tmpe))
                                         {
                                             if (tGroupStr.Length > 0)
                                             {
