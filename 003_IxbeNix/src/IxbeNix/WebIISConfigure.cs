@@ -410,11 +410,11 @@ namespace IxbeNix
                                 fileAndFolderProcess.CopyDirectory(MainForm.gIISRootFolderPath + "\\audio", "c:\\\\MSM_TEMP_DIR\\\\audio");
                                 fileAndFolderProcess.CopyDirectory(MainForm.gIISRootFolderPath + "\\UploadFiles", "c:\\\\MSM_TEMP_DIR\\\\UploadFiles");
                                 fileAndFolderProcess.CopyDirectory(MainForm.gIISRootFolderPath + "\\ErrorLogs", "c:\\\\MSM_TEMP_DIR\\\\ErrorLogs");
-                                // CurAudio is read only when an XMLConfig.xml is already in the
-                                // temp folder; otherwise strTempAudio stays empty.
-                                if (File.Exists("c:\\\\MSM_TEMP_DIR\\\\XMLConfig.xml"))
+                                // CurAudio is read only when an XMLConfig.xml is in the previous
+                                // root; otherwise strTempAudio stays empty.
+                                if (File.Exists(MainForm.gIISRootFolderPath + "\\XMLConfig.xml"))
                                 {
-                                    XDocument xDocument = XDocument.Load("c:\\\\MSM_TEMP_DIR\\\\XMLConfig.xml");
+                                    XDocument xDocument = XDocument.Load(MainForm.gIISRootFolderPath + "\\XMLConfig.xml");
                                     XElement xelement2 = xDocument.Element("Config").Element("CurAudio");
                                     if (xelement2 != null)
                                     {
@@ -493,7 +493,8 @@ namespace IxbeNix
                             }
                             // A bare name that passed validation only through the Tls folder fails
                             // this test, so nothing is copied for it.
-                            if (System.IO.File.Exists(inputPFXCertificatePath))
+                            if (System.IO.File.Exists(inputPFXCertificatePath)
+                                && !String.Equals(Path.GetFullPath(inputPFXCertificatePath), Path.GetFullPath(pfxDir), StringComparison.OrdinalIgnoreCase))
                             {
                                 System.IO.File.Copy(inputPFXCertificatePath, pfxDir, true);
                             }
@@ -603,9 +604,11 @@ namespace IxbeNix
             catch (Exception ex2)
             {
                 // Any exception ends the whole apply and is only appended to MainForm.warning with
-                // the code Ex10062. labelSubmitStatus keeps its cleared text, and steps already
+                // the code Ex10062. labelSubmitStatus shows the failure, and steps already
                 // done stay done.
                 MainForm.warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + ex2.Message + " Ex10062; }\r\n";
+                labelSubmitStatus.Text = "Fail !";
+                labelSubmitStatus.ForeColor = Color.Red;
             }
         }
 
@@ -989,10 +992,10 @@ namespace IxbeNix
                 if (MainForm.gIISRootSiteName.Length > 0 && !comboBoxIISRootSiteNum.Text.Contains("Add New Web Site")
                     && MainForm.gIISRootSiteName == MainForm.gRootSiteName[comboBoxIISRootSiteNum.SelectedIndex])
                 {
-                    // A stored certificate name turns "Use default PFX" off, and an empty one
-                    // turns it on. That box's handler then fills or empties the certificate and
-                    // password fields.
-                    if (MainForm.gPFXCertificateName.Length > 0)
+                    // A stored custom certificate name turns "Use default PFX" off, and an empty
+                    // one or "server.pfx" turns it on. That box's handler then fills or empties
+                    // the certificate and password fields.
+                    if (MainForm.gPFXCertificateName.Length > 0 && MainForm.gPFXCertificateName != "server.pfx")
                     {
                         checkBoxUSEDefaultPFX.Checked = false;
                     }
