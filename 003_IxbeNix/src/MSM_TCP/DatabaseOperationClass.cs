@@ -75,7 +75,8 @@ using System.Web;
 
                 try
                 {
-                    MySqlDataReader reader = cmd.ExecuteReader();
+                    using (MySqlDataReader reader = cmd.ExecuteReader())
+                    {
 
                     while (reader.Read())
                     {
@@ -168,6 +169,7 @@ using System.Web;
                     // The reader must be closed before any other command runs on this connection,
                     // because Connector/NET allows only one open reader per connection.
                     reader.Close();
+                    }
                 }
 
                 catch (MySqlException ex)
@@ -252,7 +254,8 @@ using System.Web;
 
                 try
                 {
-                    MySqlDataReader reader = cmd.ExecuteReader();
+                    using (MySqlDataReader reader = cmd.ExecuteReader())
+                    {
 
                     while (reader.Read())
                     {
@@ -349,6 +352,7 @@ using System.Web;
                     // Closing here frees the connection for the next command, which cannot run
                     // while this reader is open.
                     reader.Close();
+                    }
                 }
 
                 catch (MySqlException ex)
@@ -427,7 +431,8 @@ using System.Web;
 
                 try
                 {
-                    MySqlDataReader reader = cmd.ExecuteReader();
+                    using (MySqlDataReader reader = cmd.ExecuteReader())
+                    {
 
                     while (reader.Read())
                     {
@@ -519,6 +524,7 @@ using System.Web;
                     // Closing here frees the connection for the next command, which cannot run
                     // while this reader is open.
                     reader.Close();
+                    }
                 }
 
                 catch (MySqlException ex)
