@@ -85,7 +85,7 @@ namespace CalriTro
                 // qualifies.
                 if (gNLStatus[updateIndex].MAC.Length > 0)
                 {
-                    if ((gNLStatus[updateIndex].EnableUpdateFlag & gNLUpdateEnableBit_UPGRADE) == gNLUpdateEnableBit_UPGRADE && gNLStatus[updateIndex].CheckUpdateFlag == 1 && gNLStatus[updateIndex].UpdateFlag == 0 && gNLStatus[updateIndex].UpdateStatus == 1)
+                    if ((gNLStatus[updateIndex].EnableUpdateFlag & gNLUpdateEnableBit_UPGRADE) == gNLUpdateEnableBit_UPGRADE && gNLStatus[updateIndex].CheckUpdateFlag == 1 && gNLStatus[updateIndex].UpdateFlag == 0 && gNLStatus[updateIndex].CurrentOperationStatus == 0 && gNLStatus[updateIndex].UpdateStatus == 1)
                     {
                         warning = warning + "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ MAC = " + gNLStatus[updateIndex].MAC + " ************* Upgrade position = " + updateIndex.ToString() + "; }\r\n";
                         gNLStatus[updateIndex].UpdateFlag = 1;
