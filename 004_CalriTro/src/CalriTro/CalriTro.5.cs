@@ -572,6 +572,7 @@ namespace CalriTro
                                     }
 
                                 }
+                                dbOP.closeDatabase();
                             }
                             catch (Exception msgex)
                             {
@@ -738,7 +739,7 @@ namespace CalriTro
                     warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ Connect to DB Failure(Code=0x0016); }\r\n";
                 }
                 // Runs whether or not the connection succeeded. The connection opened inside
-                // CheckUpdateEnable is never closed there.
+                // CheckUpdateEnable is closed there separately.
                 dbOP.closeDatabase();
             }
             catch (Exception msgex)
@@ -838,6 +839,8 @@ namespace CalriTro
 
                             // Unknown types are skipped but the slot is still released below, so a
                             // bad entry cannot block the slot.
+                            try
+                            {
                             switch (gHistoryDataType[i])
                             {
                                 case 0:
@@ -860,6 +863,11 @@ namespace CalriTro
                                     break;
                                 default:
                                     break;
+                            }
+                            }
+                            catch (Exception msgex)
+                            {
+                                warning += "[" + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "]::{ " + msgex.Message + "; }\r\n";
                             }
                             // The payload is cleared before the use flag is dropped last, so the
                             // producer only sees a free slot once it has been emptied. The data
