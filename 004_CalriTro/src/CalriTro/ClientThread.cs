@@ -593,8 +593,9 @@ namespace CalriTro
                 {
                     CalriTro.gHistoryDataIndex = 0;
                 }
-                for (int i = CalriTro.gHistoryDataIndex; i < CalriTro.gHistoryDataUseFlag.Length; i++)
+                for (int n = 0; n < CalriTro.gHistoryDataUseFlag.Length; n++)
                 {
+                    int i = (CalriTro.gHistoryDataIndex + n) % CalriTro.gHistoryDataUseFlag.Length;
                     if (CalriTro.gHistoryDataUseFlag[i] == false)
                     {
                         CalriTro.gHistoryDataIndex = CalriTro.gHistoryDataIndex + 1;
