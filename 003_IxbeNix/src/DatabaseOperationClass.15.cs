@@ -432,7 +432,7 @@ public partial class DatabaseOperationClass
             {
                 // Each oldest row is passed on by its mac and date_time, which together form the
                 // table's primary key.
-                deleteMicroControlUnitData(poe_struct_class_list[i].MAC_Address, poe_struct_class_list[i].DateTime);
+                deletePOE_TablexData(poe_struct_class_list[i].MAC_Address, poe_struct_class_list[i].DateTime);
             }
         }
         // Only the count and the oldest keys were needed from the list, so it is cleared before

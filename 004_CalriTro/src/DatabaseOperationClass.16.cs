@@ -268,9 +268,7 @@ public partial class DatabaseOperationClass
             // the query.
             for (int i = 0; i < queried_number; i++)
             {
-                // Deletion goes through deleteMicroControlUnitData with the mac and timestamp of
-                // each row, not through the deletePOE_TablexData overloads shown here.
-                deleteMicroControlUnitData(queried_class_list[i].MAC_Address, queried_class_list[i].DateTime);
+                deletePOE_TablexData(queried_class_list[i].MAC_Address, queried_class_list[i].DateTime);
             }
         }
         queried_class_list.Clear();

@@ -379,7 +379,7 @@ public partial class DatabaseOperationClass
             for (int i = 0; i < query_data_number; i++)
             {
                 //刪除設備 Data
-                deleteMicroControlUnitData(device_pdu_data_list[i].MAC_Address, device_pdu_data_list[i].DateTime);
+                deletePDU_TablexData(device_pdu_data_list[i].MAC_Address, device_pdu_data_list[i].DateTime);
             }
         }
         device_pdu_data_list.Clear();
