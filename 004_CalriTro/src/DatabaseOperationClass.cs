@@ -1252,6 +1252,7 @@ public partial class DatabaseOperationClass
             ", offline_time = @new_offline_time" +
             ", flash_state = @new_flash_state, device_state = @new_device_state, device_type = @new_device_type, group_name = @new_group_name" +
             // ####################################
+            ", iframe = @new_iframe" +
             " where vpn_ip = @old_vpn_ip and wan_ip = @old_wan_ip " +
             "and mac = @old_mac and port = @old_port" +
             " and http_status = @old_http_status and ipv4 = @old_ipv4" +
