@@ -181,6 +181,10 @@ namespace IxbeNix.Tests
                 List<string> texts = Choosing(import, () => Manager.Call(form, "buttonImport_Click", null, EventArgs.Empty));
                 Assert.Equal(new[] { "SQL data import success!" }, texts);
                 Assert.Equal(7, Convert.ToInt32(Manager.Scalar("select i from dialog_import_test")));
+
+                File.WriteAllText(import, "insert into dialog_import_missing values (7);\n");
+                texts = Choosing(import, () => Manager.Call(form, "buttonImport_Click", null, EventArgs.Empty));
+                Assert.Equal(new[] { "SQL data import failed!" }, texts);
             }
             finally
             {

@@ -190,6 +190,10 @@ namespace IxbeNix.Tests
             Assert.DoesNotContain("Success!", refused);
             Assert.Equal("MMLab", Cell("mac_group_2"));
             Assert.Contains("Ex7220233", MainForm.warning);
+
+            // Saving the group names prunes each user's groups and keeps the user's limit.
+            Manager.Answering(() => Click("buttonSaveGroupNames_Click"));
+            Assert.Equal("7", Cell("select_type"));
         }
 
         [Fact]

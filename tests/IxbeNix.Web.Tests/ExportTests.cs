@@ -25,6 +25,10 @@ public class ExportTests
     static string Range(Browser browser) =>
         "startDatetime=" + browser.Cookies["startdatetime"] + "&endDatetime=" + browser.Cookies["endatetime"];
 
+    // A download is the PDF alone: the page's markup does not follow its end.
+    static void EndsAsAPdf(byte[] download) =>
+        Assert.EndsWith("%%EOF", System.Text.Encoding.ASCII.GetString(download).TrimEnd());
+
     [Fact]
     public void DeviceListIsExportedAsXlsx()
     {
@@ -94,6 +98,7 @@ public class ExportTests
             browser.Get("CriticalEvents.aspx?epxortevents=1");
             Assert.Contains("CRITICAL_EVENTS.pdf", browser.LastDisposition);
             Assert.Contains("North Gate  Door opened    Alice", PdfText(browser.LastBytes));
+            EndsAsAPdf(browser.LastBytes);
 
             SiteFixture.AddHistory(SiteFixture.Device(2), 3);
             SiteFixture.AddEvent(SiteFixture.Device(2), "Pump House", "Pump stopped", "Bob");
@@ -115,6 +120,7 @@ public class ExportTests
             string text = PdfText(browser.LastBytes);
             Assert.Contains("SITE_ID:North Gate", text);
             Assert.Contains("FP1 Output Voltage", text);
+            EndsAsAPdf(browser.LastBytes);
 
             SiteFixture.AddHistory(SiteFixture.Device(2), 3);
             browser.Get("Home3.aspx?analyzeEvent=" + SiteFixture.Device(2));
