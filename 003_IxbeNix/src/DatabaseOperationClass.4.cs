@@ -155,6 +155,22 @@ public partial class DatabaseOperationClass
         return result_value;
     }
 
+    // Copies the current row (mac, user_name, password, verify_password, authorization) into data.
+    // A NULL column leaves that field as it was.
+    private static void readNL4UserRegister(MySqlDataReader reader, NL4UserRegisterClass data)
+    {
+        if (!reader.IsDBNull(0x00))
+            data.MAC_Address = reader.GetString(0x00);
+        if (!reader.IsDBNull(0x01))
+            data.UserName = reader.GetString(0x01);
+        if (!reader.IsDBNull(0x02))
+            data.Password = reader.GetString(0x02);
+        if (!reader.IsDBNull(0x03))
+            data.VerifyPassword = reader.GetString(0x03);
+        if (!reader.IsDBNull(0x04))
+            data.Authorization = reader.GetString(0x04);
+    }
+
     //查詢全部NL4授權註冊資料
     public int queryNL4UserRegisterData(ref NL4UserRegisterClass[] nl4_user_register_struct_data_array)
     {
@@ -179,16 +195,7 @@ public partial class DatabaseOperationClass
                 //判斷陣列索引編號是否超出陣列大小
                 if (result_value < nl4_user_register_struct_data_array.Length)
                 {
-                    if (!nl4_user_register_table_reader.IsDBNull(0x00))
-                        nl4_user_register_struct_data_array[result_value].MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x01))
-                        nl4_user_register_struct_data_array[result_value].UserName = nl4_user_register_table_reader.GetString(0x01);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x02))
-                        nl4_user_register_struct_data_array[result_value].Password = nl4_user_register_table_reader.GetString(0x02);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x03))
-                        nl4_user_register_struct_data_array[result_value].VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x04))
-                        nl4_user_register_struct_data_array[result_value].Authorization = nl4_user_register_table_reader.GetString(0x04);
+                    readNL4UserRegister(nl4_user_register_table_reader, nl4_user_register_struct_data_array[result_value]);
                     result_value++;
                 }
                 else
@@ -228,16 +235,7 @@ public partial class DatabaseOperationClass
                 MySqlDataReader nl4_user_register_table_reader = nl4_user_register_table_query.ExecuteReader();
                 if (nl4_user_register_table_reader.Read())
                 {
-                    if (!nl4_user_register_table_reader.IsDBNull(0x00))
-                        nl4_user_register_struct_data.MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x01))
-                        nl4_user_register_struct_data.UserName = nl4_user_register_table_reader.GetString(0x01);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x02))
-                        nl4_user_register_struct_data.Password = nl4_user_register_table_reader.GetString(0x02);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x03))
-                        nl4_user_register_struct_data.VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x04))
-                        nl4_user_register_struct_data.Authorization = nl4_user_register_table_reader.GetString(0x04);
+                    readNL4UserRegister(nl4_user_register_table_reader, nl4_user_register_struct_data);
                     result_value++;
                 }
                 nl4_user_register_table_reader.Close();
@@ -278,16 +276,7 @@ public partial class DatabaseOperationClass
                     //判斷陣列索引編號是否超出陣列大小
                     if (result_value < nl4_user_register_struct_data_array.Length)
                     {
-                        if (!nl4_user_register_table_reader.IsDBNull(0x00))
-                            nl4_user_register_struct_data_array[result_value].MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                        if (!nl4_user_register_table_reader.IsDBNull(0x01))
-                            nl4_user_register_struct_data_array[result_value].UserName = nl4_user_register_table_reader.GetString(0x01);
-                        if (!nl4_user_register_table_reader.IsDBNull(0x02))
-                            nl4_user_register_struct_data_array[result_value].Password = nl4_user_register_table_reader.GetString(0x02);
-                        if (!nl4_user_register_table_reader.IsDBNull(0x03))
-                            nl4_user_register_struct_data_array[result_value].VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                        if (!nl4_user_register_table_reader.IsDBNull(0x04))
-                            nl4_user_register_struct_data_array[result_value].Authorization = nl4_user_register_table_reader.GetString(0x04);
+                        readNL4UserRegister(nl4_user_register_table_reader, nl4_user_register_struct_data_array[result_value]);
                         result_value++;
                     }
                     else
@@ -328,16 +317,7 @@ public partial class DatabaseOperationClass
             {
                 //產生NL4授權註冊資料結構空間
                 nl4_user_register_struct_data = new NL4UserRegisterClass();
-                if (!nl4_user_register_table_reader.IsDBNull(0x00))
-                    nl4_user_register_struct_data.MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                if (!nl4_user_register_table_reader.IsDBNull(0x01))
-                    nl4_user_register_struct_data.UserName = nl4_user_register_table_reader.GetString(0x01);
-                if (!nl4_user_register_table_reader.IsDBNull(0x02))
-                    nl4_user_register_struct_data.Password = nl4_user_register_table_reader.GetString(0x02);
-                if (!nl4_user_register_table_reader.IsDBNull(0x03))
-                    nl4_user_register_struct_data.VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                if (!nl4_user_register_table_reader.IsDBNull(0x04))
-                    nl4_user_register_struct_data.Authorization = nl4_user_register_table_reader.GetString(0x04);
+                readNL4UserRegister(nl4_user_register_table_reader, nl4_user_register_struct_data);
                 nl4_user_register_struct_data_list.Add(nl4_user_register_struct_data);
                 result_value++;
             }
@@ -378,16 +358,7 @@ public partial class DatabaseOperationClass
                 {
                     //產生NL4授權註冊資料結構空間
                     nl4_user_register_struct_data = new NL4UserRegisterClass();
-                    if (!nl4_user_register_table_reader.IsDBNull(0x00))
-                        nl4_user_register_struct_data.MAC_Address = nl4_user_register_table_reader.GetString(0x00);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x01))
-                        nl4_user_register_struct_data.UserName = nl4_user_register_table_reader.GetString(0x01);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x02))
-                        nl4_user_register_struct_data.Password = nl4_user_register_table_reader.GetString(0x02);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x03))
-                        nl4_user_register_struct_data.VerifyPassword = nl4_user_register_table_reader.GetString(0x03);
-                    if (!nl4_user_register_table_reader.IsDBNull(0x04))
-                        nl4_user_register_struct_data.Authorization = nl4_user_register_table_reader.GetString(0x04);
+                    readNL4UserRegister(nl4_user_register_table_reader, nl4_user_register_struct_data);
                     nl4_user_register_struct_data_list.Add(nl4_user_register_struct_data);
                     result_value++;
                 }
