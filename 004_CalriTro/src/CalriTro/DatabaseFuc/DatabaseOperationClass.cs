@@ -34,7 +34,8 @@ using System.Linq;
                 DatabaseCommand.Parameters.AddWithValue("@mac", mac);
                 try
                 {
-                    MySqlDataReader dataReader = DatabaseCommand.ExecuteReader();
+                    using (MySqlDataReader dataReader = DatabaseCommand.ExecuteReader())
+                    {
                     while (dataReader.Read())
                     {
                         fpx_struct_class = new FPxClass();
@@ -67,6 +68,7 @@ using System.Linq;
                         ret++;
                     }
                     dataReader.Close();
+                    }
                 }
                 catch (MySqlException mySqlException)
                 {
@@ -100,7 +102,8 @@ using System.Linq;
                 DatabaseCommand.Parameters.AddWithValue("@mac", mac);
                 try
                 {
-                    MySqlDataReader dataReader = DatabaseCommand.ExecuteReader();
+                    using (MySqlDataReader dataReader = DatabaseCommand.ExecuteReader())
+                    {
                     while (dataReader.Read())
                     {
                         // Every array slot must already hold an object, because fields are set on
@@ -137,6 +140,7 @@ using System.Linq;
                         }
                     }
                     dataReader.Close();
+                    }
                 }
                 catch (MySqlException mySqlException)
                 {
@@ -171,7 +175,8 @@ using System.Linq;
                 DatabaseCommand.Parameters.AddWithValue("@mac", mac);
                 try
                 {
-                    MySqlDataReader dataReader = DatabaseCommand.ExecuteReader();
+                    using (MySqlDataReader dataReader = DatabaseCommand.ExecuteReader())
+                    {
                     while (dataReader.Read())
                     {
                         fpx_struct_class = new FPxClass();
@@ -203,6 +208,7 @@ using System.Linq;
                         ret++;
                     }
                     dataReader.Close();
+                    }
                 }
                 catch (MySqlException mySqlException)
                 {
@@ -241,7 +247,8 @@ using System.Linq;
                 DatabaseCommand.Parameters.AddWithValue("@mac", mac);
                 try
                 {
-                    MySqlDataReader dataReader = DatabaseCommand.ExecuteReader();
+                    using (MySqlDataReader dataReader = DatabaseCommand.ExecuteReader())
+                    {
                     while (dataReader.Read())
                     {
                         // As in the other array overload, slots must be pre-filled objects, and
@@ -276,6 +283,7 @@ using System.Linq;
                         }
                     }
                     dataReader.Close();
+                    }
                 }
                 catch (MySqlException mySqlException)
                 {
@@ -312,7 +320,8 @@ using System.Linq;
                 DatabaseCommand.Parameters.AddWithValue("@mac", mac);
                 try
                 {
-                    MySqlDataReader dataReader = DatabaseCommand.ExecuteReader();
+                    using (MySqlDataReader dataReader = DatabaseCommand.ExecuteReader())
+                    {
                     while (dataReader.Read())
                     {
                         fpx_struct_class = new FPxClass();
@@ -344,6 +353,7 @@ using System.Linq;
                         ret++;
                     }
                     dataReader.Close();
+                    }
                 }
                 catch (MySqlException mySqlException)
                 {
@@ -375,7 +385,8 @@ using System.Linq;
                 DatabaseCommand.Parameters.AddWithValue("@mac", mac);
                 try
                 {
-                    MySqlDataReader dataReader = DatabaseCommand.ExecuteReader();
+                    using (MySqlDataReader dataReader = DatabaseCommand.ExecuteReader())
+                    {
                     // Only the first matching row is used. When several rows share the timestamp,
                     // the ascending order here picks the first one the database returns.
                     if (dataReader.Read())
@@ -409,6 +420,7 @@ using System.Linq;
                         ret = 1;
                     }
                     dataReader.Close();
+                    }
                 }
                 catch (MySqlException mySqlException)
                 {
@@ -444,7 +456,8 @@ using System.Linq;
                 DatabaseCommand.Parameters.AddWithValue("@mac", mac);
                 try
                 {
-                    MySqlDataReader dataReader = DatabaseCommand.ExecuteReader();
+                    using (MySqlDataReader dataReader = DatabaseCommand.ExecuteReader())
+                    {
                     // Only one row is read. Any further rows with the same timestamp are ignored.
                     if (dataReader.Read())
                     {
@@ -475,6 +488,7 @@ using System.Linq;
                         ret = 1;
                     }
                     dataReader.Close();
+                    }
                 }
                 catch (MySqlException mySqlException)
                 {
