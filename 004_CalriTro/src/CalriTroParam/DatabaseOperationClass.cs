@@ -348,11 +348,12 @@ using System.Windows.Forms;
             // colons or dashes does not change the statement.
             first_commander.Parameters.AddWithValue("@mac", mac);
 
+            MySqlDataReader first_result = null;
             try
             {
                 // The reader holds the connection, and it has to be closed before this connection
                 // can run another command.
-                MySqlDataReader first_result = first_commander.ExecuteReader();
+                first_result = first_commander.ExecuteReader();
                 
                 while (first_result.Read())
                 {
@@ -387,6 +388,11 @@ using System.Windows.Forms;
                 // Values read before the failure stay in result_string_list while the count drops
                 // to 0, so after an error the list length and the return value can differ.
                 query_row = 0;
+            }
+            finally
+            {
+                if (first_result != null)
+                    first_result.Close();
             }
 
             return query_row;
@@ -701,10 +707,11 @@ using System.Windows.Forms;
             else return query_row;
 
             // These statements contain no @mac, so no parameter is added before executing.
+            MySqlDataReader first_result = null;
             try
             {
                 // The reader keeps the connection busy until it is closed.
-                MySqlDataReader first_result = first_commander.ExecuteReader();
+                first_result = first_commander.ExecuteReader();
 
                 while (first_result.Read())
                 {
@@ -733,6 +740,11 @@ using System.Windows.Forms;
                 printfDatabaseErrorDiary(er.ToString());
                 // Entries added before the error remain in the list even though 0 is returned.
                 query_row = 0;
+            }
+            finally
+            {
+                if (first_result != null)
+                    first_result.Close();
             }
 
             return query_row;
@@ -1053,10 +1065,11 @@ using System.Windows.Forms;
             // rejected case returns before here.
             first_commander.Parameters.AddWithValue("@mac", mac);
 
+            MySqlDataReader first_result = null;
             try
             {
                 // The reader must be closed before the connection can run another command.
-                MySqlDataReader first_result = first_commander.ExecuteReader();
+                first_result = first_commander.ExecuteReader();
 
                 while (first_result.Read())
                 {
@@ -1085,6 +1098,11 @@ using System.Windows.Forms;
                 printfDatabaseErrorDiary(er.ToString());
                 // Values already appended stay in the list even though the count returns as 0.
                 query_row = 0;
+            }
+            finally
+            {
+                if (first_result != null)
+                    first_result.Close();
             }
 
             return query_row;
