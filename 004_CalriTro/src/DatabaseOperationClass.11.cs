@@ -208,8 +208,9 @@ public partial class DatabaseOperationClass
                     count += 1;
                 }
 
-                // Close is reached only when no exception occurs. The reader must be closed before
-                // this connection can run another command.
+                // This Close is reached only when no exception occurs; otherwise the finally block
+                // closes the reader. The reader must be closed before this connection can run
+                // another command.
                 reader.Close();
             }
             catch (MySqlException e)
@@ -220,6 +221,13 @@ public partial class DatabaseOperationClass
                 // The error text is passed to printfDatabaseErrorDiary, and the exception is not
                 // rethrown.
                 count = 0;
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
             }
 
         }
@@ -428,6 +436,13 @@ public partial class DatabaseOperationClass
                 // before the failure keep their new values.
                 count = 0;
             }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
+            }
 
         }
 
@@ -627,6 +642,13 @@ public partial class DatabaseOperationClass
                 // On failure the method returns 0, and rows added before the failure remain in the
                 // caller's list.
                 count = 0;
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
             }
         }
 
