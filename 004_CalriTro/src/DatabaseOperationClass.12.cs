@@ -58,10 +58,11 @@ public partial class DatabaseOperationClass
 			// literal. table_num picks the table by name, e.g. 3 reads m8_3_table.
 			MySqlCommand MySqlCommand = new MySqlCommand("select mac, date_time, version, zone_description_1, zone_description_2, zone_description_3, zone_description_4, zone_description_5, zone_description_6, zone_description_7, zone_description_8, voltage_1, voltage_2, voltage_3, voltage_4, voltage_5, voltage_6, voltage_7, voltage_8, current_1, current_2, current_3, current_4, current_5, current_6, current_7, current_8, power_1, power_2, power_3, power_4, power_5, power_6, power_7, power_8, power_ready_1, power_ready_2, power_ready_3, power_ready_4, power_ready_5, power_ready_6, power_ready_7, power_ready_8, control_input_1, control_input_2, control_input_3, control_input_4, control_input_5, control_input_6, control_input_7, control_input_8, fai_state_1, fai_state_2, fai_state_3, fai_state_4, fai_state_5, fai_state_6, fai_state_7, fai_state_8, zone_status_1, zone_status_2, zone_status_3, zone_status_4, zone_status_5, zone_status_6, zone_status_7, zone_status_8 from m8_" + table_num + "_table where " + "mac = @MAC" + " and " + "date_time = '" + datatime.ToString("yyyy-MM-dd HH:mm:ss") + "'" + "order by date_time " + sort, DatabaseConnection);
 			MySqlCommand.Parameters.Add("@MAC", MySqlDbType.VarChar).Value = mac;
+			MySqlDataReader MySqlDataReader = null;
 
 			try
 			{
-				MySqlDataReader MySqlDataReader = MySqlCommand.ExecuteReader();
+				MySqlDataReader = MySqlCommand.ExecuteReader();
 
 				// Only the first row is read, so at most one record is returned even if several
 				// rows share the same address and time.
@@ -152,6 +153,13 @@ public partial class DatabaseOperationClass
 			{
 				printfDatabaseErrorDiary(mySqlException.ToString());
 				data_cnt = 0;
+			}
+			finally
+			{
+				if (MySqlDataReader != null)
+				{
+					MySqlDataReader.Close();
+				}
 			}
 		}
 
@@ -505,9 +513,11 @@ public partial class DatabaseOperationClass
 
 		MySqlCommand MySqlCommand = new MySqlCommand("select user_name, login_record_path, login_count, send_smtp_server, send_email, send_email_password, tls, smtp_port, authentication, receive_email_address1, receive_email_address2, receive_email_address3, receive_email_address4 from multi_user_configure_table", DatabaseConnection);
 
+		MySqlDataReader MySqlDataReader = null;
+
 		try
 		{
-			MySqlDataReader MySqlDataReader = MySqlCommand.ExecuteReader();
+			MySqlDataReader = MySqlCommand.ExecuteReader();
 
 			while (MySqlDataReader.Read())
 			{
@@ -545,6 +555,13 @@ public partial class DatabaseOperationClass
 			// error keep their new values.
 			data_cnt = 0;
 		}
+		finally
+		{
+			if (MySqlDataReader != null)
+			{
+				MySqlDataReader.Close();
+			}
+		}
 
 		return data_cnt;
 	}
@@ -573,9 +590,11 @@ public partial class DatabaseOperationClass
 
 		MySqlCommand MySqlCommand = new MySqlCommand("select user_name, login_record_path, login_count, send_smtp_server, send_email, send_email_password, tls, smtp_port, authentication, receive_email_address1, receive_email_address2, receive_email_address3, receive_email_address4 from multi_user_configure_table", DatabaseConnection);
 
+		MySqlDataReader MySqlDataReader = null;
+
 		try
 		{
-			MySqlDataReader MySqlDataReader = MySqlCommand.ExecuteReader();
+			MySqlDataReader = MySqlCommand.ExecuteReader();
 
 			while (MySqlDataReader.Read())
 			{
@@ -609,6 +628,13 @@ public partial class DatabaseOperationClass
 			// If an error occurs after some rows were added, those entries stay in the list even
 			// though 0 is returned.
 			data_cnt = 0;
+		}
+		finally
+		{
+			if (MySqlDataReader != null)
+			{
+				MySqlDataReader.Close();
+			}
 		}
 
 		return data_cnt;
