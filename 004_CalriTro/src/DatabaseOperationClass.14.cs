@@ -149,12 +149,13 @@ public partial class DatabaseOperationClass
         /* 创建数据库命令对象 */
         MySqlCommand get_multi_user_upgrade_table_command = new MySqlCommand("select user_name, device_name, firmware_download_flag, firmware_download_state, download_version, download_path, latest_version, firmware1_crc, firmware2_crc, firmware3_crc from multi_user_upgrade_table", this.DatabaseConnection);
 
+        MySqlDataReader data_reader = null;
         // Only MySqlException is caught here. Any other exception raised while reading leaves the
         // method.
         try
         {
             /* 执行数据查询 */
-            MySqlDataReader data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
+            data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
             /* 逐行遍历 */
             while (data_reader.Read())
             {
@@ -193,6 +194,13 @@ public partial class DatabaseOperationClass
             // Rows appended before the failure remain in the list even though 0 is returned.
             result_data = 0;
         }
+        finally
+        {
+            if (data_reader != null)
+            {
+                data_reader.Close();
+            }
+        }
 
         /* 结果 */
         return result_data;
@@ -226,10 +234,11 @@ public partial class DatabaseOperationClass
         MySqlCommand get_multi_user_upgrade_table_command = new MySqlCommand("select user_name, device_name, firmware_download_flag, firmware_download_state, download_version, download_path, latest_version, firmware1_crc, firmware2_crc, firmware3_crc from multi_user_upgrade_table where user_name = @UserName", this.DatabaseConnection);
         get_multi_user_upgrade_table_command.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = user_name;
 
+        MySqlDataReader data_reader = null;
         try
         {
             /* 执行数据查询 */
-            MySqlDataReader data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
+            data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
             /* 逐行遍历 */
             while (data_reader.Read())
             {
@@ -262,6 +271,13 @@ public partial class DatabaseOperationClass
             printfDatabaseErrorDiary(err.ToString());
             // Rows appended before the failure remain in the list even though 0 is returned.
             result_data = 0;
+        }
+        finally
+        {
+            if (data_reader != null)
+            {
+                data_reader.Close();
+            }
         }
 
         /* 结果 */
@@ -296,10 +312,11 @@ public partial class DatabaseOperationClass
         get_multi_user_upgrade_table_command.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = user_name;
         get_multi_user_upgrade_table_command.Parameters.Add("@DeviceName", MySqlDbType.VarChar, 32).Value = device_name;
 
+        MySqlDataReader data_reader = null;
         try
         {
             /* 执行数据查询 */
-            MySqlDataReader data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
+            data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
             /* 逐行遍历 */
             while (data_reader.Read())
             {
@@ -328,6 +345,13 @@ public partial class DatabaseOperationClass
             // Fields copied from rows read before the failure stay in the object even though 0 is
             // returned.
             result_data = 0;
+        }
+        finally
+        {
+            if (data_reader != null)
+            {
+                data_reader.Close();
+            }
         }
 
         /* 结果 */
@@ -412,10 +436,11 @@ public partial class DatabaseOperationClass
                         break;
                 }
 
+                MySqlDataReader data_reader = null;
                 try
                 {
                     /* 执行数据查询 */
-                    MySqlDataReader data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
+                    data_reader = get_multi_user_upgrade_table_command.ExecuteReader();
                     /* 逐行遍历 */
                     while (data_reader.Read())
                     {
@@ -449,6 +474,13 @@ public partial class DatabaseOperationClass
                     // Rows appended before the failure remain in the list even though 0 is
                     // returned.
                     result_data = 0;
+                }
+                finally
+                {
+                    if (data_reader != null)
+                    {
+                        data_reader.Close();
+                    }
                 }
             // This break ends the outer switch after the query. An unmatched attribute falls to
             // the empty default and returns 0.
@@ -772,10 +804,11 @@ public partial class DatabaseOperationClass
         // Formatting to whole seconds drops any fractional part of time before matching.
         get_device_parameter_table_command.Parameters.AddWithValue("@DateTime", time.ToString("yyyy-MM-dd HH:mm:ss"));
 
+        MySqlDataReader data_reader = null;
         try
         {
             /* 执行数据查询 */
-            MySqlDataReader data_reader = get_device_parameter_table_command.ExecuteReader();
+            data_reader = get_device_parameter_table_command.ExecuteReader();
             /* 逐行遍历 */
             if (param_name != "date_time")
             {
@@ -812,6 +845,13 @@ public partial class DatabaseOperationClass
             // though 0 is returned.
             printfDatabaseErrorDiary(err.ToString());
             result_data = 0;
+        }
+        finally
+        {
+            if (data_reader != null)
+            {
+                data_reader.Close();
+            }
         }
 
         /* 结果 */
