@@ -68,7 +68,8 @@ public partial class DatabaseOperationClass
             parameter_mac.Value = mac;
             try
             {
-                MySqlDataReader reader = cmd.ExecuteReader();
+                using (MySqlDataReader reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     poe_struct_class = new POE_Class();
@@ -116,6 +117,7 @@ public partial class DatabaseOperationClass
                     data_number++;
                 }
                 reader.Close();
+                }
 
             }
             catch (MySqlException ex)
@@ -251,7 +253,8 @@ public partial class DatabaseOperationClass
             parameter_mac.Value = mac;
             try
             {
-                MySqlDataReader reader = cmd.ExecuteReader();
+                using (MySqlDataReader reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     poe_struct_class = new POE_Class();
@@ -295,6 +298,7 @@ public partial class DatabaseOperationClass
                     data_number++;
                 }
                 reader.Close();
+                }
 
             }
             catch (MySqlException ex)
@@ -358,7 +362,8 @@ public partial class DatabaseOperationClass
             parameter_time.Value = datatime.ToString("yyyy-MM-dd HH:mm:ss");
             try
             {
-                MySqlDataReader reader = cmd.ExecuteReader();
+                using (MySqlDataReader reader = cmd.ExecuteReader())
+                {
                 //====================================================
                 if (reader.Read() == true)
                 {
@@ -398,6 +403,7 @@ public partial class DatabaseOperationClass
                 }
                 //==================================================
                 reader.Close();
+                }
 
             }
             catch (MySqlException ex)
@@ -457,7 +463,8 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader reader = cmd.ExecuteReader();
+                using (MySqlDataReader reader = cmd.ExecuteReader())
+                {
                 while (reader.Read())
                 {
                     // poe_struct_class_array的長度限制
@@ -498,6 +505,7 @@ public partial class DatabaseOperationClass
                     data_number++;
                 }
                 reader.Close();
+                }
 
             }
             catch (MySqlException ex)
@@ -767,13 +775,12 @@ public partial class DatabaseOperationClass
         // An empty user is refused and returns 0 without querying.
         if (user != "")
         {
-            // The user argument is matched against the name column and bound with size 10, not
-            // against the user column.
-            string query = "delete from group_manage_table where id = @ID and name = @User";
+            // The user argument is matched against the user column.
+            string query = "delete from group_manage_table where id = @ID and user = @User";
             MySqlCommand cmd = new MySqlCommand(query, DatabaseConnection);
             var parameter_id = cmd.Parameters.Add("@ID", MySqlDbType.Int32);
             parameter_id.Value = id;
-            var parameter_user = cmd.Parameters.Add("@User", MySqlDbType.VarChar, 10);
+            var parameter_user = cmd.Parameters.Add("@User", MySqlDbType.VarChar, 64);
             parameter_user.Value = user;
             try
             {
