@@ -18,7 +18,7 @@ public partial class DatabaseOperationClass
     /// <returns></returns>
     public byte addSD16TablexData(Int32 table_num, ref SD16TablexClass[] struct_arrary_data)
     {
-        // Return codes: 0 means the insert reported exactly one affected row, 1 means no usable
+        // Return codes: 0 means the insert reported one affected row per record, 1 means no usable
         // connection or a null array, 2 means any other affected-row count, and 3 means a
         // MySqlException was caught and logged.
         byte flag = 1;
@@ -143,8 +143,8 @@ public partial class DatabaseOperationClass
             try
             {
                 // ExecuteNonQuery returns the number of rows affected by the whole statement.
-                // Success is counted only when that number is exactly 1.
-                if (database_insert_command.ExecuteNonQuery() == 1)
+                // Success is counted only when that number equals the number of records.
+                if (database_insert_command.ExecuteNonQuery() == struct_arrary_data.Length)
                 {
                     // 插入数据库数据成功
                     flag = 0;
