@@ -89,9 +89,10 @@ public partial class DatabaseOperationClass
             MySql.Data.MySqlClient.MySqlCommand MySqlCommand = new MySql.Data.MySqlClient.MySqlCommand("select vpn_ip, wan_ip, mac, port, http_status, ipv4, client_id, site_id, status, fai, nl4_version, nl4_connect_status, hash_key, https_port, execution_status, connect_time, offline_time, flash_state, device_state, device_type, group_name,iframe from nl4_table where mac = @mac", DatabaseConnection);
             MySqlCommand.Parameters.AddWithValue("@mac", mac);
 
+            MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = null;
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = MySqlCommand.ExecuteReader();
+                my_sql_data_reader = MySqlCommand.ExecuteReader();
 
                 // If several rows share the mac, each row overwrites the fields of the same
                 // object. The last row wins, and number counts all of the rows.
@@ -176,6 +177,13 @@ public partial class DatabaseOperationClass
                 // returned.
                 number = 0;
             }
+            finally
+            {
+                if (my_sql_data_reader != null)
+                {
+                    my_sql_data_reader.Close();
+                }
+            }
         }
         return number;
     }
@@ -200,9 +208,10 @@ public partial class DatabaseOperationClass
         {
             MySql.Data.MySqlClient.MySqlCommand MySqlCommand = new MySql.Data.MySqlClient.MySqlCommand("select vpn_ip, wan_ip, mac, port, http_status, ipv4, client_id, site_id, status, fai, nl4_version, nl4_connect_status, hash_key, https_port, execution_status, connect_time, offline_time, flash_state, device_state, device_type, group_name,iframe from nl4_table", DatabaseConnection);
 
+            MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = null;
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = MySqlCommand.ExecuteReader();
+                my_sql_data_reader = MySqlCommand.ExecuteReader();
 
                 while (my_sql_data_reader.Read())
                 {
@@ -285,6 +294,13 @@ public partial class DatabaseOperationClass
                 // return value is 0.
                 number = 0;
             }
+            finally
+            {
+                if (my_sql_data_reader != null)
+                {
+                    my_sql_data_reader.Close();
+                }
+            }
         }
         return number;
     }
@@ -312,9 +328,10 @@ public partial class DatabaseOperationClass
         {
             MySql.Data.MySqlClient.MySqlCommand MySqlCommand = new MySql.Data.MySqlClient.MySqlCommand("select vpn_ip, wan_ip, mac, port, http_status, ipv4, client_id, site_id, status, fai, nl4_version, nl4_connect_status, hash_key, https_port, execution_status, connect_time, offline_time, flash_state, device_state, device_type, group_name, iframe from nl4_table", DatabaseConnection);
 
+            MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = null;
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = MySqlCommand.ExecuteReader();
+                my_sql_data_reader = MySqlCommand.ExecuteReader();
 
                 while (my_sql_data_reader.Read())
                 {
@@ -397,6 +414,13 @@ public partial class DatabaseOperationClass
                 // Entries appended before the error stay in the list, even though 0 is returned.
                 number = 0;
             }
+            finally
+            {
+                if (my_sql_data_reader != null)
+                {
+                    my_sql_data_reader.Close();
+                }
+            }
         }
         return number;
     }
@@ -423,9 +447,10 @@ public partial class DatabaseOperationClass
             MySql.Data.MySqlClient.MySqlCommand MySqlCommand = new MySql.Data.MySqlClient.MySqlCommand("select vpn_ip, wan_ip, mac, port, http_status, ipv4, client_id, site_id, status, fai, nl4_version, nl4_connect_status, hash_key, https_port, execution_status, connect_time, offline_time, flash_state, device_state, device_type, group_name,iframe from nl4_table where group_name = @group_name", DatabaseConnection);
             MySqlCommand.Parameters.AddWithValue("@group_name", group_name);
 
+            MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = null;
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = MySqlCommand.ExecuteReader();
+                my_sql_data_reader = MySqlCommand.ExecuteReader();
 
                 while (my_sql_data_reader.Read())
                 {
@@ -505,6 +530,13 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(my_sql_exception.ToString());
                 number = 0;
             }
+            finally
+            {
+                if (my_sql_data_reader != null)
+                {
+                    my_sql_data_reader.Close();
+                }
+            }
         }
         return number;
     }
@@ -544,9 +576,10 @@ public partial class DatabaseOperationClass
             // The ORDER BY text comes only from the values allowed by the two checks above.
             MySql.Data.MySqlClient.MySqlCommand MySqlCommand = new MySql.Data.MySqlClient.MySqlCommand("select vpn_ip, wan_ip, mac, port, http_status, ipv4, client_id, site_id, status, fai, nl4_version, nl4_connect_status, hash_key, https_port, execution_status, connect_time, offline_time, flash_state, device_state, device_type, group_name,iframe from nl4_table order by " + parameter + " " + sort, DatabaseConnection);
 
+            MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = null;
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = MySqlCommand.ExecuteReader();
+                my_sql_data_reader = MySqlCommand.ExecuteReader();
 
                 while (my_sql_data_reader.Read())
                 {
@@ -625,6 +658,13 @@ public partial class DatabaseOperationClass
                 printfDatabaseErrorDiary(my_sql_exception.ToString());
                 number = 0;
             }
+            finally
+            {
+                if (my_sql_data_reader != null)
+                {
+                    my_sql_data_reader.Close();
+                }
+            }
         }
         return number;
     }
@@ -662,9 +702,10 @@ public partial class DatabaseOperationClass
         {
             MySql.Data.MySqlClient.MySqlCommand MySqlCommand = new MySql.Data.MySqlClient.MySqlCommand("select vpn_ip, wan_ip, mac, port, http_status, ipv4, client_id, site_id, status, fai, nl4_version, nl4_connect_status, hash_key, https_port, execution_status, connect_time, offline_time, flash_state, device_state, device_type, group_name,iframe from nl4_table order by " + parameter + " " + sort, DatabaseConnection);
 
+            MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = null;
             try
             {
-                MySql.Data.MySqlClient.MySqlDataReader my_sql_data_reader = MySqlCommand.ExecuteReader();
+                my_sql_data_reader = MySqlCommand.ExecuteReader();
 
                 while (my_sql_data_reader.Read())
                 {
@@ -743,6 +784,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(my_sql_exception.ToString());
                 number = 0;
+            }
+            finally
+            {
+                if (my_sql_data_reader != null)
+                {
+                    my_sql_data_reader.Close();
+                }
             }
         }
         return number;
