@@ -66,11 +66,12 @@ public partial class DatabaseOperationClass
             MySqlCommand command = new MySqlCommand(sqlstring, DatabaseConnection);
             command.Parameters.AddWithValue("@MAC", mac);
             int column = 0;
+            MySqlDataReader reader = null;
             try
             {
                 // Only MySqlException is caught. A NULL in any column makes GetString throw a
                 // different exception, and that exception leaves this method.
-                MySqlDataReader reader = command.ExecuteReader();
+                reader = command.ExecuteReader();
                 if (reader.Read())
                 {
                     struct_class.MAC_Address = reader.GetString(0);
@@ -121,6 +122,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(ex.ToString());
                 result = 0;
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
             }
         }
         return result;
@@ -183,9 +191,10 @@ public partial class DatabaseOperationClass
             MySqlCommand command = new MySqlCommand(sqlstring, DatabaseConnection);
             command.Parameters.AddWithValue("@MAC", mac);
             int column = 0;
+            MySqlDataReader reader = null;
             try
             {
-                MySqlDataReader reader = command.ExecuteReader();
+                reader = command.ExecuteReader();
                 if (reader.Read())
                 {
                     struct_class.MAC_Address = reader.GetString(0);
@@ -232,6 +241,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(ex.ToString());
                 result = 0;
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
             }
         }
         return result;
@@ -885,9 +901,10 @@ public partial class DatabaseOperationClass
         }
 
         MySqlCommand mysql_command = new MySqlCommand(command, DatabaseConnection);
+        MySqlDataReader reader = null;
         try
         {
-            MySqlDataReader reader = mysql_command.ExecuteReader();
+            reader = mysql_command.ExecuteReader();
             // The result of Read is not checked. An empty result set makes GetString throw, and
             // that exception is not a MySqlException, so it leaves this method.
             reader.Read();
@@ -897,6 +914,13 @@ public partial class DatabaseOperationClass
         catch (MySqlException ex)
         {
             printfDatabaseErrorDiary(ex.ToString());
+        }
+        finally
+        {
+            if (reader != null)
+            {
+                reader.Close();
+            }
         }
 
         return result;
