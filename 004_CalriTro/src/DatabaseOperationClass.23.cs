@@ -67,11 +67,12 @@ public partial class DatabaseOperationClass
             data_base_string += ", group_name from pdu_table where mac = @mac and date_time between '" + start_time.ToString("yyyy-MM-dd HH:mm:ss") + "' and '" + end_time.ToString("yyyy-MM-dd HH:mm:ss") + "' order by date_time " + sort;
             MySqlCommand DataBaseCommand = new MySqlCommand(data_base_string, DatabaseConnection);
             DataBaseCommand.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader DataBaseReader = null;
             //数据读取
             try
             {
                 //执行查询
-                MySqlDataReader DataBaseReader = DataBaseCommand.ExecuteReader();
+                DataBaseReader = DataBaseCommand.ExecuteReader();
                 //逐条解析
                 while (DataBaseReader.Read())
                 {
@@ -136,6 +137,13 @@ public partial class DatabaseOperationClass
                 // pdu_struct_class_list.
                 result = 0;
             }
+            finally
+            {
+                if (DataBaseReader != null)
+                {
+                    DataBaseReader.Close();
+                }
+            }
         }
 
         // 0 is also returned for a valid query with no matching rows, so callers cannot tell an
@@ -189,11 +197,12 @@ public partial class DatabaseOperationClass
             data_base_string += ", group_name from pdu_table where mac = @mac order by date_time " + sort;
             MySqlCommand DataBaseCommand = new MySqlCommand(data_base_string, DatabaseConnection);
             DataBaseCommand.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader DataBaseReader = null;
             //数据读取
             try
             {
                 //执行查询
-                MySqlDataReader DataBaseReader = DataBaseCommand.ExecuteReader();
+                DataBaseReader = DataBaseCommand.ExecuteReader();
                 //逐条解析
                 while (DataBaseReader.Read())
                 {
@@ -245,6 +254,13 @@ public partial class DatabaseOperationClass
             {
                 this.printfDatabaseErrorDiary(error.ToString());
                 result = 0;
+            }
+            finally
+            {
+                if (DataBaseReader != null)
+                {
+                    DataBaseReader.Close();
+                }
             }
         }
 
@@ -376,11 +392,12 @@ public partial class DatabaseOperationClass
             data_base_string += ", group_name from pdu_table where mac = @mac order by date_time " + sort;
             MySqlCommand DataBaseCommand = new MySqlCommand(data_base_string, DatabaseConnection);
             DataBaseCommand.Parameters.AddWithValue("@mac", mac);
+            MySqlDataReader DataBaseReader = null;
             //数据读取
             try
             {
                 //执行查询
-                MySqlDataReader DataBaseReader = DataBaseCommand.ExecuteReader();
+                DataBaseReader = DataBaseCommand.ExecuteReader();
                 //逐条解析
                 while (DataBaseReader.Read())
                 {
@@ -439,6 +456,13 @@ public partial class DatabaseOperationClass
                 // Rows already appended before the exception stay in the list even though 0 is
                 // returned.
                 result = 0;
+            }
+            finally
+            {
+                if (DataBaseReader != null)
+                {
+                    DataBaseReader.Close();
+                }
             }
         }
 
