@@ -295,9 +295,9 @@ public partial class DatabaseOperationClass
 
             try
             {
-                // Result is 0 only when the server reports exactly one affected row; any other
+                // Result is 0 only when the server reports one affected row per record; any other
                 // count gives 2.
-                if (MySQLCmd.ExecuteNonQuery() == 1)
+                if (MySQLCmd.ExecuteNonQuery() == struct_arrary_data.Length)
                 {
                     result = 0;
                 }
