@@ -63,7 +63,8 @@ public partial class DatabaseOperationClass
 
                 try
                 {
-                    var dr = cmd.ExecuteReader();
+                    using (var dr = cmd.ExecuteReader())
+                    {
                     // 執行搜尋
                     while (dr.Read())
                     {
@@ -94,6 +95,7 @@ public partial class DatabaseOperationClass
                         search_struct_cnt++;
                     }
                     dr.Close();
+                    }
                 }
 
                 catch (MySqlException e)
@@ -151,7 +153,8 @@ public partial class DatabaseOperationClass
                 try
                 {
 
-                    var dr = cmd.ExecuteReader();
+                    using (var dr = cmd.ExecuteReader())
+                    {
                     // 執行搜尋
                     if (dr.Read())
                     {
@@ -174,6 +177,7 @@ public partial class DatabaseOperationClass
                         search_struct_cnt++;
                     }
                     dr.Close();
+                    }
                 }
 
                 catch (MySqlException e)
@@ -231,7 +235,8 @@ public partial class DatabaseOperationClass
                 try
                 {
 
-                    var dr = cmd.ExecuteReader();
+                    using (var dr = cmd.ExecuteReader())
+                    {
                     // 執行搜尋
                     if (dr.Read())
                     {
@@ -254,6 +259,7 @@ public partial class DatabaseOperationClass
                         search_struct_cnt++;
                     }
                     dr.Close();
+                    }
                 }
 
                 catch (MySqlException e)
