@@ -212,7 +212,7 @@ public partial class DatabaseOperationClass
         // The query returns rows oldest first and stops counting at the buffer length, so
         // total_number is capped at restrict_number * 2.
         UInt32 total_number = (UInt32)queryMicroControlUnitData(restrict_mac, ref mcu_array);
-        if (total_number >= restrict_number)
+        if (total_number >= restrict_number && total_number > 0)
         {
             //  当前设备中有大于restrict_number条的数据，表示该设备已经超过限制了
             total_number = total_number - restrict_number + (UInt32)1;
