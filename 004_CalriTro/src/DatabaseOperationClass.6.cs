@@ -54,7 +54,7 @@ public partial class DatabaseOperationClass
                 sql_command.Parameters.Add("@UserName", MySqlDbType.VarChar, 50).Value = user_name;
 
                 // Execute the query and get the data reader
-                MySqlDataReader sql_parameter_reader = sql_command.ExecuteReader();
+                using MySqlDataReader sql_parameter_reader = sql_command.ExecuteReader();
 
                 // Read data
                 if (sql_parameter_reader.Read())
@@ -226,7 +226,7 @@ public partial class DatabaseOperationClass
         try
         {
             // Execute the query and get the data reader
-            MySqlDataReader sql_parameter_reader = sql_command.ExecuteReader();
+            using MySqlDataReader sql_parameter_reader = sql_command.ExecuteReader();
 
             // Read data
             while (sql_parameter_reader.Read())
@@ -234,11 +234,11 @@ public partial class DatabaseOperationClass
                 // Initialize struct object
                 nl4_user_register_struct_data = new NL4UserRegisterClass();
 
-                nl4_user_register_struct_data.MAC_Address    = sql_parameter_reader.GetString(0);
-                nl4_user_register_struct_data.UserName       = sql_parameter_reader.GetString(1);
-                nl4_user_register_struct_data.Password       = sql_parameter_reader.GetString(2);
-                nl4_user_register_struct_data.VerifyPassword = sql_parameter_reader.GetString(3);
-                nl4_user_register_struct_data.Authorization  = sql_parameter_reader.GetString(4);
+                if (!sql_parameter_reader.IsDBNull(0)) nl4_user_register_struct_data.MAC_Address    = sql_parameter_reader.GetString(0);
+                if (!sql_parameter_reader.IsDBNull(1)) nl4_user_register_struct_data.UserName       = sql_parameter_reader.GetString(1);
+                if (!sql_parameter_reader.IsDBNull(2)) nl4_user_register_struct_data.Password       = sql_parameter_reader.GetString(2);
+                if (!sql_parameter_reader.IsDBNull(3)) nl4_user_register_struct_data.VerifyPassword = sql_parameter_reader.GetString(3);
+                if (!sql_parameter_reader.IsDBNull(4)) nl4_user_register_struct_data.Authorization  = sql_parameter_reader.GetString(4);
 
                 // Add to the list
                 nl4_user_register_struct_data_list.Add(nl4_user_register_struct_data);
@@ -1239,7 +1239,7 @@ public partial class DatabaseOperationClass
      */
     public static bool isMyStructuredQueryLanguage()
     {
-        // Only HKEY_CURRENT_USER is searched, under the listed server keys from 5.6 down to 5.0.
+        // Only HKEY_LOCAL_MACHINE is searched, under the listed server keys from 5.6 down to 5.0.
         // The first key found stops the search. Any exception results in false.
         bool is_my_structured_query_language = false;
         RegistryKey? registry_key_0 = null;
@@ -1248,7 +1248,7 @@ public partial class DatabaseOperationClass
         try
         {
             // Open registry key
-            registry_key_0 = Registry.CurrentUser;
+            registry_key_0 = Registry.LocalMachine;
 
             if (registry_key_1 == null)
             {
