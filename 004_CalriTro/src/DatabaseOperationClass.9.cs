@@ -317,17 +317,18 @@ public partial class DatabaseOperationClass
         if (user_name != null)
         {
             string QueryString = "select user_name, select_type, mac_group_1, mac_group_2 from multi_client_table where user_name = @UserName";
+            MySqlDataReader AccountReader = null;
             try
             {
                 MySqlCommand DatabaseCommand = new MySqlCommand(QueryString, DatabaseConnection);
                 DatabaseCommand.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = user_name;
-                MySqlDataReader AccountReader = DatabaseCommand.ExecuteReader();
+                AccountReader = DatabaseCommand.ExecuteReader();
                 if (AccountReader.Read())
                 {
                     multi_client_struct_data.UserName = AccountReader.GetString(0);
                     multi_client_struct_data.SelectType = AccountReader.GetInt32(1);
-                    multi_client_struct_data.Mac_Group1 = AccountReader.GetString(2);
-                    multi_client_struct_data.Mac_Group2 = AccountReader.GetString(3);
+                    multi_client_struct_data.Mac_Group1 = AccountReader.IsDBNull(2) ? null : AccountReader.GetString(2);
+                    multi_client_struct_data.Mac_Group2 = AccountReader.IsDBNull(3) ? null : AccountReader.GetString(3);
                     ReturnNumber++;
                 }
                 AccountReader.Close();
@@ -336,6 +337,13 @@ public partial class DatabaseOperationClass
             {
                 printfDatabaseErrorDiary(Ex.ToString());
                 ReturnNumber = 0;
+            }
+            finally
+            {
+                if (AccountReader != null)
+                {
+                    AccountReader.Close();
+                }
             }
         }
         return ReturnNumber;
