@@ -838,19 +838,19 @@ public partial class DatabaseOperationClass
 	}
 
 	/// <summary>
-	/// Looks for server keys under HKEY_CURRENT_USER from the newest listed version down and stops
+	/// Looks for server keys under HKEY_LOCAL_MACHINE from the newest listed version down and stops
 	/// at the first one found. Any exception, such as denied registry access, yields false. No
 	/// database connection is needed, so this can run before connecting.
 	/// </summary>
 	public static bool isMyStructuredQueryLanguage()
 	{
 		bool isMySQL_query = false;
-		Microsoft.Win32.RegistryKey RegistryKey_current_user = null;
+		Microsoft.Win32.RegistryKey RegistryKey_local_machine = null;
         Microsoft.Win32.RegistryKey RegistryKey_SubKey = null;
 
 		try
 		{
-			RegistryKey_current_user = Microsoft.Win32.Registry.CurrentUser;
+			RegistryKey_local_machine = Microsoft.Win32.Registry.LocalMachine;
 
 			// Always true on this first check. It is kept so every version step has the same
 			// shape.
@@ -858,35 +858,35 @@ public partial class DatabaseOperationClass
 			{
 				string key_MySQL_5_6 = "SOFTWARE\\MySQL AB\\MySQL Server 5.6";
 
-				RegistryKey_SubKey = RegistryKey_current_user.OpenSubKey(key_MySQL_5_6);
+				RegistryKey_SubKey = RegistryKey_local_machine.OpenSubKey(key_MySQL_5_6);
 			}
 
 			if (RegistryKey_SubKey == null)
 			{
 				string key_MySQL_5_5 = "SOFTWARE\\MySQL AB\\MySQL Server 5.5";
 
-				RegistryKey_SubKey = RegistryKey_current_user.OpenSubKey(key_MySQL_5_5);
+				RegistryKey_SubKey = RegistryKey_local_machine.OpenSubKey(key_MySQL_5_5);
 			}
 
 			if (RegistryKey_SubKey == null)
 			{
 				string key_MySQL_5_4 = "SOFTWARE\\MySQL AB\\MySQL Server 5.4";
 
-				RegistryKey_SubKey = RegistryKey_current_user.OpenSubKey(key_MySQL_5_4);
+				RegistryKey_SubKey = RegistryKey_local_machine.OpenSubKey(key_MySQL_5_4);
 			}
 
 			if (RegistryKey_SubKey == null)
 			{
 				string key_MySQL_5_1 = "SOFTWARE\\MySQL AB\\MySQL Server 5.1";
 
-				RegistryKey_SubKey = RegistryKey_current_user.OpenSubKey(key_MySQL_5_1);
+				RegistryKey_SubKey = RegistryKey_local_machine.OpenSubKey(key_MySQL_5_1);
 			}
 
 			if (RegistryKey_SubKey == null)
 			{
 				string key_MySQL_5_0 = "SOFTWARE\\MySQL AB\\MySQL Server 5.0";
 
-				RegistryKey_SubKey = RegistryKey_current_user.OpenSubKey(key_MySQL_5_0);
+				RegistryKey_SubKey = RegistryKey_local_machine.OpenSubKey(key_MySQL_5_0);
 			}
 
 			if (RegistryKey_SubKey != null)

@@ -327,39 +327,39 @@ public partial class DatabaseOperationClass
     static public bool isMyStructuredQueryLanguage()
     {
         bool return_value = false;
-        Microsoft.Win32.RegistryKey rkCurrentUser = null;
+        Microsoft.Win32.RegistryKey rkLocalMachine = null;
         Microsoft.Win32.RegistryKey rksoftware = null;
         //打开注册表进行判断
         try
         {
-            rkCurrentUser = Microsoft.Win32.Registry.CurrentUser;
-            // Keys are probed under the current user's hive from 5.6 down to 5.0, and the first
+            rkLocalMachine = Microsoft.Win32.Registry.LocalMachine;
+            // Keys are probed under the local machine hive from 5.6 down to 5.0, and the first
             // one that opens ends the search. Only whether any of them opens matters; no value
             // inside the key is read.
             if (rksoftware == null)
             {
                 string stmysqlString = "SOFTWARE\\MySQL AB\\MySQL Server 5.6";
-                rksoftware = rkCurrentUser.OpenSubKey(stmysqlString);
+                rksoftware = rkLocalMachine.OpenSubKey(stmysqlString);
             }
             if (rksoftware == null)
             {
                 string stmysqlString = "SOFTWARE\\MySQL AB\\MySQL Server 5.5";
-                rksoftware = rkCurrentUser.OpenSubKey(stmysqlString);
+                rksoftware = rkLocalMachine.OpenSubKey(stmysqlString);
             }
             if (rksoftware == null)
             {
                 string stmysqlString = "SOFTWARE\\MySQL AB\\MySQL Server 5.4";
-                rksoftware = rkCurrentUser.OpenSubKey(stmysqlString);
+                rksoftware = rkLocalMachine.OpenSubKey(stmysqlString);
             }
             if (rksoftware == null)
             {
                 string stmysqlString = "SOFTWARE\\MySQL AB\\MySQL Server 5.1";
-                rksoftware = rkCurrentUser.OpenSubKey(stmysqlString);
+                rksoftware = rkLocalMachine.OpenSubKey(stmysqlString);
             }
             if (rksoftware == null)
             {
                 string stmysqlString = "SOFTWARE\\MySQL AB\\MySQL Server 5.0";
-                rksoftware = rkCurrentUser.OpenSubKey(stmysqlString);
+                rksoftware = rkLocalMachine.OpenSubKey(stmysqlString);
             }
 
             if (rksoftware != null)
