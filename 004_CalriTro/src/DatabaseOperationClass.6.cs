@@ -60,14 +60,14 @@ public partial class DatabaseOperationClass
                 if (sql_parameter_reader.Read())
                 {
                     // Assign values to the NL4UserRegisterClass fields
-                    nl4_user_register_struct_data.MAC_Address    = sql_parameter_reader.GetString(0);
+                    if (!sql_parameter_reader.IsDBNull(0)) nl4_user_register_struct_data.MAC_Address    = sql_parameter_reader.GetString(0);
                     // The "binary" keyword in the query makes the user name match byte for byte,
                     // so case and trailing characters count. Only the first matching row is read,
                     // so the result is always 0 or 1.
-                    nl4_user_register_struct_data.UserName       = sql_parameter_reader.GetString(1);
-                    nl4_user_register_struct_data.Password       = sql_parameter_reader.GetString(2);
-                    nl4_user_register_struct_data.VerifyPassword = sql_parameter_reader.GetString(3);
-                    nl4_user_register_struct_data.Authorization  = sql_parameter_reader.GetString(4);
+                    if (!sql_parameter_reader.IsDBNull(1)) nl4_user_register_struct_data.UserName       = sql_parameter_reader.GetString(1);
+                    if (!sql_parameter_reader.IsDBNull(2)) nl4_user_register_struct_data.Password       = sql_parameter_reader.GetString(2);
+                    if (!sql_parameter_reader.IsDBNull(3)) nl4_user_register_struct_data.VerifyPassword = sql_parameter_reader.GetString(3);
+                    if (!sql_parameter_reader.IsDBNull(4)) nl4_user_register_struct_data.Authorization  = sql_parameter_reader.GetString(4);
 
                     // Increment the query record count
                     query_user_name_data_amount += 1;

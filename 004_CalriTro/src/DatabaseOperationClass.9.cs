@@ -278,8 +278,8 @@ public partial class DatabaseOperationClass
 
                 multi_client_struct_data_arrary[ReturnNumber].UserName = AccountReader.GetString(0);
                 multi_client_struct_data_arrary[ReturnNumber].SelectType = AccountReader.GetInt32(1);
-                multi_client_struct_data_arrary[ReturnNumber].Mac_Group1 = AccountReader.GetString(2);
-                multi_client_struct_data_arrary[ReturnNumber].Mac_Group2 = AccountReader.GetString(3);
+                multi_client_struct_data_arrary[ReturnNumber].Mac_Group1 = AccountReader.IsDBNull(2) ? null : AccountReader.GetString(2);
+                multi_client_struct_data_arrary[ReturnNumber].Mac_Group2 = AccountReader.IsDBNull(3) ? null : AccountReader.GetString(3);
                 ReturnNumber++;
             }
             AccountReader.Close();
@@ -790,7 +790,7 @@ public partial class DatabaseOperationClass
 
         // Deletes count - cap + 1 rows. With a cap of 10 and 12 stored, 3 of the oldest go; the
         // insert then leaves 10. With 9 stored, nothing is deleted and the insert makes 10.
-        if (QueryedNumber >= restrict_number)
+        if (QueryedNumber >= restrict_number && QueryedNumber > 0)
         {
             QueryedNumber = QueryedNumber - restrict_number;
             QueryedNumber++;
