@@ -719,7 +719,7 @@ public partial class DatabaseOperationClass
         // Deletion starts once the stored count has reached the limit, so that after the insert
         // the count is back at the limit. For example, a limit of 10 with 10 stored deletes 1, and
         // a limit of 10 with 12 stored deletes 3.
-        if (temp_num >= restrict_number)
+        if (temp_num >= restrict_number && temp_num > 0)
         {
             // This is the surplus plus one slot for the new reading: (12 - 10) + 1 = 3.
             temp_num = (temp_num - restrict_number) + 1;

@@ -673,7 +673,7 @@ public partial class DatabaseOperationClass
             numbers -= restrict_number;
             numbers++;
 
-            for (int i = 0; i < numbers; i++)
+            for (int i = 0; i < numbers && i < ts_list.Count; i++)
             {
                 // Each row is removed by its exact key. A failed delete is only logged, and the
                 // insert below still runs.

@@ -119,7 +119,7 @@ public partial class DatabaseOperationClass
         for (i = 0; i < restrict_number * 2; i++)
             SD4TablexClass_tmp[i] = new SD4TablexClass();
         data_number = (uint)querySD4TablexData(table_num, restrict_mac, ref SD4TablexClass_tmp);
-        if (data_number >= restrict_number)
+        if (data_number >= restrict_number && data_number > 0)
         {
             data_number -= restrict_number;
             data_number++;
@@ -831,7 +831,7 @@ public partial class DatabaseOperationClass
         for (i = 0; i < restrict_number * 2; i++)
             cmnTablexClass_tmp[i] = new B150TablexClass();
         data_number = (uint)queryB150TablexData(table_num, restrict_mac, ref cmnTablexClass_tmp);
-        if (data_number >= restrict_number)
+        if (data_number >= restrict_number && data_number > 0)
         {
             data_number -= restrict_number;
             data_number++;

@@ -669,7 +669,7 @@ public partial class DatabaseOperationClass
             deleteNIBTablexClass[i] = new NIBTablexClass();
 		
 		UInt32 query_num = (UInt32)queryNIBTablexData(table_num, restrict_mac, ref deleteNIBTablexClass);
-		if( query_num < restrict_number )
+		if( query_num < restrict_number || query_num == 0 )
 		{
 			erro_state = addNIBTablexData(table_num, struct_data);
 		}

@@ -423,7 +423,7 @@ public partial class DatabaseOperationClass
         // A full table has already reached the cap, so one extra row is removed to leave room for
         // the new one. For example, 12 stored rows with a cap of 10 gives 12 - 10 + 1 = 3
         // deletions, leaving 9 before the insert brings it back to 10.
-        if(restrict_exceed_number >= restrict_number)
+        if(restrict_exceed_number >= restrict_number && restrict_exceed_number > 0)
         {
             restrict_exceed_number = restrict_exceed_number - restrict_number;
             restrict_exceed_number = restrict_exceed_number + 1;

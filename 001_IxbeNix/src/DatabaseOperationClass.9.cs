@@ -594,7 +594,7 @@ public partial class DatabaseOperationClass
         uint index = (uint)queryM8TablexData(table_num, restrict_mac, ref m8_x_struct_data_);       /* 查询指定MAC地址的数据 */
 
         /* 判断是否需要删除数据库中的数据 */
-        if (index >= restrict_number)
+        if (index >= restrict_number && index > 0)
         {
             // The deletion count is the stored count minus the limit, plus one to make room for
             // the new record. For example, 12 stored with a limit of 10 gives 12 − 10 + 1 = 3

@@ -428,7 +428,7 @@ public partial class DatabaseOperationClass
             //1個は新規追加の分
             datas_number -= restrict_number;
             datas_number += 1;
-            for (int i = 0; i < datas_number; ++i)
+            for (int i = 0; i < datas_number && i < poe_struct_class_list.Count; ++i)
             {
                 // Each oldest row is passed on by its mac and date_time, which together form the
                 // table's primary key.

@@ -710,7 +710,7 @@ public partial class DatabaseOperationClass
         // Deleting count - restrict_number + 1 of the oldest rows leaves restrict_number - 1, and
         // the insert then brings the unit back to the cap. With a cap of 100 and 100 stored rows,
         // one row goes; with 130 stored rows, 31 go and 99 remain before the insert.
-        if (select_indx >= restrict_number)
+        if (select_indx >= restrict_number && select_indx > 0)
         {
             select_indx -= restrict_number;
             select_indx += 1;

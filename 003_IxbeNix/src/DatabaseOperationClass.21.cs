@@ -897,7 +897,7 @@ public partial class DatabaseOperationClass
             // 100, 100 stored rows delete 1 and 105 stored rows delete 6. They are the first
             // entries in the order queryPDU_TablexData returned them.
             contain_count = contain_count - restrict_number + 1;
-            for (int i = 0; i < contain_count; ++i)
+            for (int i = 0; i < contain_count && i < pdu_list.Count; ++i)
             {
                 deletePDU_TablexData(pdu_list[i].MAC_Address, pdu_list[i].DateTime);
             }

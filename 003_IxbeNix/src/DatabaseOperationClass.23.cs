@@ -765,7 +765,7 @@ public partial class DatabaseOperationClass
         // Deleting found - cap + 1 records leaves room for the new one. With a cap of 100 and 105
         // found, 6 are deleted and 100 remain after the insert. When fewer than the cap are found,
         // nothing is deleted.
-        if (find_number >= restrict_number)
+        if (find_number >= restrict_number && find_number > 0)
         {
             find_number = find_number - restrict_number;
             find_number++;

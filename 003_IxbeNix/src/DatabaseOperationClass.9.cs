@@ -597,7 +597,7 @@ public partial class DatabaseOperationClass
 
         m8_x_query_num = (uint) queryM8TablexData(table_num, restrict_mac, ref m8_x_array_data);
 
-        if (restrict_number <= m8_x_query_num)
+        if (restrict_number <= m8_x_query_num && m8_x_query_num > 0)
         {
             // Trimming leaves one fewer than the limit, so after the insert below the device holds
             // exactly the limit. Example: limit 10 with 12 stored gives 12 - 10 + 1 = 3 deleted, 9

@@ -277,7 +277,7 @@ public partial class DatabaseOperationClass
         // Deletes enough rows that the new insert brings the count back to restrict_number. For
         // example, with restrict_number 10 and 12 stored rows, 12 - 10 + 1 = 3 oldest are deleted,
         // 9 remain, and the insert makes 10.
-        if (deleteCount >= restrict_number)
+        if (deleteCount >= restrict_number && deleteCount > 0)
         {
             deleteCount -= restrict_number;
             deleteCount += 1;

@@ -263,10 +263,9 @@ public partial class DatabaseOperationClass
         {
             queried_number -= restrict_number;
             queried_number++;
-            // The loop index is compared against the unsigned count; queried_number is always at
-            // most the list length here, because it equals the number of rows added to the list by
-            // the query.
-            for (int i = 0; i < queried_number; i++)
+            // The loop also stops at the list's end: with a limit of 0 the count is one more than
+            // the rows that the query added.
+            for (int i = 0; i < queried_number && i < queried_class_list.Count; i++)
             {
                 deletePOE_TablexData(queried_class_list[i].MAC_Address, queried_class_list[i].DateTime);
             }

@@ -208,7 +208,7 @@ public partial class DatabaseOperationClass
         UInt32 restrict_count = (UInt32)querySD16TablexData(table_num, restrict_mac, ref restrict_data);
         // Trimming starts once the device already has restrict_number rows, leaving room for the
         // one about to be added.
-        if (restrict_count >= restrict_number)
+        if (restrict_count >= restrict_number && restrict_count > 0)
         {
             // 删除数据 restrict_count - restrict_number
             restrict_count -= restrict_number;

@@ -376,7 +376,7 @@ public partial class DatabaseOperationClass
             query_data_number++;        //多刪除一筆資料, 避免超過限制數量
             // The comparison above uses >=, so this runs only when the stored count already
             // reaches the limit. A count below the limit deletes nothing.
-            for (int i = 0; i < query_data_number; i++)
+            for (int i = 0; i < query_data_number && i < device_pdu_data_list.Count; i++)
             {
                 //刪除設備 Data
                 deletePDU_TablexData(device_pdu_data_list[i].MAC_Address, device_pdu_data_list[i].DateTime);

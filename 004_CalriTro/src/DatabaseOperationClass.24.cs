@@ -333,7 +333,7 @@ public partial class DatabaseOperationClass
         // below. The count never exceeds restrict_number * 2, because the query stops filling at
         // the buffer length.
         UInt32 reuslt_num = (UInt32)querySD4TablexData(table_num, restrict_mac, ref struct_class_array);
-        if (reuslt_num >= restrict_number)
+        if (reuslt_num >= restrict_number && reuslt_num > 0)
         {
             // Deletes one more than the excess to leave room for the new row. Example: limit 100
             // and 120 stored rows give 120 - 100 + 1 = 21 deletions, then the insert brings the

@@ -933,7 +933,7 @@ using System.Security.Cryptography;
             // exactly restrict_number rows. Example: limit 100 and 100 rows found gives 100 - 100
             // + 1 = 1 deletion, then the insert brings the count back to 100; with 103 rows found,
             // 4 are deleted.
-            if (record_number >= restrict_number)
+            if (record_number >= restrict_number && record_number > 0)
             {
                 record_number -= restrict_number;
                 record_number++;

@@ -431,7 +431,7 @@ using System.Data;
             // Worked example: with restrict_number 5 and 7 stored rows, 7 - 5 + 1 = 3 of the
             // oldest rows are deleted. That leaves 4, and the insert below brings the count back
             // to 5. When fewer than restrict_number rows exist, nothing is deleted.
-            if (query_result >= restrict_number)
+            if (query_result >= restrict_number && query_result > 0)
             {
                 query_result -= restrict_number;
                 query_result += 1; //插入一筆新的資料
