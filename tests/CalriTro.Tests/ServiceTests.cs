@@ -40,11 +40,11 @@ public class ServiceFixture : IDisposable
         firmwareSite.Start();
         firmwareSite.BeginGetContext(ServeVersionFile, null);
         Service.gLicense.gIni.Writue("Setting", "FirmwareWebsiteURL", "http://127.0.0.1:");
-        // The database login as the manager stores it (MainForm.5.cs).
+        // The database login as the manager stores it (MainForm.TimerAndMySqlTools.cs).
         Service.gLicense.gIni.Writue("Setting", "MySQLServerName", Service.gLicense.gDes.DO_DES("127.0.0.1"));
         Service.gLicense.gIni.Writue("Setting", "MySQLUserName", Service.gLicense.gDes.DO_DES("root"));
         DatabaseOperationClass db = ServiceTests.Db();
-        // The database as the manager's start leaves it (MainForm.2.cs): latin1, in which the service's tables
+        // The database as the manager's start leaves it (MainForm.FormLoad.cs): latin1, in which the service's tables
         // fit (a new server's default, utf8mb4, refuses poe_table and multi_client_table).
         db.executeNonQuery("alter database nl4_database character set latin1");
         if (db.isAlertEnableTable() != 0)

@@ -33,7 +33,7 @@ public class SiteFixture : IDisposable
                 Exec(root, "create user if not exists '" + DbUser + "'@'" + host + "' identified by '" + DbPassword + "';" +
                     "grant all on nl4_database.* to '" + DbUser + "'@'" + host + "';");
             Exec(root, "create database if not exists nl4_database");
-            // As the manager's start leaves it (MainForm.2.cs): latin1, in which the programs' tables fit.
+            // As the manager's start leaves it (MainForm.FormLoad.cs): latin1, in which the programs' tables fit.
             Exec(root, "alter database nl4_database character set latin1");
         }
         var license = new TORRINOREncryptionClass();
