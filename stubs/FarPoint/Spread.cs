@@ -1,5 +1,5 @@
 // Stand-in for FarPoint (GrapeCity Spread for ASP.NET): the spread control and its sheet, with only the
-// members that the site and 002_Spread call. A sheet keeps its cells, rows and columns in memory and is
+// members that the site and FarPoint.Mvc.Spread call. A sheet keeps its cells, rows and columns in memory and is
 // written to a real .xlsx file by FarPoint.Excel.XlsxWriter.
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,7 @@
 // Stand-in for Windows service control (System.ServiceProcess.ServiceController), whose Status, Start
 // and Stop Mono does not implement. A service counts as installed when its program NAME.exe is found
 // beside the calling program or, walking up from there, in the repository's build output
-// (NAME/bin/<configuration>/net48 under a numbered part's folder). Start runs it under Debian's
+// (NAME/bin/<configuration>/net48). Start runs it under Debian's
 // mono-service in the working folder, with the lock file NAME.service.lock there; Status reads that lock
 // file's process; Stop sends it SIGTERM, which mono-service turns into the service's OnStop.
 using System;
@@ -35,11 +35,8 @@ namespace System.ServiceProcess
                 string configuration = Path.GetFileName(Path.GetDirectoryName(dir.FullName.TrimEnd(Path.DirectorySeparatorChar)));
                 for (; dir != null; dir = dir.Parent)
                 {
-                    foreach (DirectoryInfo part in dir.GetDirectories("0*_" + gName))
-                    {
-                        string path = Path.Combine(part.FullName, "bin", configuration, "net48", exe);
-                        if (File.Exists(path)) return path;
-                    }
+                    string path = Path.Combine(dir.FullName, gName, "bin", configuration, "net48", exe);
+                    if (File.Exists(path)) return path;
                 }
                 return null;
             }

@@ -12,7 +12,7 @@ using Xunit;
 /// <summary>
 /// Serves the site on 127.0.0.1 for the tests: a MariaDB account for it, MSM_IIS.ini written as the manager
 /// writes it, the tables the manager and the service create, users as the manager registers them, and the
-/// site started with 001_IxbeNix/site.sh.
+/// site started with IxbeNix.Web/site.sh.
 /// </summary>
 public class SiteFixture : IDisposable
 {
@@ -21,7 +21,7 @@ public class SiteFixture : IDisposable
     public const string DbUser = "msm_web";
     public const string DbPassword = "Msm-Web-2026";
     public static readonly string Root = FindRoot();
-    public static string SiteFolder => Path.Combine(Root, "001_IxbeNix");
+    public static string SiteFolder => Path.Combine(Root, "IxbeNix.Web");
 
     public SiteFixture()
     {
@@ -75,7 +75,7 @@ public class SiteFixture : IDisposable
 
     private static int Site(string command)
     {
-        var info = new ProcessStartInfo("bash", "001_IxbeNix/site.sh " + command) { WorkingDirectory = Root, UseShellExecute = false };
+        var info = new ProcessStartInfo("bash", "IxbeNix.Web/site.sh " + command) { WorkingDirectory = Root, UseShellExecute = false };
         info.EnvironmentVariables["SITE_PORT"] = Port.ToString();
         using (var process = Process.Start(info))
         {

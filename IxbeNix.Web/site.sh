@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
-# Starts or stops the web site (001_IxbeNix): Debian's fastcgi-mono-server4 runs the site's folder and
+# Starts or stops the web site (IxbeNix.Web): Debian's fastcgi-mono-server4 runs the site's folder and
 # nginx-light serves it on http://127.0.0.1:${SITE_PORT:-8088}/. Run from the repository's root, where the
-# programs keep their settings files. Usage: bash 001_IxbeNix/site.sh start|stop
+# programs keep their settings files. Usage: bash IxbeNix.Web/site.sh start|stop
 set -euo pipefail
 site="$(cd "$(dirname "$0")" && pwd)"
 port="${SITE_PORT:-8088}"
