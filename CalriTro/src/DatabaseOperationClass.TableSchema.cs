@@ -1182,7 +1182,7 @@ public partial class DatabaseOperationClass
      * @param  mysql_version mysql version string variable
      * @return 1 for success and 0 for failure
      */
-    public int queryMyStructuredQueryLanguageVersion(ref string mysql_version)
+    public int queryMySQLVersion(ref string mysql_version)
     {
         // Check database connection status
         if (this.DatabaseConnection == null)
@@ -1234,14 +1234,14 @@ public partial class DatabaseOperationClass
     }
 
     /**
-     * Checks whether the computer has installed MySQL structured query language.
+     * Checks whether the computer has installed MySQL.
      * @return If installed, returns true; otherwise, returns false.
      */
-    public static bool isMyStructuredQueryLanguage()
+    public static bool isMySQL()
     {
         // Only HKEY_LOCAL_MACHINE is searched, under the listed server keys from 5.6 down to 5.0.
         // The first key found stops the search. Any exception results in false.
-        bool is_my_structured_query_language = false;
+        bool is_mysql = false;
         RegistryKey? registry_key_0 = null;
         RegistryKey? registry_key_1 = null;
 
@@ -1288,14 +1288,14 @@ public partial class DatabaseOperationClass
             // The key only needs to exist. None of its values are read.
             if (registry_key_1 != null)
             {
-                is_my_structured_query_language = true;
+                is_mysql = true;
             }
         }
         catch (System.Exception)
         {
 
         }
-        return is_my_structured_query_language;
+        return is_mysql;
     }
 
     /// <summary>

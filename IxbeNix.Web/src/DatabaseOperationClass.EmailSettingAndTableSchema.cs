@@ -82,7 +82,7 @@ public partial class DatabaseOperationClass
                 MySqlCommand command_statement = new MySqlCommand("select mac, user_name, password, verify_password, authorization from nl4_user_register_table where binary user_name = @UserName", DatabaseConnection);
                 command_statement.Parameters.Add("@UserName", MySqlDbType.VarChar, 50).Value = user_name;
 
-                MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+                MySqlDataReader command_reader = command_statement.ExecuteReader();
                 if (command_reader.Read())
                 {
                     // Unlike the by-MAC overload there is no IsDBNull check here, so these five
@@ -133,7 +133,7 @@ public partial class DatabaseOperationClass
 
         try
         {
-            MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+            MySqlDataReader command_reader = command_statement.ExecuteReader();
             while (command_reader.Read())
             {
                 nl4_user_register_struct_data = new NL4UserRegisterClass();
@@ -188,7 +188,7 @@ public partial class DatabaseOperationClass
                 MySqlCommand command_statement = new MySqlCommand("select mac, user_name, password, verify_password, authorization from nl4_user_register_table where mac = @MAC", DatabaseConnection);
                 command_statement.Parameters.Add("@MAC", MySqlDbType.VarChar, 50).Value = mac;
 
-                MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+                MySqlDataReader command_reader = command_statement.ExecuteReader();
                 while (command_reader.Read())
                 {
                     nl4_user_register_struct_data = new NL4UserRegisterClass();
@@ -284,7 +284,7 @@ public partial class DatabaseOperationClass
 
         try
         {
-            MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+            MySqlDataReader command_reader = command_statement.ExecuteReader();
 
             if (command_reader.Read())
             {
@@ -424,7 +424,7 @@ public partial class DatabaseOperationClass
 
         try
         {
-            MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+            MySqlDataReader command_reader = command_statement.ExecuteReader();
             if (command_reader.Read())
             {
                 email_setting_struct_data.SenderSMTP_Server = command_reader.IsDBNull(0) ? null : command_reader.GetString(0);
@@ -478,7 +478,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 
 			command_reader.Close();
 		}
@@ -513,7 +513,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 
 			command_reader.Close();
 		}
@@ -530,7 +530,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 
 			command_reader.Close();
 		}
@@ -564,7 +564,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 
 			command_reader.Close();
 		}
@@ -634,7 +634,7 @@ public partial class DatabaseOperationClass
 
         try
         {
-            MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+            MySqlDataReader command_reader = command_statement.ExecuteReader();
 
             command_reader.Close();
         }
@@ -669,7 +669,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 
 			command_reader.Close();
 		}
@@ -707,7 +707,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 			while (command_reader.Read())
 			{
 				TableFieldTypeClass table_field_type = new TableFieldTypeClass();
@@ -769,7 +769,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 			while (command_reader.Read())
 			{
 				if (!command_reader.IsDBNull(0))
@@ -798,7 +798,7 @@ public partial class DatabaseOperationClass
 	/// Returns 0 on no connection or error, otherwise 1. The query only runs when mysql_version is
 	/// non-null on entry, and the value is kept unchanged if no row comes back.
 	/// </summary>
-	public int queryMyStructuredQueryLanguageVersion(ref string mysql_version)
+	public int queryMySQLVersion(ref string mysql_version)
 	{
 		if (DatabaseConnection == null)
 			return (0);
@@ -817,7 +817,7 @@ public partial class DatabaseOperationClass
 
 			try
 			{
-				MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+				MySqlDataReader command_reader = command_statement.ExecuteReader();
 				if (command_reader.Read())
 				{
 					if (!command_reader.IsDBNull(0))
@@ -842,7 +842,7 @@ public partial class DatabaseOperationClass
 	/// at the first one found. Any exception, such as denied registry access, yields false. No
 	/// database connection is needed, so this can run before connecting.
 	/// </summary>
-	public static bool isMyStructuredQueryLanguage()
+	public static bool isMySQL()
 	{
 		bool isMySQL_query = false;
 		Microsoft.Win32.RegistryKey RegistryKey_local_machine = null;
@@ -962,7 +962,7 @@ public partial class DatabaseOperationClass
 
 		try
 		{
-			MySqlDataReader command_reader = (MySqlDataReader)command_statement.ExecuteReader();
+			MySqlDataReader command_reader = command_statement.ExecuteReader();
 
 			if (command_reader.Read())
 			{

@@ -372,8 +372,7 @@ public class FirmwareDecodeClass//使用的类
             }
             algorithm = MD5.Create();
         }
-        byte[] hashData = algorithm.ComputeHash(stream);
-        return hashData;
+        return algorithm.ComputeHash(stream);
     }
     private string HashFile(string fileName)
     {
@@ -510,7 +509,7 @@ public class FirmwareDecodeClass//使用的类
             int lstartcnt = 0;
 
             int lstrs = 0;
-            byte[,] lypes = new byte[12, 50];//只传输最大50个字节
+            byte[,] lbytes = new byte[12, 50];//只传输最大50个字节
 
             int fileLen = 0;
             int filepacketlen = 0;
@@ -524,7 +523,7 @@ public class FirmwareDecodeClass//使用的类
                 lends[m] = 0;
                 llens[m] = 0;
                 for (int i = 0; i < 50; i++)
-                    lypes[m, i] = 0;
+                    lbytes[m, i] = 0;
 
             }
             if (File.Exists(lsource_path_and_name))
@@ -558,7 +557,7 @@ public class FirmwareDecodeClass//使用的类
                     if ((btemp[i] != 44))//,
                     {
                         if (lstrs < 50)
-                            lypes[lstartcnt, lstrs++] = btemp[i];
+                            lbytes[lstartcnt, lstrs++] = btemp[i];
                         else
                             return false;//防止固件长度值过大超过50byte
                     }
@@ -576,7 +575,7 @@ public class FirmwareDecodeClass//使用的类
                 {
                     byte[] ltemp1012 = new byte[50];
                     for (int ii = 0; ii < 50; ii++)
-                        ltemp1012[ii] = lypes[i, ii];
+                        ltemp1012[ii] = lbytes[i, ii];
                     llens[i] = Convert.ToInt32(System.Text.Encoding.Default.GetString(ltemp1012).Trim('\0'));
 
                     lend = lstart + llens[i];
@@ -636,8 +635,8 @@ public class FirmwareDecodeClass//使用的类
                     byte[] ltemp0913 = new byte[50];
                     for (int i2 = 0; i2 < 50; i2++)
                     {
-                        ltemp1012[i2] = lypes[i * 2, i2];
-                        ltemp0913[i2] = lypes[i * 2 + 1, i2];
+                        ltemp1012[i2] = lbytes[i * 2, i2];
+                        ltemp0913[i2] = lbytes[i * 2 + 1, i2];
                     }
                     this.FirmwareType[i] = System.Text.Encoding.Default.GetString(ltemp1012).Trim('\0').Replace(".", "");
                     this.FirmwareLen[i] = System.Text.Encoding.Default.GetString(ltemp0913).Trim('\0').Replace(".", "");

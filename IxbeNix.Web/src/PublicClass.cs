@@ -59,8 +59,7 @@ public class JwtUtils
 
             // Passing true verifies the HMAC-SHA256 signature with secret. The validator also
             // checks exp and nbf claims, if present, against the UTC clock.
-            var json = JWT.JwtDecoderExtensions.Decode(decoder, token, secret, true);
-            return json;
+            return JWT.JwtDecoderExtensions.Decode(decoder, token, secret, true);
         }
         catch (JWT.Exceptions.TokenExpiredException)
         {

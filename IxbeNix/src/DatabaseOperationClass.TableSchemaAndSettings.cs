@@ -275,7 +275,7 @@ public partial class DatabaseOperationClass
     /// <returns>
     /// 1:成功 0:失败
     /// </returns>
-    public int queryMyStructuredQueryLanguageVersion(ref string mysql_version)
+    public int queryMySQLVersion(ref string mysql_version)
     {
         MySqlCommand myCommand;
         MySqlDataReader myReader;
@@ -319,12 +319,12 @@ public partial class DatabaseOperationClass
     }
 
     /// <summary>
-    /// 判断是否安装了My Structured Query Language
+    /// 判断是否安装了MySQL
     /// </summary>
     /// <returns>
     /// true:是 false:否
     /// </returns>
-    static public bool isMyStructuredQueryLanguage()
+    static public bool isMySQL()
     {
         bool return_value = false;
         Microsoft.Win32.RegistryKey rkLocalMachine = null;

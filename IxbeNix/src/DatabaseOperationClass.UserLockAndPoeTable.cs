@@ -215,29 +215,29 @@ public partial class DatabaseOperationClass
             DatabaseConnection = null;
             return return_value;
         }
-        string quet = "create table poe_table(mac varchar(50), date_time datetime, status varchar(1000), firmware_version varchar(32), mcu_version varchar(32), battery_status varchar(16), battery_voltage varchar(16), ac_status varchar(16), model varchar(32), total_power varchar(16)";
+        string query_string = "create table poe_table(mac varchar(50), date_time datetime, status varchar(1000), firmware_version varchar(32), mcu_version varchar(32), battery_status varchar(16), battery_voltage varchar(16), ac_status varchar(16), model varchar(32), total_power varchar(16)";
         // The twelve per-channel columns, and their order, must stay identical in the CREATE, the
         // INSERT column and value lists, and both SELECT builders, because reads go by column
         // index.
         for (int i = 0; i < 32; ++i)
         {
-            quet += ", channel_name_" + i.ToString() + " varchar(32)";
-            quet += ", channel_signed_" + i.ToString() + " varchar(8)";
-            quet += ", channel_display_" + i.ToString() + " varchar(8)";
-            quet += ", channel_class_" + i.ToString() + " varchar(8)";
-            quet += ", channel_priority_" + i.ToString() + " varchar(8)";
-            quet += ", channel_enable_" + i.ToString() + " varchar(8)";
-            quet += ", channel_excontrol_" + i.ToString() + " varchar(8)";
-            quet += ", channel_voltage_" + i.ToString() + " varchar(8)";
-            quet += ", channel_current_" + i.ToString() + " varchar(8)";
-            quet += ", channel_power_" + i.ToString() + " varchar(16)";
-            quet += ", channel_fai_" + i.ToString() + " varchar(16)";
-            quet += ", channel_output_" + i.ToString() + " varchar(16)";
+            query_string += ", channel_name_" + i.ToString() + " varchar(32)";
+            query_string += ", channel_signed_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_display_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_class_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_priority_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_enable_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_excontrol_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_voltage_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_current_" + i.ToString() + " varchar(8)";
+            query_string += ", channel_power_" + i.ToString() + " varchar(16)";
+            query_string += ", channel_fai_" + i.ToString() + " varchar(16)";
+            query_string += ", channel_output_" + i.ToString() + " varchar(16)";
         }
         // The key (mac, date_time) allows one reading per device per second. A second insert for
         // the same mac and second raises a MySqlException, and addPOE_TablexData then returns 3.
-        quet += ", group_name varchar(10), primary key(mac, date_time))";
-        MySqlCommand cmd = new MySqlCommand(quet, DatabaseConnection);
+        query_string += ", group_name varchar(10), primary key(mac, date_time))";
+        MySqlCommand cmd = new MySqlCommand(query_string, DatabaseConnection);
         try
         {
             // The result is the value reported by ExecuteNonQuery cast to byte. The byte return
@@ -310,52 +310,52 @@ public partial class DatabaseOperationClass
         }
         if (poe_data != null)
         {
-            string quet = "insert into poe_table(mac, date_time, status, firmware_version, mcu_version, battery_status, battery_voltage, ac_status, model, total_power";
+            string query_string = "insert into poe_table(mac, date_time, status, firmware_version, mcu_version, battery_status, battery_voltage, ac_status, model, total_power";
             // This column list and the value list below must be built with the same channel order,
             // so that each placeholder lands in its column.
             for (int i = 0; i < 32; ++i)
             {
-                quet += ", channel_name_" + i.ToString();
-                quet += ", channel_signed_" + i.ToString();
-                quet += ", channel_display_" + i.ToString();
-                quet += ", channel_class_" + i.ToString();
-                quet += ", channel_priority_" + i.ToString();
-                quet += ", channel_enable_" + i.ToString();
-                quet += ", channel_excontrol_" + i.ToString();
-                quet += ", channel_voltage_" + i.ToString();
-                quet += ", channel_current_" + i.ToString();
-                quet += ", channel_power_" + i.ToString();
-                quet += ", channel_fai_" + i.ToString();
-                quet += ", channel_output_" + i.ToString();
+                query_string += ", channel_name_" + i.ToString();
+                query_string += ", channel_signed_" + i.ToString();
+                query_string += ", channel_display_" + i.ToString();
+                query_string += ", channel_class_" + i.ToString();
+                query_string += ", channel_priority_" + i.ToString();
+                query_string += ", channel_enable_" + i.ToString();
+                query_string += ", channel_excontrol_" + i.ToString();
+                query_string += ", channel_voltage_" + i.ToString();
+                query_string += ", channel_current_" + i.ToString();
+                query_string += ", channel_power_" + i.ToString();
+                query_string += ", channel_fai_" + i.ToString();
+                query_string += ", channel_output_" + i.ToString();
             }
-            quet += ", group_name) value(@MAC_Address";
-            quet += ", @DateTime";
-            quet += ", @Status";
-            quet += ", @FirmwareVersion";
-            quet += ", @MCU_Version";
-            quet += ", @BatteryStatus";
-            quet += ", @BatteryVoltage";
-            quet += ", @AC_Status";
-            quet += ", @Model";
-            quet += ", @TotalPower";
+            query_string += ", group_name) value(@MAC_Address";
+            query_string += ", @DateTime";
+            query_string += ", @Status";
+            query_string += ", @FirmwareVersion";
+            query_string += ", @MCU_Version";
+            query_string += ", @BatteryStatus";
+            query_string += ", @BatteryVoltage";
+            query_string += ", @AC_Status";
+            query_string += ", @Model";
+            query_string += ", @TotalPower";
             for (int i = 0; i < 32; ++i)
             {
-                quet += ", @ChannelName" + i.ToString();
-                quet += ", @ChannelSigned" + i.ToString();
-                quet += ", @ChannelDisplay" + i.ToString();
-                quet += ", @ChannelClass" + i.ToString();
-                quet += ", @ChannelPriority" + i.ToString();
-                quet += ", @ChannelEnable" + i.ToString();
-                quet += ", @ChannelExcontrol" + i.ToString();
-                quet += ", @ChannelVoltage" + i.ToString();
-                quet += ", @ChannelCurrent" + i.ToString();
-                quet += ", @ChannelPower" + i.ToString();
-                quet += ", @ChannelFAI" + i.ToString();
-                quet += ", @ChannelOutput" + i.ToString();
+                query_string += ", @ChannelName" + i.ToString();
+                query_string += ", @ChannelSigned" + i.ToString();
+                query_string += ", @ChannelDisplay" + i.ToString();
+                query_string += ", @ChannelClass" + i.ToString();
+                query_string += ", @ChannelPriority" + i.ToString();
+                query_string += ", @ChannelEnable" + i.ToString();
+                query_string += ", @ChannelExcontrol" + i.ToString();
+                query_string += ", @ChannelVoltage" + i.ToString();
+                query_string += ", @ChannelCurrent" + i.ToString();
+                query_string += ", @ChannelPower" + i.ToString();
+                query_string += ", @ChannelFAI" + i.ToString();
+                query_string += ", @ChannelOutput" + i.ToString();
             }
-            quet += ", @GroupName";
-            quet += ")";
-            MySqlCommand cmd = new MySqlCommand(quet, DatabaseConnection);
+            query_string += ", @GroupName";
+            query_string += ")";
+            MySqlCommand cmd = new MySqlCommand(query_string, DatabaseConnection);
             // ToSqlText turns null into empty text, so rows written here store "" rather than NULL
             // in these columns.
             cmd.Parameters.AddWithValue("@MAC_Address", ToSqlText(poe_data.MAC_Address));
@@ -567,26 +567,26 @@ public partial class DatabaseOperationClass
         // returns 0.
         if (mac != null)
         {
-            string quet = "select mac, date_time, status, firmware_version, mcu_version, battery_status, battery_voltage, ac_status, model, total_power";
+            string query_string = "select mac, date_time, status, firmware_version, mcu_version, battery_status, battery_voltage, ac_status, model, total_power";
             for (int i = 0; i < 32; ++i)
             {
-                quet += ", channel_name_" + i.ToString();
-                quet += ", channel_signed_" + i.ToString();
-                quet += ", channel_display_" + i.ToString();
-                quet += ", channel_class_" + i.ToString();
-                quet += ", channel_priority_" + i.ToString();
-                quet += ", channel_enable_" + i.ToString();
-                quet += ", channel_excontrol_" + i.ToString();
-                quet += ", channel_voltage_" + i.ToString();
-                quet += ", channel_current_" + i.ToString();
-                quet += ", channel_power_" + i.ToString();
-                quet += ", channel_fai_" + i.ToString();
-                quet += ", channel_output_" + i.ToString();
+                query_string += ", channel_name_" + i.ToString();
+                query_string += ", channel_signed_" + i.ToString();
+                query_string += ", channel_display_" + i.ToString();
+                query_string += ", channel_class_" + i.ToString();
+                query_string += ", channel_priority_" + i.ToString();
+                query_string += ", channel_enable_" + i.ToString();
+                query_string += ", channel_excontrol_" + i.ToString();
+                query_string += ", channel_voltage_" + i.ToString();
+                query_string += ", channel_current_" + i.ToString();
+                query_string += ", channel_power_" + i.ToString();
+                query_string += ", channel_fai_" + i.ToString();
+                query_string += ", channel_output_" + i.ToString();
             }
             // The ascending order is what the capped insert relies on to delete the oldest
             // readings first.
-            quet += ", group_name from poe_table where mac = @MAC order by date_time ASC";
-            MySqlCommand cmd = new MySqlCommand(quet, DatabaseConnection);
+            query_string += ", group_name from poe_table where mac = @MAC order by date_time ASC";
+            MySqlCommand cmd = new MySqlCommand(query_string, DatabaseConnection);
             cmd.Parameters.AddWithValue("@MAC", mac);
             try
             {
@@ -662,26 +662,26 @@ public partial class DatabaseOperationClass
         }
         if (group_name != null)
         {
-            string quet = "select mac, date_time, status, firmware_version, mcu_version, battery_status, battery_voltage, ac_status, model, total_power";
+            string query_string = "select mac, date_time, status, firmware_version, mcu_version, battery_status, battery_voltage, ac_status, model, total_power";
             for (int i = 0; i < 32; ++i)
             {
-                quet += ", channel_name_" + i.ToString();
-                quet += ", channel_signed_" + i.ToString();
-                quet += ", channel_display_" + i.ToString();
-                quet += ", channel_class_" + i.ToString();
-                quet += ", channel_priority_" + i.ToString();
-                quet += ", channel_enable_" + i.ToString();
-                quet += ", channel_excontrol_" + i.ToString();
-                quet += ", channel_voltage_" + i.ToString();
-                quet += ", channel_current_" + i.ToString();
-                quet += ", channel_power_" + i.ToString();
-                quet += ", channel_fai_" + i.ToString();
-                quet += ", channel_output_" + i.ToString();
+                query_string += ", channel_name_" + i.ToString();
+                query_string += ", channel_signed_" + i.ToString();
+                query_string += ", channel_display_" + i.ToString();
+                query_string += ", channel_class_" + i.ToString();
+                query_string += ", channel_priority_" + i.ToString();
+                query_string += ", channel_enable_" + i.ToString();
+                query_string += ", channel_excontrol_" + i.ToString();
+                query_string += ", channel_voltage_" + i.ToString();
+                query_string += ", channel_current_" + i.ToString();
+                query_string += ", channel_power_" + i.ToString();
+                query_string += ", channel_fai_" + i.ToString();
+                query_string += ", channel_output_" + i.ToString();
             }
             // group_name is declared varchar(10), so a longer name passed here will not match the
             // stored values.
-            quet += ", group_name from poe_table where group_name = @GroupName order by date_time ASC";
-            MySqlCommand cmd = new MySqlCommand(quet, DatabaseConnection);
+            query_string += ", group_name from poe_table where group_name = @GroupName order by date_time ASC";
+            MySqlCommand cmd = new MySqlCommand(query_string, DatabaseConnection);
             cmd.Parameters.AddWithValue("@GroupName", group_name);
             try
             {

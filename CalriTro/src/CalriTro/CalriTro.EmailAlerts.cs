@@ -34,7 +34,7 @@ namespace CalriTro
         {
             try
             {
-                string sTxtBaby = "";
+                string sTxtBody = "";
                 if (this.gEmailSql.SenderEmail.Length > 0)
                 {
                     bool bFirst = false;
@@ -47,38 +47,38 @@ namespace CalriTro
                             if (!bFirst)
                             {
                                 bFirst = true;
-                                sTxtBaby = sTxtBaby + "MSM Server " + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss ");
+                                sTxtBody = sTxtBody + "MSM Server " + DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss ");
                                 // TimeSpan.ToString prints a minus sign for negative offsets but
                                 // no sign for positive ones. The final branch therefore adds the
                                 // '+'. Example: an 8-hour offset gives "(UTC+08:00:00)" and a
                                 // −5-hour offset gives "(UTC-05:00:00)". BaseUtcOffset ignores
                                 // daylight saving.
                                 if (System.TimeZoneInfo.Local.BaseUtcOffset.ToString().Contains('-'))
-                                    sTxtBaby = sTxtBaby + "(UTC" + System.TimeZoneInfo.Local.BaseUtcOffset.ToString() + ")\n\n";
+                                    sTxtBody = sTxtBody + "(UTC" + System.TimeZoneInfo.Local.BaseUtcOffset.ToString() + ")\n\n";
                                 else if (System.TimeZoneInfo.Local.BaseUtcOffset.ToString().Contains('+'))
-                                    sTxtBaby = sTxtBaby + "(UTC" + System.TimeZoneInfo.Local.BaseUtcOffset.ToString() + ")\n\n";
+                                    sTxtBody = sTxtBody + "(UTC" + System.TimeZoneInfo.Local.BaseUtcOffset.ToString() + ")\n\n";
                                 else
-                                    sTxtBaby = sTxtBaby + "(UTC+" + System.TimeZoneInfo.Local.BaseUtcOffset.ToString() + ")\n\n";
+                                    sTxtBody = sTxtBody + "(UTC+" + System.TimeZoneInfo.Local.BaseUtcOffset.ToString() + ")\n\n";
                             }
                             // The type codes map to the prefixes NPR (1, 3, 6, 7, 8), NL4 (0, 2),
                             // NLX (4, 5) and PDU (9). Any other code is shown as "Device".
                             if (gNLStatus[i].DeviceType == "1" || gNLStatus[i].DeviceType == "3" || gNLStatus[i].DeviceType == "6" || gNLStatus[i].DeviceType == "7" || gNLStatus[i].DeviceType == "8")
-                                sTxtBaby = sTxtBaby + "NPR : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
+                                sTxtBody = sTxtBody + "NPR : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
                             else if (gNLStatus[i].DeviceType == "0" || gNLStatus[i].DeviceType == "2")
-                                sTxtBaby = sTxtBaby + "NL4 : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
+                                sTxtBody = sTxtBody + "NL4 : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
                             else if (gNLStatus[i].DeviceType == "4" || gNLStatus[i].DeviceType == "5")
-                                sTxtBaby = sTxtBaby + "NLX : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
+                                sTxtBody = sTxtBody + "NLX : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
                             else if (gNLStatus[i].DeviceType == "9")
-                                sTxtBaby = sTxtBaby + "PDU : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
+                                sTxtBody = sTxtBody + "PDU : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
                             else
-                                sTxtBaby = sTxtBaby + "Device : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
+                                sTxtBody = sTxtBody + "Device : " + gNLStatus[i].SiteID + " : " + gEventBody[i];
                             gEventTitle[i] = "";
                             gEventBody[i] = "";
                         }
                     }
                     // Bit 8 of AlertSbit enables alarm mails. Bit 1 is the matching switch for the
                     // connection mails below.
-                    if ((sTxtBaby.Length > 0) && ((this.gAlterEnable.AlertSbit & 8) == 8))
+                    if ((sTxtBody.Length > 0) && ((this.gAlterEnable.AlertSbit & 8) == 8))
                     {
                         MailMessage obj_mailMessage = new MailMessage();
                         MailAddress obj_fromMailAddress = new MailAddress(this.gEmailSql.SenderEmail);
@@ -110,7 +110,7 @@ namespace CalriTro
                             obj_mailMessage.Subject = "Control Center ID [" + this.gCenterSql.ControlCenterID + "] TORRINOR New Alarm Event List";
                         else
                             obj_mailMessage.Subject = "Control Center ID [  ] TORRINOR New Alarm Event List";
-                        obj_mailMessage.Body = sTxtBaby;
+                        obj_mailMessage.Body = sTxtBody;
                         // A non-numeric SMTP_Port makes Convert.ToInt32 throw before anything is
                         // sent.
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
@@ -147,28 +147,28 @@ namespace CalriTro
         {
             try
             {
-                string sTxtBaby = "";
+                string sTxtBody = "";
                 if (this.gEmailSql.SenderEmail.Length > 0)
                 {
                     int g_iSelectType = pmulticlientuser.SelectType;
-                    int gwee = 0;
+                    int groupCount = 0;
                     string[] group = new string[1024];
-                    string gxe = "";
+                    string groupList = "";
                     // The two lists are joined with a comma so one Split covers both. Example:
-                    // "A,B" and "G1" become {A, B, G1}. When both are empty, gwee stays 0 and only
+                    // "A,B" and "G1" become {A, B, G1}. When both are empty, groupCount stays 0 and only
                     // SelectType 9999 can match anything.
                     if (pmulticlientuser.Mac_Group1.Length > 0)
                     {
-                        gxe = pmulticlientuser.Mac_Group1;
+                        groupList = pmulticlientuser.Mac_Group1;
                         if (pmulticlientuser.Mac_Group2.Length > 0)
-                            gxe += "," + pmulticlientuser.Mac_Group2;
+                            groupList += "," + pmulticlientuser.Mac_Group2;
                     }
                     else if (pmulticlientuser.Mac_Group2.Length > 0)
-                        gxe += pmulticlientuser.Mac_Group2;
-                    if (gxe.Length > 0)
+                        groupList += pmulticlientuser.Mac_Group2;
+                    if (groupList.Length > 0)
                     {
-                        group = gxe.Split(',');
-                        gwee = group.Length;
+                        group = groupList.Split(',');
+                        groupCount = group.Length;
                     }
                     // This is a repeated pick of the latest OnDateTime among devices not yet
                     // taken, so the body lists devices from newest to oldest. Ties go to the
@@ -190,7 +190,7 @@ namespace CalriTro
                                 }
                                 else
                                 {
-                                    for (int r = 0; r < gwee; r++)
+                                    for (int r = 0; r < groupCount; r++)
                                     {
                                         // Matching is exact and case-sensitive against either the
                                         // MAC or the group name. Spaces left around commas prevent
@@ -208,8 +208,8 @@ namespace CalriTro
                         }
                         if (!found)
                             break;
-                        sTxtBaby += "  ";
-                        sTxtBaby += gNLStatus[index].OnTime;
+                        sTxtBody += "  ";
+                        sTxtBody += gNLStatus[index].OnTime;
                         // EmailFlag marks an entry as already picked for this mail only. It ends
                         // the loop once every match has been taken.
                         gNLStatus[index].EmailFlag = true;
@@ -220,7 +220,7 @@ namespace CalriTro
                     // each user.
                     for (int i = 0; i < 1024; i++)
                         gNLStatus[i].EmailFlag = false;
-                    if ((sTxtBaby.Length > 0) && ((this.gAlterEnable.AlertSbit & 1) == 1))
+                    if ((sTxtBody.Length > 0) && ((this.gAlterEnable.AlertSbit & 1) == 1))
                     {
                         MailMessage obj_mailMessage = new MailMessage();
                         MailAddress obj_fromMailAddress = new MailAddress(this.gEmailSql.SenderEmail);
@@ -249,7 +249,7 @@ namespace CalriTro
                             obj_mailMessage.Subject = "Control Center ID [" + this.gCenterSql.ControlCenterID + "] TORRINOR New Connection List";
                         else
                             obj_mailMessage.Subject = "Control Center ID [  ] TORRINOR New Connection List";
-                        obj_mailMessage.Body = sTxtBaby;
+                        obj_mailMessage.Body = sTxtBody;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();
@@ -278,7 +278,7 @@ namespace CalriTro
         {
             try
             {
-                string sTxtBaby = "";
+                string sTxtBody = "";
                 if (this.gEmailSql.SenderEmail.Length > 0)
                 {
                     do
@@ -299,12 +299,12 @@ namespace CalriTro
                         }
                         if (!found)
                             break;
-                        sTxtBaby += "  ";
-                        sTxtBaby += gNLStatus[index].OnTime;
+                        sTxtBody += "  ";
+                        sTxtBody += gNLStatus[index].OnTime;
                         gNLStatus[index].OnTime = "";
                     }
                     while (true);
-                    if ((sTxtBaby.Length > 0) && ((this.gAlterEnable.AlertSbit & 1) == 1))
+                    if ((sTxtBody.Length > 0) && ((this.gAlterEnable.AlertSbit & 1) == 1))
                     {
                         MailMessage obj_mailMessage = new MailMessage();
                         MailAddress obj_fromMailAddress = new MailAddress(this.gEmailSql.SenderEmail);
@@ -333,7 +333,7 @@ namespace CalriTro
                             obj_mailMessage.Subject = "Control Center ID [" + this.gCenterSql.ControlCenterID + "] TORRINOR New Connection List";
                         else
                             obj_mailMessage.Subject = "Control Center ID [  ] TORRINOR New Connection List";
-                        obj_mailMessage.Body = sTxtBaby;
+                        obj_mailMessage.Body = sTxtBody;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();
@@ -362,25 +362,25 @@ namespace CalriTro
         {
             try
             {
-                string sTxtBaby = "";
+                string sTxtBody = "";
                 if (this.gEmailSql.SenderEmail.Length > 0)
                 {
                     int g_iSelectType = pmulticlientuser.SelectType;
-                    int gwee = 0;
+                    int groupCount = 0;
                     string[] group = new string[1024];
-                    string gxe = "";
+                    string groupList = "";
                     if (pmulticlientuser.Mac_Group1.Length > 0)
                     {
-                        gxe = pmulticlientuser.Mac_Group1;
+                        groupList = pmulticlientuser.Mac_Group1;
                         if (pmulticlientuser.Mac_Group2.Length > 0)
-                            gxe += "," + pmulticlientuser.Mac_Group2;
+                            groupList += "," + pmulticlientuser.Mac_Group2;
                     }
                     else if (pmulticlientuser.Mac_Group2.Length > 0)
-                        gxe += pmulticlientuser.Mac_Group2;
-                    if (gxe.Length > 0)
+                        groupList += pmulticlientuser.Mac_Group2;
+                    if (groupList.Length > 0)
                     {
-                        group = gxe.Split(',');
-                        gwee = group.Length;
+                        group = groupList.Split(',');
+                        groupCount = group.Length;
                     }
                     do
                     {
@@ -401,7 +401,7 @@ namespace CalriTro
                                 }
                                 else
                                 {
-                                    for (int r = 0; r < gwee; r++)
+                                    for (int r = 0; r < groupCount; r++)
                                     {
                                         if (gNLStatus[i].MAC == group[r] || gNLStatus[i].GroupName == group[r])
                                         {
@@ -416,8 +416,8 @@ namespace CalriTro
                         }
                         if (!found)
                             break;
-                        sTxtBaby += "  ";
-                        sTxtBaby += gNLStatus[index].OffTime;
+                        sTxtBody += "  ";
+                        sTxtBody += gNLStatus[index].OffTime;
                         gNLStatus[index].EmailFlag = true;
                     }
                     while (true);
@@ -425,7 +425,7 @@ namespace CalriTro
                         gNLStatus[i].EmailFlag = false;
                     // Offline mails are not gated by any AlertSbit bit, only by there being text
                     // and a sender.
-                    if (sTxtBaby.Length > 0 && this.gEmailSql.SenderEmail.Length > 0)
+                    if (sTxtBody.Length > 0 && this.gEmailSql.SenderEmail.Length > 0)
                     {
                         MailMessage obj_mailMessage = new MailMessage();
                         MailAddress obj_fromMailAddress = new MailAddress(this.gEmailSql.SenderEmail);
@@ -454,7 +454,7 @@ namespace CalriTro
                             obj_mailMessage.Subject = "Control Center ID [" + this.gCenterSql.ControlCenterID + "] TORRINOR Offline List";
                         else
                             obj_mailMessage.Subject = "Control Center ID [  ] TORRINOR Offline List";
-                        obj_mailMessage.Body = sTxtBaby;
+                        obj_mailMessage.Body = sTxtBody;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();
@@ -482,7 +482,7 @@ namespace CalriTro
         {
             try
             {
-                string sTxtBaby = "";
+                string sTxtBody = "";
                 if (this.gEmailSql.SenderEmail.Length > 0)
                 {
                     do
@@ -501,8 +501,8 @@ namespace CalriTro
                         }
                         if (!found)
                             break;
-                        sTxtBaby += "  ";
-                        sTxtBaby += gNLStatus[index].OffTime;
+                        sTxtBody += "  ";
+                        sTxtBody += gNLStatus[index].OffTime;
                         gNLStatus[index].EmailFlag = true;
                     }
                     while (true);
@@ -510,7 +510,7 @@ namespace CalriTro
                     // seeing these devices as already taken.
                     for (int i = 0; i < 1024; i++)
                         gNLStatus[i].EmailFlag = false;
-                    if (sTxtBaby.Length > 0 && this.gEmailSql.SenderEmail.Length > 0)
+                    if (sTxtBody.Length > 0 && this.gEmailSql.SenderEmail.Length > 0)
                     {
                         MailMessage obj_mailMessage = new MailMessage();
                         MailAddress obj_fromMailAddress = new MailAddress(this.gEmailSql.SenderEmail);
@@ -539,7 +539,7 @@ namespace CalriTro
                             obj_mailMessage.Subject = "Control Center ID [" + this.gCenterSql.ControlCenterID + "] TORRINOR Offline List";
                         else
                             obj_mailMessage.Subject = "Control Center ID [  ] TORRINOR Offline List";
-                        obj_mailMessage.Body = sTxtBaby;
+                        obj_mailMessage.Body = sTxtBody;
                         SmtpClient obj_smtpClient = new SmtpClient(this.gEmailSql.SenderSMTP_Server, Convert.ToInt32(this.gEmailSql.SMTP_Port));
                         obj_mailMessage.IsBodyHtml = false;
                         string sKey = CalriTro.gLicense.Get_SQL_TORRINORKey();

@@ -44,14 +44,14 @@ namespace CalriTro
                         // daily log from exactly 365 days ago, plus the older MMdd-named log in
                         // the base folder. Logs are never removed if no write happens on a given
                         // day.
-                        DateTime yesterday = DateTime.Now.AddDays(-365);
-                        if (File.Exists(path + "Log\\MSMlog_" + yesterday.ToString("yyyy_MM_dd") + ".txt"))
+                        DateTime lastYear = DateTime.Now.AddDays(-365);
+                        if (File.Exists(path + "Log\\MSMlog_" + lastYear.ToString("yyyy_MM_dd") + ".txt"))
                         {
-                            File.Delete(path + "Log\\MSMlog_" + yesterday.ToString("yyyy_MM_dd") + ".txt");
+                            File.Delete(path + "Log\\MSMlog_" + lastYear.ToString("yyyy_MM_dd") + ".txt");
                         }
-                        if (File.Exists(path + "MSMlog_" + yesterday.ToString("MMdd") + ".txt"))
+                        if (File.Exists(path + "MSMlog_" + lastYear.ToString("MMdd") + ".txt"))
                         {
-                            File.Delete(path + "MSMlog_" + yesterday.ToString("MMdd") + ".txt");
+                            File.Delete(path + "MSMlog_" + lastYear.ToString("MMdd") + ".txt");
                         }
                     }
                     catch (Exception msgex)

@@ -2587,7 +2587,7 @@ namespace IxbeNix
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "MSM Server";
             this.FormClosing += new FormClosingEventHandler(this.IxveliaMSM_FormClosing);
-            this.Load += new EventHandler(this.Form1_Load);
+            this.Load += new EventHandler(this.MainForm_Load);
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
             this.tabPageConfigure.ResumeLayout(false);

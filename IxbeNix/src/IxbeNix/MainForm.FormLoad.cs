@@ -38,7 +38,7 @@ namespace IxbeNix
 {
     public partial class MainForm : Form
     {
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             //優先順序"即時"
             Process current = Process.GetCurrentProcess();
@@ -1038,9 +1038,9 @@ namespace IxbeNix
                 DirectoryEntry root = new DirectoryEntry("IIS://localhost/w3svc");
 
                 string strtex = "";
-                int maxid = (int)1;
+                int maxid = 1;
                 int rootnum = 0;
-                int virnum = (int)0;
+                int virnum = 0;
 
                 InitIISSiteData();
 
