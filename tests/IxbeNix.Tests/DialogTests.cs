@@ -13,7 +13,7 @@ using Xunit;
 
 namespace IxbeNix.Tests
 {
-    /// <summary>The dialogs that the manager's menus open (issue 7), driven in the running manager.</summary>
+    /// <summary>The dialogs that the manager's menus open, driven in the running manager.</summary>
     [Collection("Manager")]
     public class DialogTests
     {
