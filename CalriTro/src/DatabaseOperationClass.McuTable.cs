@@ -215,7 +215,7 @@ public partial class DatabaseOperationClass
         if (total_number >= restrict_number && total_number > 0)
         {
             //  当前设备中有大于restrict_number条的数据，表示该设备已经超过限制了
-            total_number = total_number - restrict_number + (UInt32)1;
+            total_number = total_number - restrict_number + 1;
             //  删除total_number个数据，从索引0开始
             for (int index = 0; index < total_number; index++)
             {

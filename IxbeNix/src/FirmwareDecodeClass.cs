@@ -66,14 +66,14 @@ public class FirmwareDecodeClass
 		TempIndex=LenBin;
 
        //取出头文件头部固件分类信息，处理固件分类信息
-        if (mcu_firmware_total_buf[0]==(byte)0x5B && mcu_firmware_total_buf[1]==(byte)0x5B)
+        if (mcu_firmware_total_buf[0]==0x5B && mcu_firmware_total_buf[1]==0x5B)
 	    {   //判断头部是否是固件分类标记
 		    // Reached only when the file opens with two 0x5B bytes; otherwise n stays 0 and the
 		    // file counts as one image. n stops at the first 0x5D pair, or equals TempIndex if
 		    // none is found.
 		    for (n=0 ; n<TempIndex ; n++)
 		    {   //next step search begin seek
-			    if (mcu_firmware_total_buf[n]==(byte)0x5D && mcu_firmware_total_buf[n+1]==(byte)0x5D)
+			    if (mcu_firmware_total_buf[n]==0x5D && mcu_firmware_total_buf[n+1]==0x5D)
 			    {	//search end seek...
 				    break;
 			    }
@@ -88,7 +88,7 @@ public class FirmwareDecodeClass
 		    i=0;
 		    for (j=2 ; j<n ; j++)
 		    {
-			    if (mcu_firmware_total_buf[j]!=(byte)0x2C)
+			    if (mcu_firmware_total_buf[j]!=0x2C)
 			    {	//not equal ,
 				    // An item longer than 50 bytes rejects the whole bundle.
 				    if (i<50)

@@ -327,7 +327,7 @@ namespace CalriTro
                                         // module's bytes are not decoded.
                                         for (int j6 = 0; j6 < 32; j6++)
                                         {
-                                            if (((long)device_query.FP_Status & (1 << j6)) > 0)
+                                            if ((device_query.FP_Status & (1 << j6)) > 0)
                                             {
                                                 fpsSum[i]++;
                                             }
@@ -338,7 +338,7 @@ namespace CalriTro
                                         }
                                         for (int j6 = 0; j6 < 32; j6++)
                                         {
-                                            if (((long)device_query.M8Status & (1 << j6)) > 0)
+                                            if ((device_query.M8Status & (1 << j6)) > 0)
                                             {
                                                 m8sSum[i]++;
                                             }
@@ -349,7 +349,7 @@ namespace CalriTro
                                         }
                                         for (int j6 = 0; j6 < 32; j6++)
                                         {
-                                            if (((long)device_query.SD16Status & (1 << j6)) > 0)
+                                            if ((device_query.SD16Status & (1 << j6)) > 0)
                                             {
                                                 sd16Sum[i]++;
                                             }
@@ -360,7 +360,7 @@ namespace CalriTro
                                         }
                                         for (int j6 = 0; j6 < 32; j6++)
                                         {
-                                            if (((long)device_query.SD4Status & (1 << j6)) > 0)
+                                            if ((device_query.SD4Status & (1 << j6)) > 0)
                                             {
                                                 sd4Sum[i]++;
                                             }
@@ -371,7 +371,7 @@ namespace CalriTro
                                         }
                                         for (int j6 = 0; j6 < 32; j6++)
                                         {
-                                            if (((long)device_query.ChannelStatus & (1 << j6)) > 0)
+                                            if ((device_query.ChannelStatus & (1 << j6)) > 0)
                                             {
                                                 channelSum[i]++;
                                             }

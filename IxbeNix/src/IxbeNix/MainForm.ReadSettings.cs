@@ -211,7 +211,7 @@ namespace IxbeNix
                             gUserAuthor[i].Items.Add("manager");
                             gUserAuthor[i].Items.Add("guest");
                             gUserAuthor[i].Text = gUserRegisterInfo[i].Authorization;
-                            gUserAuthor[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserAuthor[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
                             // The "admin" account's authorization cannot be changed from this
                             // screen.
                             if (gUserRegisterInfo[i].UserName == "admin")
@@ -225,7 +225,7 @@ namespace IxbeNix
                             gUserName[i].Size = this.textBoxUserNameDemo.Size;
                             gUserName[i].Location = this.textBoxUserNameDemo.Location;
                             gUserName[i].Text = gUserRegisterInfo[i].UserName;
-                            gUserName[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserName[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 
                             gUserPassword[i] = new TextBox();
                             gUserPassword[i].Parent = this.panel50;
@@ -233,7 +233,7 @@ namespace IxbeNix
                             gUserPassword[i].Size = this.textBoxPasswordDemo.Size;
                             gUserPassword[i].Location = this.textBoxPasswordDemo.Location;
                             gUserPassword[i].Text = gLicense.Get_SQL_TORRINOR_AESDecryot(gUserRegisterInfo[i].Password, TORRINOR_Key1);
-                            gUserPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 
                             gUserVerifyPassword[i] = new TextBox();
                             gUserVerifyPassword[i].Parent = this.panel50;
@@ -241,7 +241,7 @@ namespace IxbeNix
                             gUserVerifyPassword[i].Size = this.textBoxVerifyPasswordDemo.Size;
                             gUserVerifyPassword[i].Location = this.textBoxVerifyPasswordDemo.Location;
                             gUserVerifyPassword[i].Text = "";
-                            gUserVerifyPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserVerifyPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 
                             gUserCheckBox[i] = new CheckBox();
                             gUserCheckBox[i].Parent = this.panel50;
@@ -273,7 +273,7 @@ namespace IxbeNix
                             gUserAuthor[i].Size = this.comboBoxAuthorizationDemo.Size;
                             gUserAuthor[i].Items.Add("AD User");
                             gUserAuthor[i].Text = "AD User";
-                            gUserAuthor[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserAuthor[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
                             gUserAuthor[i].Enabled = false;
 
                             gUserName[i] = new TextBox();
@@ -282,7 +282,7 @@ namespace IxbeNix
                             gUserName[i].Size = this.textBoxUserNameDemo.Size;
                             gUserName[i].Location = this.textBoxUserNameDemo.Location;
                             gUserName[i].Text = userInfo1[i - userSum1].UserName;
-                            gUserName[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserName[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 
                             gUserPassword[i] = new TextBox();
                             gUserPassword[i].Parent = this.panel50;
@@ -291,7 +291,7 @@ namespace IxbeNix
                             gUserPassword[i].Location = this.textBoxPasswordDemo.Location;
                             gUserPassword[i].Text = "";
                             gUserPassword[i].Enabled = false;
-                            gUserPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 
                             gUserVerifyPassword[i] = new TextBox();
                             gUserVerifyPassword[i].Parent = this.panel50;
@@ -300,7 +300,7 @@ namespace IxbeNix
                             gUserVerifyPassword[i].Location = this.textBoxVerifyPasswordDemo.Location;
                             gUserVerifyPassword[i].Text = "";
                             gUserVerifyPassword[i].Enabled = false;
-                            gUserVerifyPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+                            gUserVerifyPassword[i].Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 134);
 
                             gUserCheckBox[i] = new CheckBox();
                             gUserCheckBox[i].Parent = this.panel50;
