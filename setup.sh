@@ -21,7 +21,7 @@ if [ ${#missing[@]} -gt 0 ]; then
     DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
 fi
 
-# MariaDB with TLS: the web site (001) connects with SslMode=Required.
+# MariaDB with TLS: the web site (IxbeNix.Web) connects with SslMode=Required.
 ssl_conf=/etc/mysql/mariadb.conf.d/90-ixbenix-ssl.cnf
 if [ ! -f "$ssl_conf" ]; then
     mkdir -p /etc/mysql/ssl
