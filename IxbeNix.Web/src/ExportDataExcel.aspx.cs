@@ -577,10 +577,10 @@ public partial class ExportDataExcel : System.Web.UI.Page
                 try
                 {
                     // The controller alarms span byte 0 (bits 0-7, texts 0-7), the low 3 bits of
-                    // byte 1 (texts 8-10) and the low 3 bits of byte 31 (texts 11-13).
+                    // byte 1 (texts 8-10) and the low 4 bits of byte 31 (texts 11-14).
                     parseByte(bys[0], ref desStr, ref desStrLen, MCUStatus, 8, 0);
                     parseByte(bys[1], ref desStr, ref desStrLen, MCUStatus, 3, 8);
-                    parseByte(bys[31], ref desStr, ref desStrLen, MCUStatus, 3, 11);
+                    parseByte(bys[31], ref desStr, ref desStrLen, MCUStatus, 4, 11);
 
                     parseByte(bys[29], ref desStr, ref desStrLen, MCUAddStatus, 8,0);
   

@@ -52,13 +52,15 @@ public class ExportTests
     {
         using (var browser = AnalyzeAsAdmin())
         {
+            // The oldest reading also has current sensor 4 (no name stored) under its low limit: byte 31, bit 3.
+            SiteFixture.Sql("update mcu_table set status = concat(status, '0008') where mac = '" + Mac + "' and status like '%01'");
             browser.Get("ExportDataExcel.aspx?viewDev=515&" + Range(browser));
             browser.Get("Data.aspx?exportDataEvent=MSM-Data.xlsx");
             Assert.Contains("MSM-Data.xlsx", browser.LastDisposition);
             var rows = Xlsx.Rows(browser.LastBytes);
             Assert.Equal("MSM DATA FOR: 127.0.0.01  |  SITEID: North Gate", rows[0][0]);
             Assert.Contains(rows, row => row.Take(2).SequenceEqual(new[] { "Ixvelia", "Enclosure Temperature" }) && row.Skip(2).SequenceEqual(new[] { "28", "27", "26", "25" }));
-            Assert.Contains(rows, row => row[1] == "Status" && row.Last() == "Service Due Yes;" && row[2] == "Normal");
+            Assert.Contains(rows, row => row[1] == "Status" && row.Last() == " Under Low Limit;Service Due Yes;" && row[2] == "Normal");
             Assert.Contains(rows, row => row.Take(2).SequenceEqual(new[] { "FP1", "Output Voltage(Volts)" }) && row[2] == "27.6");
             Assert.Contains(rows, row => row.Take(3).SequenceEqual(new[] { "M8-1-1", "OutputDescription", "Zone 1" }));
         }
