@@ -13,9 +13,10 @@ public partial class Download : System.Web.UI.Page
 {
     public int reference = 2;
     public Config config = new Config();
-    public static int selectIdx = 0;
-    public static string firmVer = "";
-    public static string uploadFile = null;
+    // The chosen type, version and file of an upload are kept in the user's own session.
+    public int selectIdx { get { return Session["selectIdx"] == null ? 0 : (int)Session["selectIdx"]; } set { Session["selectIdx"] = value; } }
+    public string firmVer { get { return (string)Session["firmVer"] ?? ""; } set { Session["firmVer"] = value; } }
+    public string uploadFile { get { return (string)Session["uploadFile"]; } set { Session["uploadFile"] = value; } }
     
     private static string rootPassword  = "";
     private static string rootUsr = "";

@@ -45,6 +45,14 @@ public class UploadTests
                 new Dictionary<string, string> { ["__EVENTTARGET"] = "typelist", ["typelist"] = "NL4" });
             Upload(browser, "Download.aspx?HomeCol=3", "NL4-4.2.0.bin", "application/octet-stream", package);
             Assert.Equal("/Download.aspx?HomeCol=3&filename=NL4-4.2.0.bin", browser.Location);
+            // Meanwhile another user picks another firmware type; this user's upload keeps its own.
+            SiteFixture.AddUser("webadmin2", "Admin-Pass-3", "admin", 0, SiteFixture.Device(2));
+            using (var other = new Browser())
+            {
+                other.Login("webadmin2", "Admin-Pass-3");
+                other.Post("Download.aspx?HomeCol=3", other.Get("Download.aspx?HomeCol=3"),
+                    new Dictionary<string, string> { ["__EVENTTARGET"] = "typelist", ["typelist"] = "NG3" });
+            }
             string confirm = browser.Get("Download.aspx?HomeCol=3&filename=NL4-4.2.0.bin");
             Assert.Contains("The firmware size is:" + package.Length + " byte", confirm);
             browser.Post("Download.aspx?HomeCol=3&filename=NL4-4.2.0.bin", confirm, new Dictionary<string, string> { ["downbtnid"] = "Confirm" });
