@@ -143,6 +143,16 @@ namespace IxbeNix.Tests
                 Assert.Contains("MSM Email Test", mail);
                 Assert.Contains("operator@monitor.test", mail);
 
+                // Reloaded settings (the password box is cleared) saved again keep the stored sender password.
+                texts = Manager.Answering(() =>
+                {
+                    Manager.Call(gManager.Form, "Reload_Configure_Data", "admin");
+                    Manager.Call(gManager.Form, "buttonEmailSettingSubmit_Click", null, EventArgs.Empty);
+                });
+                Assert.Equal(new[] { "Email Configure Success!" }, texts);
+                Assert.Equal("secret", MainForm.gLicense.Get_SQL_TORRINOR_AESDecryot(
+                    (string)Manager.Scalar("select send_email_password from email_setting_table"), MainForm.gLicense.Get_SQL_TORRINORKey()));
+
                 texts = Manager.Answering(() =>
                 {
                     Control<TextBox>("textBoxReceiveEmail1").Text = "operator at monitor";

@@ -24,8 +24,8 @@ namespace IxbeNix
                 textBoxReceiveEmail4.Text = gEmailSql.ReceiveEmailAddress4;
                 textBoxSenderSMTPServer.Text = gEmailSql.SenderSMTP_Server;
                 textBoxSenderEmail.Text = gEmailSql.SenderEmail;
-                // The stored sender password is never shown. Whatever this field holds at save
-                // time is encrypted and written back as the new password.
+                // The stored sender password is never shown. Saving with this field left empty
+                // keeps it; anything typed is encrypted and written back as the new password.
                 textBoxSenderEmailPassword.Text = "";
                 // Both "on" and "true" count as enabled, so either stored form is accepted. The
                 // save path always writes "true" or "false".
@@ -718,7 +718,8 @@ namespace IxbeNix
                 emailSet.ReceiveEmailAddress4 = textBoxReceiveEmail4.Text;
                 emailSet.SenderSMTP_Server = textBoxSenderSMTPServer.Text;
                 emailSet.SenderEmail = textBoxSenderEmail.Text;
-                emailSet.SenderEmailPassword = gLicense.Get_SQL_TORRINOR_AESEncryot(textBoxSenderEmailPassword.Text, sqlKey);
+                // An empty password box keeps the stored password, which a reload never shows.
+                emailSet.SenderEmailPassword = textBoxSenderEmailPassword.Text.Length > 0 ? gLicense.Get_SQL_TORRINOR_AESEncryot(textBoxSenderEmailPassword.Text, sqlKey) : gEmailSql.SenderEmailPassword;
                 if (checkBoxTLSEn.Checked == true)
                 {
                     emailSet.TLS = "true";
