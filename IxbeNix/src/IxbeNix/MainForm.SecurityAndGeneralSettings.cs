@@ -78,7 +78,7 @@ namespace IxbeNix
                         }
 
                         // A nonzero result from addUserLock is followed by modifyUserLock for the
-                        // same user name.
+                        // same user name, which returns the rows changed: none is a failure.
                         nRet = IMS_Database.addUserLock(gUserLockInfo);
 
                         if (nRet != 0)
@@ -88,6 +88,10 @@ namespace IxbeNix
                             if (nRet != 0)
                             {
                                 nRet = 0;
+                            }
+                            else
+                            {
+                                nRet = 1;
                             }
                         }
                     }
