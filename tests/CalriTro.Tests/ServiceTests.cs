@@ -182,6 +182,23 @@ public class ServiceTests : IClassFixture<ServiceFixture>
         Assert.Equal(new DateTime(2026, 12, 14, 10, 5, 0), rows[1].DateTime);
         Assert.Equal("01", rows[1].Status);
         Assert.Equal("32.0", rows[1].EnclosureTemperature);
+
+        // With a thousand older readings, and SD4 readings beside the oldest and the newest, the
+        // service's trim keeps the newest thousand and one of each table.
+        db = Db();
+        if (db.isSD4TablexDataTable(1) != 0)
+            db.createSD4TablexDataTable(1);
+        db.deleteSD4TablexData(1, mac);
+        DateTime oldest = new DateTime(2026, 12, 13);
+        for (int i = 0; i < 1000; i++)
+            db.addMicroControlUnitData(new MicroControlUnitClass { MAC_Address = mac, DateTime = oldest.AddMinutes(i) });
+        db.addSD4TablexData(1, new SD4TablexClass { MAC_Address = mac, DateTime = oldest });
+        db.addSD4TablexData(1, new SD4TablexClass { MAC_Address = mac, DateTime = rows[1].DateTime });
+        typeof(Service).GetMethod("CheckSQLTableDateTimeLimit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(fixture.service, null);
+        // The deletes count what is left.
+        Assert.Equal(1001, db.deleteMicroControlUnitData(mac));
+        Assert.Equal(1, db.deleteSD4TablexData(1, mac));
+        db.closeDatabase();
     }
 
     [Fact]

@@ -662,8 +662,8 @@ namespace CalriTro
                                         {
                                             // The same 1001st-newest cut-off is used for the MCU
                                             // data. That one timestamp then trims the state table
-                                            // and all 24 slots of the FP, M8 and SD16 tables, so
-                                            // they stay aligned with the MCU rows.
+                                            // and all 24 slots of the FP, M8, SD16 and SD4 tables,
+                                            // so they stay aligned with the MCU rows.
                                             if (objDataOpreationSql.queryMicroControlUnitData(gNLStatus[i].MAC, "DESC", ref bb) > 1000)
                                             {
                                                 objDataOpreationSql.deleteMicroControlUnitData(bb[1000].DateTime, bb[1000].MAC_Address);
@@ -675,6 +675,7 @@ namespace CalriTro
                                                     objDataOpreationSql.deleteFPxData(j, bb[1000].DateTime, bb[1000].MAC_Address);
                                                     objDataOpreationSql.deleteM8TablexData(j, bb[1000].DateTime, bb[1000].MAC_Address);
                                                     objDataOpreationSql.deleteSD16TablexData(j, bb[1000].DateTime, bb[1000].MAC_Address);
+                                                    objDataOpreationSql.deleteSD4TablexData(j, bb[1000].DateTime, bb[1000].MAC_Address);
                                                 }
                                             }
                                         }
