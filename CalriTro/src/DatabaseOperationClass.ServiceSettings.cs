@@ -324,11 +324,11 @@ public partial class DatabaseOperationClass
 
             try
             {
-                MySqlDataReader reader = cmdDatabase.ExecuteReader();
+                using MySqlDataReader reader = cmdDatabase.ExecuteReader();
                 while (reader.Read())
                 {
                     // GetString is read without an IsDBNull check, so a NULL in either column ends
-                    // the loop with an exception.
+                    // the loop with an exception; the reader is closed all the same.
                     control_center_struct.ControlCenterID = reader.GetString(0);
                     control_center_struct.ControlCenterName = reader.GetString(1);
                     result++;

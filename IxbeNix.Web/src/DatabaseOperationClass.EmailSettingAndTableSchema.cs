@@ -82,11 +82,12 @@ public partial class DatabaseOperationClass
                 MySqlCommand command_statement = new MySqlCommand("select mac, user_name, password, verify_password, authorization from nl4_user_register_table where binary user_name = @UserName", DatabaseConnection);
                 command_statement.Parameters.Add("@UserName", MySqlDbType.VarChar, 50).Value = user_name;
 
-                MySqlDataReader command_reader = command_statement.ExecuteReader();
+                using MySqlDataReader command_reader = command_statement.ExecuteReader();
                 if (command_reader.Read())
                 {
                     // Unlike the by-MAC overload there is no IsDBNull check here, so these five
-                    // columns are expected to be non-null for rows read this way.
+                    // columns are expected to be non-null for rows read this way; a NULL throws,
+                    // and the reader is closed all the same.
                     nl4_user_register_struct_data.MAC_Address = command_reader.GetString(0);
                     nl4_user_register_struct_data.UserName = command_reader.GetString(1);
                     nl4_user_register_struct_data.Password = command_reader.GetString(2);

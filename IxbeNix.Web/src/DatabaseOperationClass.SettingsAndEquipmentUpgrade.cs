@@ -301,7 +301,7 @@ public partial class DatabaseOperationClass
         try
         {
             //执行SQL语句并返回相应的数据读取器
-            MySqlDataReader sqldr = sqlcmd.ExecuteReader();
+            using MySqlDataReader sqldr = sqlcmd.ExecuteReader();
             //循环读出查询的每一结果
             while (sqldr.Read())
             {

@@ -760,9 +760,9 @@ public partial class DatabaseOperationClass
             myCommand = new MySqlCommand("select control_center_id, control_center_name from control_center_information_table", DatabaseConnection);
             try
             {
-                myReader = myCommand.ExecuteReader();
                 // As with the opening hours, each row overwrites the same object, so count above 1
-                // means several rows were present.
+                // means several rows were present. A NULL throws, and the reader is closed all the same.
+                using (myReader = myCommand.ExecuteReader())
                 while (myReader.Read())
                 {
                     //控制中心编号
