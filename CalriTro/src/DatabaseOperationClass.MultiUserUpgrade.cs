@@ -9,10 +9,10 @@ using MSMCommon.Model;
 public partial class DatabaseOperationClass
 {
     /// <summary>
-    /// Overwrites every column, user_name included, of all rows whose user_name equals the
-    /// argument. A user with rows for several devices ends up with the same device_name and
-    /// firmware data in each of them. Returns the count from ExecuteNonQuery, or 0 when the
-    /// connection is missing or closed, an argument is null, or MySQL reports an error.
+    /// Overwrites every column, user_name included, of the row whose user_name equals the
+    /// argument and whose device_name is the record's. Returns the count from ExecuteNonQuery,
+    /// or 0 when the connection is missing or closed, an argument is null, or MySQL reports an
+    /// error.
     /// </summary>
     public int modifyMultiUserUpgrade(string user_name, MultiUserUpgradeClass multi_user_upgrade_struct_data)
     {
@@ -39,7 +39,7 @@ public partial class DatabaseOperationClass
             try
             {
                 /* 创建数据库命令对象 */
-                MySqlCommand update_multi_user_upgrade_table_command = new MySqlCommand("update multi_user_upgrade_table set user_name = @UserName, device_name = @DeviceName, firmware_download_flag = @FirmwareDownloadFlag, firmware_download_state = @FirmwareDownloadState, download_version = @DownloadVersion, download_path = @DownloadPath, latest_version = @LatestVersion, firmware1_crc = @Firmware1_CRC, firmware2_crc = @Firmware2_CRC, firmware3_crc = @Firmware3_CRC where user_name = @UserName0", this.DatabaseConnection);
+                MySqlCommand update_multi_user_upgrade_table_command = new MySqlCommand("update multi_user_upgrade_table set user_name = @UserName, device_name = @DeviceName, firmware_download_flag = @FirmwareDownloadFlag, firmware_download_state = @FirmwareDownloadState, download_version = @DownloadVersion, download_path = @DownloadPath, latest_version = @LatestVersion, firmware1_crc = @Firmware1_CRC, firmware2_crc = @Firmware2_CRC, firmware3_crc = @Firmware3_CRC where user_name = @UserName0 and device_name = @DeviceName", this.DatabaseConnection);
                 update_multi_user_upgrade_table_command.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = multi_user_upgrade_struct_data.UserName;
                 update_multi_user_upgrade_table_command.Parameters.Add("@DeviceName", MySqlDbType.VarChar, 32).Value = multi_user_upgrade_struct_data.DeviceName;
                 update_multi_user_upgrade_table_command.Parameters.Add("@FirmwareDownloadFlag", MySqlDbType.Int32).Value = multi_user_upgrade_struct_data.FirmwareDownloadFlag;

@@ -656,9 +656,9 @@ public partial class DatabaseOperationClass
         {
             try
             {
-                // The match uses the user name only, so every device row of that user gets the
-                // same device name, flags, versions and CRC values.
-                MySqlCommand MySqlCmd = new MySqlCommand("update multi_user_upgrade_table set user_name = @UserName, device_name = @DeviceName, firmware_download_flag = @FirmwareDownloadFlag, firmware_download_state = @FirmwareDownloadState, download_version = @DownloadVersion, download_path = @DownloadPath, latest_version = @LatestVersion, firmware1_crc = @Firmware1_CRC, firmware2_crc = @Firmware2_CRC, firmware3_crc = @Firmware3_CRC where user_name = @UserName0", DatabaseConnection);
+                // The match uses the user name and the record's device name, so only that device's
+                // row gets the flags, versions and CRC values.
+                MySqlCommand MySqlCmd = new MySqlCommand("update multi_user_upgrade_table set user_name = @UserName, device_name = @DeviceName, firmware_download_flag = @FirmwareDownloadFlag, firmware_download_state = @FirmwareDownloadState, download_version = @DownloadVersion, download_path = @DownloadPath, latest_version = @LatestVersion, firmware1_crc = @Firmware1_CRC, firmware2_crc = @Firmware2_CRC, firmware3_crc = @Firmware3_CRC where user_name = @UserName0 and device_name = @DeviceName", DatabaseConnection);
 
                 // assign @UserName parameter value of multi_user_upgrade_table.
                 MySqlCmd.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = multi_user_upgrade_struct_data.UserName;
@@ -683,8 +683,7 @@ public partial class DatabaseOperationClass
                 // assign @UserName0 parameter value of multi_user_upgrade_table.
                 MySqlCmd.Parameters.Add("@UserName0", MySqlDbType.VarChar, 64).Value = user_name;
 
-                // The result is the number of rows changed, which can be more than 1 when the user
-                // has several devices. It is 0 on no match or on error.
+                // The result is the number of rows changed. It is 0 on no match or on error.
                 result = MySqlCmd.ExecuteNonQuery();            // return number of rows effect.
             }
             catch (MySqlException database_error)

@@ -396,8 +396,8 @@ public partial class DatabaseOperationClass
     //返回值：0为失败，设备升级表格的行数成功
     public int modifyMultiUserUpgrade(string user_name, MultiUserUpgradeClass multi_user_upgrade_struct_data)
     {
-        // Overwrites every row of the given user with the values in the record. It returns the row
-        // count from ExecuteNonQuery, or 0 on null input, no connection or error.
+        // Overwrites the given user's row for the record's device with the values in the record.
+        // It returns the row count from ExecuteNonQuery, or 0 on null input, no connection or error.
         int n_result = 0;
 
         if (DatabaseConnection == null)
@@ -417,11 +417,9 @@ public partial class DatabaseOperationClass
         {
             try
             {
-                // The key columns are rewritten too, so every matched row receives the same
-                // user_name and device_name. With one row per user this moves or renames the
-                // record. With two or more rows the second update collides on the primary key,
-                // MySQL raises an error, and 0 is returned.
-                MySqlCommand DatabaseCmd = new MySqlCommand("update multi_user_upgrade_table set user_name = @UserName, device_name = @DeviceName, firmware_download_flag = @FirmwareDownloadFlag, firmware_download_state = @FirmwareDownloadState, download_version = @DownloadVersion, download_path = @DownloadPath, latest_version = @LatestVersion, firmware1_crc = @Firmware1_CRC, firmware2_crc = @Firmware2_CRC, firmware3_crc = @Firmware3_CRC where user_name = @UserName0", DatabaseConnection);
+                // The row is found by the user name and the record's device name; the user name
+                // is rewritten too, so the record can move to another user.
+                MySqlCommand DatabaseCmd = new MySqlCommand("update multi_user_upgrade_table set user_name = @UserName, device_name = @DeviceName, firmware_download_flag = @FirmwareDownloadFlag, firmware_download_state = @FirmwareDownloadState, download_version = @DownloadVersion, download_path = @DownloadPath, latest_version = @LatestVersion, firmware1_crc = @Firmware1_CRC, firmware2_crc = @Firmware2_CRC, firmware3_crc = @Firmware3_CRC where user_name = @UserName0 and device_name = @DeviceName", DatabaseConnection);
                 DatabaseCmd.Parameters.Add("@UserName", MySqlDbType.VarChar, 64).Value = multi_user_upgrade_struct_data.UserName;
                 DatabaseCmd.Parameters.Add("@DeviceName", MySqlDbType.VarChar, 32).Value = multi_user_upgrade_struct_data.DeviceName;
                 DatabaseCmd.Parameters.Add("@FirmwareDownloadFlag", MySqlDbType.Int32).Value = multi_user_upgrade_struct_data.FirmwareDownloadFlag;
@@ -432,7 +430,7 @@ public partial class DatabaseOperationClass
                 DatabaseCmd.Parameters.Add("@Firmware1_CRC", MySqlDbType.VarChar, 32).Value = multi_user_upgrade_struct_data.Firmware1_CRC;
                 DatabaseCmd.Parameters.Add("@Firmware2_CRC", MySqlDbType.VarChar, 32).Value = multi_user_upgrade_struct_data.Firmware2_CRC;
                 DatabaseCmd.Parameters.Add("@Firmware3_CRC", MySqlDbType.VarChar, 32).Value = multi_user_upgrade_struct_data.Firmware3_CRC;
-                // @UserName0 carries the old name used to find the rows. @UserName carries the new
+                // @UserName0 carries the old name used to find the row. @UserName carries the new
                 // value written into them.
                 DatabaseCmd.Parameters.Add("@UserName0", MySqlDbType.VarChar, 64).Value = user_name;
                 n_result = DatabaseCmd.ExecuteNonQuery();
